@@ -1,0 +1,9 @@
+using EventHandle;
+using UnityEngine;
+
+/// <summary>
+/// Marker component with no behaviour.
+/// </summary>
+public class MuzzleFireOwer : MonoBehaviour {
+
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+using System.Xml.XPath;
+using LITJson;
+using System.Security.Cryptography.X509Certificates;
+
+/// <summary>
+/// Same columns as golden_level_1 to 5. The constant values are the header text, so a table rename
+/// leaves them unchanged.
+/// </summary>
+public class golden_level_4{
+	public const string _level_ID = "level_ID";
+	public const string _ID = "ID";
+	public const string _level = "level";
+	public const string _wave = "wave";
+	public const string _enemy_number = "enemy_number";
+	public const string _spawn_delay = "spawn_delay";
+	public const string _spawn_pos = "spawn_pos";
+	public const string _attack_pos = "attack_pos";
+	public const string _drop_id_old = "drop_id_old";
+	public const string _enemy_ID = "enemy_ID";
+	public const string _drop_id = "drop_id";
+	private static volatile CSVReader _instance = null;
+	private static readonly object lockHelper = new object();
+	public static CSVReader Instance()
+	{
+		if (_instance == null) {
+			lock (lockHelper) {
+				// Checked again under the lock. A thread that waited here may find the table
+				// already loaded.
+				if (_instance == null)
+					_instance = ConfigManager.GetCsvData("golden_level_4");
+			}
+		}
+		return _instance;
+	}
+}
