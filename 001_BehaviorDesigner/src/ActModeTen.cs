@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
-using GameDefine;
+using static GameDefine;
 
 /// <summary>
 /// Single-task panel for mode 10. The claim button is enabled only after a server-time round trip.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
-using GameDefine;
+using static GameDefine;
 
 /// <summary>
 /// Panel for mode 2. It offers a shop shortcut while gun 1304 is not owned, and a claim button

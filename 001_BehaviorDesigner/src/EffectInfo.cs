@@ -55,7 +55,7 @@ public class EffectInfo
         // Delay and play time are parsed as integers, so fractional seconds are dropped, e.g. 1.5
         // cannot be stored.
         m_delayTime = int.Parse(effectConfig.Instance().getIntById(m_ID.ToString(), "delay").ToString());
-        int loop = int.Parse(effectConfig.Instance().getIntById(m_ID.ToString(), "relyon").ToString());
+        int loop = int.Parse(effectConfig.Instance().getIntById(m_ID.ToString(), "loop").ToString());
         // Only the value 1 sets the flag. Any other value clears it.
         if (loop == 1)
         {
@@ -71,7 +71,7 @@ public class EffectInfo
         m_rotation = effectConfig.Instance().GetVect3ById(m_ID.ToString(), "direction");
         m_playTime = int.Parse(effectConfig.Instance().getIntById(m_ID.ToString(), "time").ToString());
 
-        int active = int.Parse(effectConfig.Instance().getIntById(m_ID.ToString(), "loop").ToString());
+        int active = int.Parse(effectConfig.Instance().getIntById(m_ID.ToString(), "relyon").ToString());
         if (active == 1)
         {
             m_IsRelyOn = true;

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using GameDefine;
+using static GameDefine;
 using MIRELIX;
 
 /// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using GameDefine;
+using static GameDefine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using KindsInfo = BuyManager.KindsInfo;
 using EN_KindType = BuyManager.EN_KindType;

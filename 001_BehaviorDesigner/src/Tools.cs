@@ -24,13 +24,13 @@ public static class Tools
     //把float类型的值转换成百分比字符串
     public static string getPercentToFloat(float value)
     {
-        return (Convert.ToDecimal(value) * 100).ToString().TrimEnd('0').TrimEnd('.') + "%";
+        return (Convert.ToDecimal(value) * 100).ToString("0.############################") + "%";
     }
 
     //2个浮点数相加的值 去掉后面的多余的0 保留1位小数
     public static string GetTwoValueAdd(float arg0, float arg1)
     {
-        return (Convert.ToDecimal(arg0) + Convert.ToDecimal(arg1)).ToString().TrimEnd('0').TrimEnd('.');
+        return (Convert.ToDecimal(arg0) + Convert.ToDecimal(arg1)).ToString("0.############################");
     }
 
     //根据宽高设置背景图片缩放比

@@ -1,0 +1,140 @@
+// Stand-in for BestHTTP's HTTPRequest (BestHTTP): a real request sent through HttpClient off the
+// frame loop; its callback runs on the frame loop, with a null response when the request failed
+// (no connection, timed out).
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
+using UnityEngine;
+
+namespace BestHTTP
+{
+    public enum HTTPMethods
+    {
+        Get,
+        Head,
+        Post,
+        Put,
+        Delete,
+        Patch
+    }
+
+    public delegate void OnRequestFinishedDelegate(HTTPRequest originalRequest, HTTPResponse response);
+
+    public class HTTPRequest
+    {
+        private readonly List<KeyValuePair<string, string>> m_fields = new List<KeyValuePair<string, string>>();
+        private readonly List<KeyValuePair<string, string>> m_headers = new List<KeyValuePair<string, string>>();
+
+        public HTTPRequest(Uri uri) : this(uri, HTTPMethods.Get, null)
+        {
+        }
+
+        public HTTPRequest(Uri uri, OnRequestFinishedDelegate callback) : this(uri, HTTPMethods.Get, callback)
+        {
+        }
+
+        public HTTPRequest(Uri uri, HTTPMethods methodType) : this(uri, methodType, null)
+        {
+        }
+
+        public HTTPRequest(Uri uri, HTTPMethods methodType, OnRequestFinishedDelegate callback)
+        {
+            Uri = uri;
+            MethodType = methodType;
+            Callback = callback;
+            ConnectTimeout = TimeSpan.FromSeconds(20);
+            Timeout = TimeSpan.FromSeconds(60);
+        }
+
+        public Uri Uri { get; set; }
+
+        public HTTPMethods MethodType { get; set; }
+
+        public OnRequestFinishedDelegate Callback { get; set; }
+
+        // Time allowed to connect, and then for the answer once connected.
+        public TimeSpan ConnectTimeout { get; set; }
+
+        public TimeSpan Timeout { get; set; }
+
+        // The body as is; when set, the fields are not sent.
+        public byte[] RawData { get; set; }
+
+        public void AddField(string fieldName, string value)
+        {
+            m_fields.Add(new KeyValuePair<string, string>(fieldName, value ?? string.Empty));
+        }
+
+        public void AddHeader(string name, string value)
+        {
+            m_headers.Add(new KeyValuePair<string, string>(name, value));
+        }
+
+        public HTTPRequest Send()
+        {
+            HttpRequestMessage message = BuildMessage();
+            TimeSpan connect = ConnectTimeout > TimeSpan.Zero ? ConnectTimeout : TimeSpan.FromSeconds(20);
+            TimeSpan total = connect + (Timeout > TimeSpan.Zero ? Timeout : TimeSpan.FromSeconds(60));
+            System.Threading.Tasks.Task.Run(async () =>
+            {
+                HTTPResponse response = null;
+                try
+                {
+                    using (SocketsHttpHandler handler = new SocketsHttpHandler { ConnectTimeout = connect, UseCookies = false })
+                    using (HttpClient client = new HttpClient(handler) { Timeout = System.Threading.Timeout.InfiniteTimeSpan })
+                    using (CancellationTokenSource cancel = new CancellationTokenSource(total))
+                    using (HttpResponseMessage answer = await client.SendAsync(message, cancel.Token))
+                    {
+                        byte[] data = await answer.Content.ReadAsByteArrayAsync(cancel.Token);
+                        response = new HTTPResponse((int)answer.StatusCode, data);
+                    }
+                }
+                catch (Exception e)
+                {
+                    Debug.Log("BestHTTP: request to " + Uri + " failed: " + e.Message);
+                    response = null;
+                }
+                finally
+                {
+                    message.Dispose();
+                }
+                Engine.Post(() =>
+                {
+                    if (Callback != null)
+                    {
+                        Callback(this, response);
+                    }
+                });
+            });
+            return this;
+        }
+
+        private HttpRequestMessage BuildMessage()
+        {
+            HttpRequestMessage message = new HttpRequestMessage(new HttpMethod(MethodType.ToString().ToUpperInvariant()), Uri);
+            if (RawData != null)
+            {
+                message.Content = new ByteArrayContent(RawData);
+            }
+            else if (m_fields.Count > 0)
+            {
+                message.Content = new FormUrlEncodedContent(m_fields);
+            }
+            foreach (KeyValuePair<string, string> header in m_headers)
+            {
+                if (!message.Headers.TryAddWithoutValidation(header.Key, header.Value))
+                {
+                    if (message.Content == null)
+                    {
+                        message.Content = new ByteArrayContent(new byte[0]);
+                    }
+                    message.Content.Headers.Remove(header.Key);
+                    message.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
+                }
+            }
+            return message;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// Part of the stand-in for the Unity engine (not engine code): the platforms, with the
+// engine's values; Application.platform answers LinuxPlayer.
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11,
+        LinuxPlayer = 13,
+        LinuxEditor = 16
+    }
+}
