@@ -12,6 +12,8 @@ public static class Program
     public static int Main()
     {
         Engine.Reset();
+        // The game's server is the stand-in on this machine, never the address in the code.
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServer.Server.Start());
         Engine.SceneLoaded = scene => SceneTable.Build(scene);
         Application.LoadLevel("TitleScene");
         Engine.Run(1f);

@@ -15,6 +15,7 @@ public static class Play
         string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Engine.Reset(dir);
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServer.Server.Start());
         Engine.SceneLoaded = scene => SceneTable.Build(scene);
         return dir;
     }
@@ -23,5 +24,21 @@ public static class Play
     {
         Application.LoadLevel(scene);
         Engine.Frame();
+    }
+
+    // Runs frames until the condition holds, giving the server stand-in real time to answer.
+    public static bool Until(Func<bool> condition, float seconds = 5f)
+    {
+        DateTime end = DateTime.Now.AddSeconds(seconds);
+        while (!condition())
+        {
+            if (DateTime.Now > end)
+            {
+                return false;
+            }
+            Engine.Frame();
+            System.Threading.Thread.Sleep(2);
+        }
+        return true;
     }
 }

@@ -17,6 +17,13 @@ public class AddObjectManager
 {
     static AddObjectManager m_instance = new AddObjectManager();
 
+    // Reasons reported with honor gains.
+    public static class JunXianAddType
+    {
+        public const int ADD_HONOR_HONORBUY = 101;
+        public const int ADD_HONOR_RESURGENC = 102;
+    }
+
     public AddObjectManager()
     {
 

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -134,6 +135,16 @@ public class AnimatorCommon
         if (!m_animtorDict.ContainsKey(type))
         {
             m_animtorDict.Add(type, Create(type));
+        }
+    }
+    // Loads the controllers of every enemy type of the enemy table ahead, one a frame.
+    public IEnumerator InitCommonAnimator()
+    {
+        CSVReader table = enemy.Instance();
+        for (int i = 0; i < table.num(); i++)
+        {
+            CreateOneType(table.getInt(i, "enemy_type"));
+            yield return null;
         }
     }
 }

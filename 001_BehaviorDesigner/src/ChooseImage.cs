@@ -27,9 +27,9 @@ public class ChooseImage : MonoBehaviour
 
     public string m_name = string.Empty;
 
-    void Awake()
+    void Start()
     {
-
+        UpdateContent();
     }
 
     public void UpdateContent()

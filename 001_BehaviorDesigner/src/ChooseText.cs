@@ -25,9 +25,9 @@ public class ChooseText : MonoBehaviour {
 
     public string m_text = string.Empty;
 
-    void Awake()
+    void Start()
     {
-
+        UpdateContent();
     }
 
     /// <summary>

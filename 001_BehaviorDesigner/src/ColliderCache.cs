@@ -42,7 +42,13 @@ public class ColliderCache
 	public GameObject GetRootDamages(GameObject c)
 	{
 		GameObject r = (GameObject)m_damages[c];
-		
+		// A root can get its damage component after its colliders were added (an enemy gets
+		// HitHand when it is created), so a registered collider's root is looked at again.
+		if (r == null && m_colliders.ContainsKey(c) && HasDamage((GameObject)m_colliders[c]))
+		{
+			r = (GameObject)m_colliders[c];
+			m_damages[c] = r;
+		}
 		return r;
 	}
 
@@ -52,17 +58,19 @@ public class ColliderCache
 		if(m_colliders.ContainsKey(c) == false)
 		{
 			m_colliders.Add(c, r);
-			if(r.GetComponent<DamageHandler>() ||
-			   r.GetComponent<SimpleDamage>() ||
-			   r.GetComponent<BlindageDamage>() ||
-			   r.GetComponent<BaseDamage>() ||
-			   r.GetComponent<SceneDestructible>() ||
-			   r.GetComponent<BallonDamage>()
-			)
+			if(HasDamage(r))
 			{
 				m_damages.Add(c, r);
 			}
 		}
+	}
+
+	// DamageHandler, SimpleDamage and SceneDestructible are BaseDamages.
+	bool HasDamage(GameObject r)
+	{
+		return r && (r.GetComponent<BaseDamage>() ||
+			   r.GetComponent<BlindageDamage>() ||
+			   r.GetComponent<BallonDamage>());
 	}
 
 	/// <summary>

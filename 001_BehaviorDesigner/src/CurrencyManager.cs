@@ -24,6 +24,12 @@ public class CurrencyManager
         }
     }
 
+    // Where a new honor total comes from (the reason passed to SetHonor).
+    public enum CMDSRC
+    {
+        REGISTER = 1,
+    }
+
     CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat m_honor;
     public CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat Honor
     {

@@ -9,10 +9,12 @@ public class CustomImage : MonoBehaviour
 
     private void Awake()
     {
+        m_Image = GetComponent<Image>();
     }
 
     private void Start()
     {
+        UpdateContent();
     }
 
     public void UpdateContent()
@@ -22,5 +24,6 @@ public class CustomImage : MonoBehaviour
         {
             return;
         }
+        m_Image.sprite = Resources.Load<Sprite>(m_ImageName);
     }
 }

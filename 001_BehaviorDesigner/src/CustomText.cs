@@ -15,8 +15,9 @@ public class CustomText : MonoBehaviour {
 	
 	public void UpdateContent()
 	{
-		text = MultiLanguage.Instance().getById(m_TextID,GameDefine.GamelanDir[GameDefine.GAME_LANGUAGE]);
-		if(text.Equals("-1"))
+		string content = MultiLanguage.Instance().getById(m_TextID,GameDefine.GamelanDir[GameDefine.GAME_LANGUAGE]);
+		if(content.Equals("-1"))
 			return;
+		text = content;
 	}
 }

@@ -21,7 +21,10 @@ public class FightCapitalManager : MonoBehaviour
     {
         m_valueNum = transform.Find("valueNum").GetComponent<Text>();
         m_fightStatus = transform.Find("fightStatus").gameObject;
+    }
 
+    void OnEnable()
+    {
         vp_GlobalEvent.Register(EventName.FIGHTNUMCHANGE, ChangeFightVisible);
     }
 
@@ -32,8 +35,6 @@ public class FightCapitalManager : MonoBehaviour
 
     void OnDisable()
     {
-        // The handler is removed in OnDisable but added only in Awake. After the object is turned
-        // off and on again, it no longer gets changes.
         vp_GlobalEvent.Unregister(EventName.FIGHTNUMCHANGE, ChangeFightVisible);
     }
 

@@ -25,7 +25,7 @@ public class FreeGiftBoard : MonoBehaviour
     void Get()
     {
         WeaponDataManager.instance.weaponUnLock(1302);
-        GameObject go = PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_NewWeaponTip);
+        GameObject go = PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_NewWeaponTip, null);
         NewWeaponBoard tip = go.GetComponent<NewWeaponBoard>();
         List<int> weaponIds = new List<int>();
         weaponIds.Add(1302);

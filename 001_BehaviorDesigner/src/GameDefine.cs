@@ -91,7 +91,7 @@ public class GameDefine
         public ObscuredInt m_roleID;
         public ObscuredInt m_level;
         public ObscuredInt m_curExp;
-        public ObscuredInt m_equipID;
+        public ObscuredInt[] m_equipID;
         public ObscuredInt m_TouchSen;
         public bool m_IsEffectclose;
         public bool m_IsMusicClose;

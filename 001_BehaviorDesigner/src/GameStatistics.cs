@@ -134,23 +134,23 @@ public class GameStatistics
     public static void addHitHeadCount(int hitEnemyCount,int enemyType)
     {
         m_hitHeadCount += hitEnemyCount;
-        if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.e_special_2)
+        if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.CURE)
         {
             m_addHPHitHeadCount += hitEnemyCount;
         }
-        else if(enemyType == (int)EnemyModel.E_ENEMY_TYPE.e_special_1)
+        else if(enemyType == (int)EnemyModel.E_ENEMY_TYPE.SNIPE)
         {
             m_snipeHitHeadCount += hitEnemyCount;
         }
-        else if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.e_special_0)
+        else if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.GRENADE)
         {
             m_grenadeHitHeadCount += hitEnemyCount;
         }
-        else if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.e_rpg)
+        else if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.RPG)
         {
             m_rpgHitHeadCount += hitEnemyCount;
         } 
-        else if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.e_machine)
+        else if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.MACHI)
         {
             m_MACHI_HitHeadCount += hitEnemyCount;
         }

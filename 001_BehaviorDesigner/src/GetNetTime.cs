@@ -5,7 +5,7 @@ using System;
 public class GetNetTime : MonoBehaviour
 {
     //网络时间地址
-    private string m_url = "http://nettime.example:8091/";
+    private string m_url = ServerAdress.Local("http://nettime.example") + ":8091/";
     /// <summary>
     /// Guards only IGetData; the energy-time paths run without it, so several requests can overlap.
     /// </summary>

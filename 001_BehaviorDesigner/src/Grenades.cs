@@ -124,19 +124,19 @@ public class Grenades : MonoBehaviour
                 break;
             case DamageInfo.DamageType.EnemyExplosion:
                 Vector3 vp = m_core.transform.position;
-                m_waringground = ResoucesLoading.Instance.Instantiate(ResoucesLoading.GRENADE_WARNING_RED, vp).transform;
+                m_waringground = ResoucesLoading.Instance.Instantiate(ResoucesLoading.GRENADE_WARNING_RED, vp, Quaternion.identity).transform;
                 m_explodeTime = 2f;
                 AudioMusicManager.Play3DEffectByID("fight_grenade_countdown", audio);
                 break;
             case DamageInfo.DamageType.EnemySmog:
                 Vector3 vp2 = m_core.transform.position;
-                m_waringground = ResoucesLoading.Instance.Instantiate(ResoucesLoading.GRENADE_WARNING_RED, vp2).transform;
+                m_waringground = ResoucesLoading.Instance.Instantiate(ResoucesLoading.GRENADE_WARNING_RED, vp2, Quaternion.identity).transform;
                 m_explodeTime = 0f;
                 
                 break;
             case DamageInfo.DamageType.EnemyFlash:
                 Vector3 vp1 = m_core.transform.position;
-                m_waringground = ResoucesLoading.Instance.Instantiate(ResoucesLoading.GRENADE_WARNING_RED, vp1).transform;
+                m_waringground = ResoucesLoading.Instance.Instantiate(ResoucesLoading.GRENADE_WARNING_RED, vp1, Quaternion.identity).transform;
                 m_explodeTime = 0f;
 
                 break;

@@ -56,7 +56,7 @@ public class LevelBoosAk:MonoBehaviour{
         // Level 1 machine-gun boss only: under 10% health it turns invincible once and starts the
         // special guide action; m_inspecial and the cleared static flag stop a repeat.
         if (m_model.Enemy_CurrentHp > 0 && m_model.Enemy_CurrentHp < 0.1f* m_model.enemy_HP && !m_inspecial && GlobalLevelData.Instance.levelNum == 1
-            && GuideSystem.m_level1BossIsShow &&m_model.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.machinegun) 
+            && GuideSystem.m_level1BossIsShow &&m_model.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.MACHI) 
         {
             GuideSystem.m_level1BossIsShow = false;
             m_inspecial = true;

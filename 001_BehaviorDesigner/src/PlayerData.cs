@@ -4,6 +4,14 @@ using CodeStage.AntiCheat.ObscuredTypes;
 
 public class PlayerData : MonoBehaviour
 {
+    // Weapon kinds of the "only this weapon" missions; the numbers are the weapons' wpn_type.
+    public enum PlayerWeaponType
+    {
+        Pistol = 1,
+        Automatic = 2,
+        MachineGun = 3,
+    }
+
     private HeroData m_heroData;     
     public GameDefine.P_RoleData P_playerdata;
     public GameDefine.P_WeaponData[] P_weapondata;

@@ -136,7 +136,7 @@ public class ResoucesLoading : MonoBehaviour
     /// </summary>
     List<EnemyModel> m_modelCache = new List<EnemyModel>();
 
-    public int EffectCount = 4;
+    public int EffectCount = 2;
     #endregion field
 
 

@@ -84,7 +84,7 @@ public class SaveManager
     {
         SetObscured("PlayerData", string.Join(",", new string[] {
             _data.m_UniqueID.ToString(), _data.m_roleID.ToString(), _data.m_level.ToString(), _data.m_curExp.ToString(),
-            _data.m_equipID.ToString(), _data.m_TouchSen.ToString(), _data.m_IsEffectclose ? "1" : "0", _data.m_IsMusicClose ? "1" : "0" }));
+            string.Join("|", Array.ConvertAll(_data.m_equipID, e => e.ToString())), _data.m_TouchSen.ToString(), _data.m_IsEffectclose ? "1" : "0", _data.m_IsMusicClose ? "1" : "0" }));
     }
 
     // Null until the player data has been saved once.
@@ -101,7 +101,7 @@ public class SaveManager
         data.m_roleID = int.Parse(v[1]);
         data.m_level = int.Parse(v[2]);
         data.m_curExp = int.Parse(v[3]);
-        data.m_equipID = int.Parse(v[4]);
+        data.m_equipID = Array.ConvertAll(v[4].Split('|'), e => (ObscuredInt)int.Parse(e));
         data.m_TouchSen = int.Parse(v[5]);
         data.m_IsEffectclose = v[6] == "1";
         data.m_IsMusicClose = v[7] == "1";

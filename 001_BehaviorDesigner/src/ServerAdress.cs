@@ -24,7 +24,7 @@ public class ServerAdress
 					m_alladdress = stradd;
 				}
             }
-            return m_alladdress;
+            return Local(m_alladdress);
         }
         // The assigned value is ignored; any assignment swaps to the other release address and
         // sets m_change, so the getter keeps the choice.
@@ -43,6 +43,14 @@ public class ServerAdress
                 }
             }
         }
+    }
+
+    // The one setting that points the game at a server on this machine: GAME_SERVER_URL, a base URL
+    // ending in '/', stands in for a fixed address, so the ":port/path" that follows becomes a path.
+    public static string Local(string address)
+    {
+        string local = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+        return local == null ? address : local;
     }
 
     public static string PVPAddress

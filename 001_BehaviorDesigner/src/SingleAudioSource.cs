@@ -43,10 +43,12 @@ public class SingleAudioSource : MonoBehaviour
     private void RegisterAllEvent()
     {
         vp_GlobalEvent<bool>.Register(EventName.MUSICSTOP, new vp_GlobalCallback<bool>(StopMusic));
+        vp_GlobalEvent<bool>.Register(EventName.MUSIC, new vp_GlobalCallback<bool>(SwitchMusic));
     }
     private void UnRegisterAllEvent()
     {
         vp_GlobalEvent<bool>.Unregister(EventName.MUSICSTOP, new vp_GlobalCallback<bool>(StopMusic));
+        vp_GlobalEvent<bool>.Unregister(EventName.MUSIC, new vp_GlobalCallback<bool>(SwitchMusic));
     }
 
     private void SwitchMusic(bool _value)

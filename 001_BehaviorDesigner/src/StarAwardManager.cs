@@ -84,6 +84,7 @@ public class StarAwardManager : MonoBehaviour {
         int flag = SaveManager.Instance.GetChapterDimandFlag(ChaPter);
 
         m_boxEffect.gameObject.SetActive(true);
+        m_awardImg.gameObject.SetActive(true);
 
         if (flag == 0)//  未取钻石且未领取宝箱
         {

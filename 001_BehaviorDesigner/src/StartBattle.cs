@@ -18,6 +18,7 @@ public class StartBattle : MonoBehaviour
 
     void OnEnable()
     {
+        ShowNeedEnergy();
     }
 
     private void ShowNeedEnergy()
@@ -41,6 +42,10 @@ public class StartBattle : MonoBehaviour
 
     public void StartLoading()
     {
+        if (!PayEnergy((int)GlobalLevelData.Instance.levelNum))
+        {
+            return;
+        }
         int[] statusArr = SaveManager.Instance.loadLevelStatus();
         // levelNum is 1-based against the status array. A status of 2 marks the level as already
         // finished.
@@ -84,8 +89,25 @@ public class StartBattle : MonoBehaviour
         DataReportManager.instance.DotPointRecord((int)DataReport.ChooseHero_Battle);
     }
 
+    // The level's energy (-1 none) is paid before the battle loads; without enough the player is
+    // told so and stays.
+    private bool PayEnergy(int _level)
+    {
+        int needEnergy = level.Instance().getIntById(GlobalLevelData.GetAdventrureLevelId(_level), "energy");
+        if (needEnergy > 0 && !EnergyMgr.Instance.CostEnergy(needEnergy))
+        {
+            PopUiManager.GetInstance().ShowPresentPopUI(PopUiManager.EN_PopType.e_CustomDialog, ChooseTextHandle.getFontContent(907), false);
+            return false;
+        }
+        return true;
+    }
+
     public void NextLevelBattle()
     {
+        if (!PayEnergy((int)GlobalLevelData.Instance.nextLevelNum))
+        {
+            return;
+        }
         DataReportManager.instance.DotPointRecord((int)DataReport.Result_NextLevel);
         int[] statusArr = SaveManager.Instance.loadLevelStatus();
         // The finish check reads the level just played, before levelNum is replaced.

@@ -55,7 +55,7 @@ public class TenAwardUI : MonoBehaviour
         curRewards = new GameDefine.ObjectInfo[curDataList.Count];
         for (int i = 0; i < curDataList.Count; ++i)
         {
-            GameDefine.ObjectInfo[] goldInfo = RewardManager.GetReward(curDataList[i].RewardID);
+            GameDefine.ObjectInfo[] goldInfo = RankManager.Instance.GetReward(curDataList[i].RewardID);
             // Only the first object of each reward id is shown and granted; any further objects in
             // that reward are ignored.
             curRewards[i] = goldInfo[0];

@@ -18,7 +18,7 @@ public class Version_English
                 if(_instance == null)
                 {
                     // The name passed here is what identifies the table file.
-                    _instance = ConfigManager.GetCsvData("Version_English ");
+                    _instance = ConfigManager.GetCsvData("Version_English");
                 }
             }
         }

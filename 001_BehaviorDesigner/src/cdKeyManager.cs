@@ -19,8 +19,8 @@ public class cdKeyManager : MonoBehaviour {
 	private GameObject loading;
 	private JSONNode rewardData;
 
-	string m_awardUrl = "http://203.0.113.10:8080/cdkey_2/get_cdkey_award.php";
-	string m_reportUrl = "http://203.0.113.10:8080/cdkey_2/report_cdkey_award.php";
+	string m_awardUrl = ServerAdress.Local("http://203.0.113.10") + ":8080/cdkey_2/get_cdkey_award.php";
+	string m_reportUrl = ServerAdress.Local("http://203.0.113.10") + ":8080/cdkey_2/report_cdkey_award.php";
 
 	private string m_cdKey = string.Empty;
 

@@ -1,0 +1,34 @@
+/// <summary>
+/// End of a battle lost while the player lives, because a target escaped: the reason is shown,
+/// then the battle fails.
+/// </summary>
+public class EndModeF2
+{
+    private const float FAIL_DELAY = 2f;
+
+    private static EndModeF2 m_instance;
+
+    public static EndModeF2 Instance
+    {
+        get
+        {
+            if (m_instance == null)
+            {
+                m_instance = new EndModeF2();
+            }
+            return m_instance;
+        }
+    }
+
+    // _model is the enemy that got away, _reason the text shown for it.
+    public void SetModel(EnemyModel _model, string _reason)
+    {
+        BattleUIManager.Instance.ShowTips(string.Empty, _reason);
+        TimerUtil.In(FAIL_DELAY, Fail);
+    }
+
+    private void Fail()
+    {
+        vp_GlobalEvent.Send(EventName.GAMEFAIL_NODEAD);
+    }
+}

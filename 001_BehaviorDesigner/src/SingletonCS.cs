@@ -1,0 +1,19 @@
+/// <summary>
+/// Base of the plain singletons: the one instance is made on first use.
+/// </summary>
+public class SingletonCS<T> where T : class, new()
+{
+    private static T m_instance;
+
+    public static T Instance
+    {
+        get
+        {
+            if (m_instance == null)
+            {
+                m_instance = new T();
+            }
+            return m_instance;
+        }
+    }
+}

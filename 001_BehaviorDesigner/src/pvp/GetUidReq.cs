@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace pvp
+{
+    // Asks the server for a new uid.
+    [ProtoContract]
+    public class GetUidReq
+    {
+    }
+}
