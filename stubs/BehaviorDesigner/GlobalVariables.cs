@@ -11,6 +11,11 @@ namespace BehaviorDesigner.Runtime
 
         private readonly Dictionary<string, SharedVariable> m_variables = new Dictionary<string, SharedVariable>();
 
+        static GlobalVariables()
+        {
+            UnityEngine.Engine.Resetting += () => s_instance = null;
+        }
+
         private GlobalVariables()
         {
             SetVariable("m_allNextTarget", new SharedVec3List());

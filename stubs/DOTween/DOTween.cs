@@ -13,6 +13,7 @@ namespace DG.Tweening
         static DOTween()
         {
             Engine.OnFrame += Update;
+            Engine.Resetting += s_active.Clear;
         }
 
         public static Sequence Sequence()

@@ -22,6 +22,9 @@ namespace UnityEngine
         // Raised once a frame after the scripts' Update and coroutines (tweens use it).
         internal static event Action OnFrame;
 
+        // Raised by Reset once the objects are gone: stand-ins drop what they hold.
+        internal static event Action Resetting;
+
         private static readonly List<GameObject> s_roots = new List<GameObject>();
         private static readonly HashSet<GameObject> s_sceneRoots = new HashSet<GameObject>();
         private static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
@@ -70,6 +73,10 @@ namespace UnityEngine
             Action ignored;
             while (s_posted.TryDequeue(out ignored))
             {
+            }
+            if (Resetting != null)
+            {
+                Resetting();
             }
             Errors.Clear();
             s_pendingScene = null;

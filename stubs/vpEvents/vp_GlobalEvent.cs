@@ -16,6 +16,11 @@ internal sealed class vp_EventTable
 {
     private readonly Dictionary<string, List<Delegate>> m_callbacks = new Dictionary<string, List<Delegate>>();
 
+    internal vp_EventTable()
+    {
+        UnityEngine.Engine.Resetting += m_callbacks.Clear;
+    }
+
     internal void Register(string name, Delegate callback)
     {
         if (string.IsNullOrEmpty(name))

@@ -15,6 +15,11 @@ internal sealed class vp_TargetTable
 {
     private readonly Dictionary<object, vp_EventTable> m_targets = new Dictionary<object, vp_EventTable>(ReferenceEqualityComparer.Instance);
 
+    internal vp_TargetTable()
+    {
+        UnityEngine.Engine.Resetting += m_targets.Clear;
+    }
+
     internal void Register(object target, string name, Delegate callback)
     {
         if (target == null)
