@@ -19,6 +19,7 @@ public static class Play
         Directory.CreateDirectory(dir);
         Engine.Reset(dir);
         ResetGameStatics();
+        GameServer.Server.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServer.Server.Start());
         Engine.SceneLoaded = scene => SceneTable.Build(scene);
         return dir;

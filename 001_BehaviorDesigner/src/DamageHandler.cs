@@ -41,7 +41,8 @@ public class DamageHandler : BaseDamage
         int shield = m_player.hero_CurShield;
         int absorbed = Mathf.Min(shield, hurt);
         m_player.hero_CurShield = shield - absorbed;
-        m_player.ChangeHp(absorbed - hurt);
+        // HP stops at zero.
+        m_player.ChangeHp(Mathf.Max(absorbed - hurt, -m_player.Hero_CurHP));
         if (m_player.Hero_CurHP <= 0)
         {
             Die(damage);
