@@ -66,10 +66,11 @@ public static class Program
             return;
         }
         PointerEventData data = new PointerEventData(EventSystem.current);
-        Button button = go.GetComponent<Button>();
-        if (button != null)
+        // GetComponents: a placeholder would answer GetComponent with a blank button.
+        Button[] buttons = go.GetComponents<Button>();
+        if (buttons.Length > 0)
         {
-            button.OnPointerClick(data);
+            buttons[0].OnPointerClick(data);
             return;
         }
         foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>())

@@ -11,6 +11,10 @@ public static class SceneTable
     {
         { "TitleScene", new[] { "GameStart", "TitleMain", "EnterGame" } },
         { "loading", new[] { "Loading", "ShowProgressText", "ResoucesLoading" } },
+        // No first-commit code loads the versus loading scene; it is named after its script.
+        { "loading_pvp", new[] { "Loading_PVP", "ResoucesLoading" } },
+        { "MenuScene", new[] { "MainSceneControl", "Background3DUI", "MainPlayerPanel", "FightCapitalManager" } },
+        { "PlayScene_", new[] { "PlayerData", "PlayerRootController", "CameraRootController", "EnemyBornManager", "PlayerUACMgr", "AddBulletButtonPress", "ChangeWeapon", "BattleUIManager" } },
     };
 
     private static readonly Assembly s_game = Assembly.Load("Game");

@@ -64,6 +64,8 @@ public class BattleUIManager : MonoBehaviour
         // The last instance whose Awake ran becomes the static Instance. It is never cleared on
         // destroy.
         m_instance = this;
+        // The battle's boards (DroneBoard, SuccessBuyBorad) pause only in this scene.
+        GlobalLevelData.Instance.m_curScene = "PlayScene_";
         // The manager's own transform is the parent for every panel that InitUI creates.
         m_joyRoot = transform;
         m_AddBulletButton = GetComponentInChildren<AddBulletButtonPress>();
@@ -132,6 +134,9 @@ public class BattleUIManager : MonoBehaviour
         {
             vp_GlobalEvent<int>.Register(EventName.CREATE_CATDOG_SCORE, CreatCatDogScoreText);
         }
+        // The HP bar follows the player's HP and its maximum, which PlayerData sends.
+        vp_GlobalEvent<float>.Register(EventName.UPDATEPROGRESS, ShowHp);
+        vp_GlobalEvent<float>.Register(EventName.SET_MAX_HP, ShowHp);
         ShowDebugUI();
 
         // This runs after ShowDebugUI. The DroneSkillText child must already exist under this
@@ -142,6 +147,7 @@ public class BattleUIManager : MonoBehaviour
 
     void Start()
     {
+        ShowHp(0);
         if (GlobalLevelData.Instance.CurModeType == EN_MODETYPE.E_Infinite)
         {
             int score = 0;
@@ -153,6 +159,8 @@ public class BattleUIManager : MonoBehaviour
 
     void OnDestroy()
     {
+        vp_GlobalEvent<float>.Unregister(EventName.UPDATEPROGRESS, ShowHp);
+        vp_GlobalEvent<float>.Unregister(EventName.SET_MAX_HP, ShowHp);
         if (GlobalLevelData.Instance.CurModeType == EN_MODETYPE.E_Infinite)
         {
             vp_GlobalEvent<EnemyModel, int, int>.Unregister(EventName.SCORE_SHOW, ShowScore);
@@ -729,6 +737,15 @@ public class BattleUIManager : MonoBehaviour
         debug.transform.FindChild(sideName + "/defend/Defend").GetComponent<Text>().text = userInfo.defend.ToString();
         debug.transform.FindChild(sideName + "/power/Power").GetComponent<Text>().text = userInfo.power.ToString();
         debug.transform.FindChild(sideName + "/rank/Rank").GetComponent<Text>().text = userInfo.rank.ToString();
+    }
+
+    // The HP bar: the player's HP over its maximum.
+    private void ShowHp(float _value)
+    {
+        PlayerData player = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
+        Transform hp = m_joyRoot.Find("HP");
+        hp.Find("HPText").GetComponent<Text>().text = (int)player.Hero_CurHP + "/" + (int)player.HeroData1.hero_total_HP;
+        hp.Find("HPBar").GetComponent<Image>().fillAmount = (float)(int)player.Hero_CurHP / player.HeroData1.hero_total_HP;
     }
 
     public void ShowTips(string _pic, string _text)

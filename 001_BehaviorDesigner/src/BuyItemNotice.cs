@@ -57,14 +57,14 @@ public class BuyItemNotice : MonoBehaviour
         {
             case GameDefine.itemIDs.E_Grenades:
                 m_index = 2;
-                AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.BoomReward);
+                AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.grenade);
                 break;
             case GameDefine.itemIDs.E_RPG:
-                AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.RpgReward);
+                AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.rpg);
                 m_index = 1;
                 break;
             case GameDefine.itemIDs.E_Cure:
-                AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.CureReward);
+                AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.hp);
                 m_index = 3;
                 break;
         }

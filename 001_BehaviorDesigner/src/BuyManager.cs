@@ -190,10 +190,13 @@ public class BuyManager
         }
     }
 
-    // The SDK's success callback: the paid goods, then a purchase that waited for these diamonds.
+    // The SDK's success callback: the paid goods, counted as money spent, then a purchase that
+    // waited for these diamonds.
     public void AddObject(string buyId)
     {
-        AddObject(GetKindIdByBuyId(buyId), DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
+        KindsInfo paid = GetKindsById(GetKindIdByBuyId(buyId));
+        AddItem(paid, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
+        SaveManager.Instance.AddCostMoney(paid.goodPrice, false);
         if (m_hasReturnBuy && MoneyCheck(m_returnGoods.goodUnit, m_returnGoods.goodPrice))
         {
             CostMoney(m_returnGoods.goodUnit, m_returnGoods.goodPrice);

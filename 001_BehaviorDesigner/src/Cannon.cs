@@ -134,9 +134,7 @@ public class Cannon : MonoBehaviour
 			case GameDefine.CannonState.S_UnLock:
 				break;
 			case GameDefine.CannonState.S_Scan:
-				// Entering the scan state clears the sweep flag before searching, so this call
-				// only searches and does not turn the turret.
-				m_IsScanTurret=false;
+				// Sweeps one step unless a lock stopped the sweep (SetIsScan starts it again).
 				m_scanTarget = UpdateTurret();
 				break;
 			case GameDefine.CannonState.S_Idle:

@@ -212,6 +212,19 @@ public class EnemyBornManager : MonoBehaviour
         enemy.Wave = m_wave;
         enemy.spawn_pos = m_data.get(_row, "spawn_pos");
         enemy.attack_pos = m_data.get(_row, "attack_pos").Split('|');
+        // An enemy whose spawn row (by its id; only adventure rows have one) has a levelGuide row
+        // with blood1 gets the health guide; a pooled one without such a row has it turned off.
+        string guide = m_data.get(_row, "id") ?? "-1";
+        LevelBoosAk healthGuide = enemy.GetComponent<LevelBoosAk>();
+        if (healthGuide == null && levelGuide.Instance().getIntById(guide, levelGuide._blood1) > 0)
+        {
+            healthGuide = enemy.gameObject.AddComponent<LevelBoosAk>();
+        }
+        if (healthGuide != null)
+        {
+            healthGuide.setEnemyID(enemy.ID);
+            healthGuide.setBlood(Mathf.Max(0, levelGuide.Instance().getIntById(guide, levelGuide._blood1)), levelGuide.Instance().getIntById(guide, levelGuide._blood1_guide));
+        }
         Transform point = GameObject.Find("spawn_" + enemy.spawn_pos).transform;
         enemy.transform.position = point.position;
         enemy.transform.rotation = point.rotation;

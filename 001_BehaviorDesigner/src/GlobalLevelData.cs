@@ -131,7 +131,8 @@ public class GlobalLevelData
         return level.Instance();
     }
 
-    // Wave rows of the mode: level, wave, enemy_ID, spawn points.
+    // Wave rows of the mode: level, wave, enemy_ID, spawn points; in adventure only the rows of
+    // the level being played (level_all holds every level's).
     public CSVReader GetLevelDataData()
     {
         switch (m_modeType)
@@ -151,7 +152,10 @@ public class GlobalLevelData
             case EN_MODETYPE.E_PvpAsyn:
                 return fort_enemy.Instance();
         }
-        return level_all.Instance();
+        string id = GetAdventrureLevelId(levelNum);
+        CSVReader rows = new CSVReader();
+        rows.DataList.AddRange(level_all.Instance().DataList.FindAll(r => r.ContainsKey("level_ID") && r["level_ID"] == id));
+        return rows;
     }
 
     // The enemy set the battle needs (ResoucesLoading: 1 normal, 2 zombie, 3 town): adventure

@@ -152,7 +152,7 @@ public class GoldGiftBoard : MonoBehaviour
     void OnEnable()
     {
         Debug.Log("+++ GoldGiftBoard.OnEnable");
-        AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.Icon_gold);
+        AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.gold);
     }
 
 

@@ -83,7 +83,7 @@ public class GoldenStatic : MonoBehaviour
 			ShowGoldenBuyBoard ();
 
 			//AD回调
-			AdVedioCallBack.Instance.ShowDelayIcon (AdVedioCallBack.IconType.GETGLODEN);
+			AdVedioCallBack.Instance.ShowDelayIcon (AdVedioCallBack.IconType.battleChance);
 			AdVedioCallBack.Instance.SetCallback (() => {
 				SaveManager.Instance.SaveGoldenTimes (curType, 1);
 			});

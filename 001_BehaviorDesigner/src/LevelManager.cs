@@ -37,6 +37,13 @@ public class LevelManager : MonoBehaviour
         vp_GlobalEvent.Unregister(EventName.REFRESH_LEVELUI, OnPanelMoved);
     }
 
+    // The menu's own listeners (the chapter box) wake after this root on the first open: once all
+    // are up they get the page again.
+    void Start()
+    {
+        Refresh();
+    }
+
     void OnEnable()
     {
         m_battlePanel.SetActive(false);

@@ -560,7 +560,7 @@ public class MainUiControl : MonoBehaviour
         {
             AdVedioCallBack.Instance.ShowDelayFullScreen("10");
             Invoke("HideFakeLoading", 0.6f);
-            AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.BBVideo);
+            AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.getGun);
         }
         m_btnValentine.gameObject.SetActive(false);
         LoadValuentineConfig();

@@ -33,6 +33,7 @@ public class PlaySkills : MonoBehaviour
         vp_GlobalEvent.Register(EventName.UPDATESKILL, new vp_GlobalCallback(UpdateUI));
         vp_GlobalEvent.Register("SkillAct", new vp_GlobalCallback(SkillRelease));
         m_SkillButton = transform.GetComponent<Button>();
+        m_SkillButton.onClick.AddListener(PlaySkillClick);
         // One slot per bomb dropped by FireDelay.
         m_AvatarBomb = new GameObject[6];
         m_TextNum = transform.FindChild("BombNumText").GetComponent<Text>();
@@ -101,7 +102,7 @@ public class PlaySkills : MonoBehaviour
             DataReportManager.instance.POP_PLACE = DataReportManager.EN_ITEMSOURCE.ITEM_FIGHT;
             PresentModel.m_isDeficiency = true;
             PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_BuyAvatarBombBoard, true);
-            AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.ShowAvatarBomb);
+            AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.bigRpg);
 
             // After the rewarded video the grant is 2 bombs; the label refreshes from the cached
             // count, which is not re-read here.

@@ -313,6 +313,8 @@ public class PlayerData : MonoBehaviour
     {
         vp_GlobalEvent<Vector3>.Register("CurAngle", new vp_GlobalCallback<Vector3>(SetCurAngles));
         vp_GlobalEvent<bool>.Register("IsFirst", new vp_GlobalCallback<bool>(SetIsFirst));
+        vp_GlobalEvent.Register(EventName.RELEASSKILL, SkillAct);
+        vp_GlobalEvent<GameDefine.MessageType, object>.Register("GlobalMessageType", EventMessageHandle);
     }
     protected void UnRegisterAllEvent()
     {
@@ -321,6 +323,24 @@ public class PlayerData : MonoBehaviour
         // callbacks by target and method.
         vp_GlobalEvent<Vector3>.Unregister("CurAngle", new vp_GlobalCallback<Vector3>(SetCurAngles));
         vp_GlobalEvent<bool>.Unregister("IsFirst", new vp_GlobalCallback<bool>(SetIsFirst));
+        vp_GlobalEvent.Unregister(EventName.RELEASSKILL, SkillAct);
+        vp_GlobalEvent<GameDefine.MessageType, object>.Unregister("GlobalMessageType", EventMessageHandle);
+    }
+
+    // The player acts out a skill asked for by its button: the bomb strike (RELEASSKILL, taken up
+    // by PlaySkills as "SkillAct") and the weapon's skill (MSG_SKILLRELEASECLICK, taken up by
+    // SkillRelease as MSG_SKILLRELEASE).
+    private void SkillAct()
+    {
+        vp_GlobalEvent.Send("SkillAct");
+    }
+
+    private void EventMessageHandle(GameDefine.MessageType _msgType, object _arg)
+    {
+        if (_msgType == GameDefine.MessageType.MSG_SKILLRELEASECLICK)
+        {
+            vp_GlobalEvent<GameDefine.MessageType, object>.Send("GlobalMessageType", GameDefine.MessageType.MSG_SKILLRELEASE, _arg);
+        }
     }
 
     public void SetCurAngles(Vector3 _value)

@@ -86,7 +86,6 @@ public class SdkManager
             BuyManager.GetInstance().AddObject(id);
             vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Send(EventName.SDKPAYHANDLE, BuyManager.GetInstance().CurBuyKindType, EN_PAYSTATE.e_success);
             DataReportManager.instance.DataEyeForBuy(BuyManager.GetInstance().GetKindIdByBuyId(id));
-            SaveManager.Instance.AddCostMoney(float.Parse(goodPrice), false);
             MoneyActivityChange.m_rmb += (int)float.Parse(goodPrice);
             vp_GlobalEvent.Send(EventName.CHANGE_MONEY_ACTIVITY_TIPS);
             MoneyActivitySave.SaveActivityRmb();

@@ -60,14 +60,17 @@ public class SkillManager
         }
     }
 
-    // The living enemies are the skill's targets; the effect object reads them when it gets the
-    // skill.
+    // The living enemies are the skill's targets, each by the hit box of its body (which
+    // ColliderCache leads back to the enemy); the effect object reads them when it gets the skill.
     public void PlaySkill(SkillInfo info)
     {
         info.m_TargetTraList.Clear();
         foreach (EnemyModel enemy in Object.FindObjectsOfType<EnemyModel>())
         {
-            info.m_TargetTraList.Add(enemy.transform);
+            if (enemy.Enemy_CurrentHp > 0 && enemy.BodyPoint.Length > 0)
+            {
+                info.m_TargetTraList.Add(enemy.BodyPoint[0].transform);
+            }
         }
         GameObject res = Resources.Load("effect/" + info.mres_prefab_name) as GameObject;
         if (res == null)

@@ -115,7 +115,7 @@ public class SucessBoardManager2 : MonoBehaviour
 
         Debug.Log("+++ SucessBoardManager.showMoney : " + m_coinValue.text + " | " + m_diamondValue.text);
 
-        AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.TYPE_SUCCESSBOARD_2);
+        AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.quintuple);
         // The ad reward reads back the displayed texts, so it grants four times the shown amounts,
         // e.g. 250 coins shown gives 1000 coins. The texts must hold plain integers or int.Parse
         // throws.

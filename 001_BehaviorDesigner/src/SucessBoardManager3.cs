@@ -59,7 +59,7 @@ public class SucessBoardManager3 : MonoBehaviour
         m_diamondValue.text = diamondInt.ToString();
         Debug.Log("+++ SucessBoardManager.showMoney : " + m_coinValue.text + " | " + m_diamondValue.text);
 
-        AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.TYPE_SUCCESSBOARD_2);
+        AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.quintuple);
         // The ad reward reads the displayed texts and grants four times each, e.g. 2 diamonds
         // shown gives 8.
         AdVedioCallBack.Instance.SetCallback(delegate()

@@ -63,7 +63,7 @@ public class SucessBoardManager4 : MonoBehaviour
         m_diamondValue.text = diamondInt.ToString();
         Debug.Log("+++ SucessBoardManager.showMoney : " + m_coinValue.text + " | " + m_diamondValue.text);
 
-        AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.TYPE_SUCCESSBOARD_2);
+        AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.quintuple);
         // The ad reward reads the displayed texts and grants four times each, so those texts must
         // stay plain integers.
         AdVedioCallBack.Instance.SetCallback(delegate()

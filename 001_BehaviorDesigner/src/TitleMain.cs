@@ -218,6 +218,7 @@ public class TitleMain : MonoBehaviour
     void initGameData()
     {
         DataReportManager.instance.DataReportInit();
+        BugReportManager.instance.BuglyInit();
         WeaponDataManager.instance.weaponDataInitLocal();
         ItemManager.instance.initItems();
 

@@ -217,15 +217,6 @@ public class AdVedioCallBack : MonoBehaviour
         rpg,//火箭筒*1
         hp,//200绷带
         grenade,//手雷*3
-        // The names the game's boards use for these icons.
-        BBVideo = getGun,
-        GETGLODEN = battleChance,
-        TYPE_SUCCESSBOARD_2 = quintuple,
-        Icon_gold = gold,
-        ShowAvatarBomb = bigRpg,
-        RpgReward = rpg,
-        CureReward = hp,
-        BoomReward = grenade,
     }
 
 

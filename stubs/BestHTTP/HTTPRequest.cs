@@ -27,6 +27,15 @@ namespace BestHTTP
         private readonly List<KeyValuePair<string, string>> m_fields = new List<KeyValuePair<string, string>>();
         private readonly List<KeyValuePair<string, string>> m_headers = new List<KeyValuePair<string, string>>();
 
+        // Engine resets so far: an answer to a request sent before a reset belongs to a game that
+        // is gone and is dropped.
+        private static int s_resets;
+
+        static HTTPRequest()
+        {
+            Engine.Resetting += () => s_resets++;
+        }
+
         public HTTPRequest(Uri uri) : this(uri, HTTPMethods.Get, null)
         {
         }
@@ -75,6 +84,7 @@ namespace BestHTTP
         public HTTPRequest Send()
         {
             HttpRequestMessage message = BuildMessage();
+            int resets = s_resets;
             TimeSpan connect = ConnectTimeout > TimeSpan.Zero ? ConnectTimeout : TimeSpan.FromSeconds(20);
             TimeSpan total = connect + (Timeout > TimeSpan.Zero ? Timeout : TimeSpan.FromSeconds(60));
             System.Threading.Tasks.Task.Run(async () =>
@@ -102,7 +112,7 @@ namespace BestHTTP
                 }
                 Engine.Post(() =>
                 {
-                    if (Callback != null)
+                    if (Callback != null && resets == s_resets)
                     {
                         Callback(this, response);
                     }

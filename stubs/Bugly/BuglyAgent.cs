@@ -1,6 +1,6 @@
 // Stand-in for the Bugly crash-report agent (BuglyAgent, LogSeverity): nothing is sent anywhere;
 // what the game gives the agent is written to the log, and once the exception handler is enabled
-// an exception nobody caught is written there too.
+// an exception nobody caught (or that a script threw and the engine logged) is written there too.
 using System;
 using UnityEngine;
 
@@ -12,6 +12,7 @@ public enum LogSeverity
 public static class BuglyAgent
 {
     private static bool s_handlerEnabled;
+    private static bool s_hooked;
 
     public static void ConfigDebugMode(bool enable)
     {
@@ -35,7 +36,19 @@ public static class BuglyAgent
             return;
         }
         s_handlerEnabled = true;
-        AppDomain.CurrentDomain.UnhandledException += (sender, e) => Debug.LogError("[Bugly] uncaught exception: " + e.ExceptionObject);
+        if (!s_hooked)
+        {
+            s_hooked = true;
+            AppDomain.CurrentDomain.UnhandledException += (sender, e) => Debug.LogError("[Bugly] uncaught exception: " + e.ExceptionObject);
+            Engine.ScriptException += e =>
+            {
+                if (s_handlerEnabled)
+                {
+                    Debug.LogError("[Bugly] uncaught exception: " + e);
+                }
+            };
+            Engine.Resetting += () => s_handlerEnabled = false;
+        }
         Debug.Log("[Bugly] exception handler enabled");
     }
 

@@ -26,6 +26,9 @@ namespace PathologicalGames
                     return pool;
                 }
                 GameObject go = new GameObject(key + "Pool");
+                // The game's pool outlives the scenes (set in its inspector): what the first
+                // loading pooled, and the pooled enemies, serve every later battle.
+                Object.DontDestroyOnLoad(go);
                 pool = go.AddComponent<SpawnPool>();
                 pool.poolName = key;
                 m_pools[key] = pool;

@@ -17,7 +17,8 @@ namespace UnityEngine
 
         public int cullingMask { get; set; } = -1;
 
-        // The first enabled live camera tagged MainCamera, else the first enabled live camera.
+        // The first enabled live camera tagged MainCamera; with none, the scene's "Main Camera"
+        // (the name and tag of a scene's camera object), else the first enabled live camera.
         public static Camera main
         {
             get
@@ -37,6 +38,13 @@ namespace UnityEngine
                     {
                         first = c;
                     }
+                }
+                GameObject scene = GameObject.Find("Main Camera");
+                Camera main = scene != null ? scene.GetComponent<Camera>() : null;
+                if (main != null && main.enabled)
+                {
+                    scene.tag = "MainCamera";
+                    return main;
                 }
                 return first;
             }

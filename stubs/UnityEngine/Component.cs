@@ -12,6 +12,8 @@ namespace UnityEngine
         internal bool m_awoken;
         internal bool m_enabledCalled;
         internal bool m_started;
+        // Put there by the scene (the host's build, or a placeholder's answer to a lookup).
+        internal bool m_fromScene;
 
         public GameObject gameObject
         {
@@ -214,7 +216,12 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            IEnumerator routine = (IEnumerator)m.Invoke(this, value == null ? null : new[] { value });
+            IEnumerator routine = m.Invoke(this, value == null ? null : new[] { value }) as IEnumerator;
+            // A method that is not a coroutine just runs once, as in the engine.
+            if (routine == null)
+            {
+                return null;
+            }
             Coroutine co = StartCoroutine(routine);
             if (co != null)
             {

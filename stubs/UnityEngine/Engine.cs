@@ -25,6 +25,10 @@ namespace UnityEngine
         // Raised by Reset once the objects are gone: stand-ins drop what they hold.
         internal static event Action Resetting;
 
+        // Raised for each exception a script threw, after the engine logged it (crash reporters
+        // hook the engine's log for these).
+        internal static event Action<Exception> ScriptException;
+
         private static readonly List<GameObject> s_roots = new List<GameObject>();
         private static readonly HashSet<GameObject> s_sceneRoots = new HashSet<GameObject>();
         private static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
@@ -38,6 +42,8 @@ namespace UnityEngine
         private static bool s_inFixedUpdate;
 
         public static bool QuitRequested { get; internal set; }
+
+        internal static bool BuildingScene { get; private set; }
 
         internal static bool InFixedUpdate
         {
@@ -189,6 +195,10 @@ namespace UnityEngine
             }
             Errors.Add(e);
             Debug.LogException(e);
+            if (ScriptException != null)
+            {
+                ScriptException(e);
+            }
         }
 
         private static List<Behaviour> ActiveBehaviours()
@@ -531,7 +541,9 @@ namespace UnityEngine
             }
             if (SceneLoaded != null)
             {
+                BuildingScene = true;
                 Guard(() => SceneLoaded(name));
+                BuildingScene = false;
             }
         }
 

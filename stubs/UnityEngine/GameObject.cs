@@ -126,6 +126,7 @@ namespace UnityEngine
             }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_gameObject = this;
+            c.m_fromScene = Engine.BuildingScene;
             m_components.Add(c);
             foreach (RequireComponent req in type.GetCustomAttributes<RequireComponent>(true))
             {
@@ -157,12 +158,22 @@ namespace UnityEngine
                     return c;
                 }
             }
-            // A placeholder answers with a blank component, as the scene would have held one.
-            if (m_placeholder && !m_destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
+            // A placeholder answers with a blank component, as the scene would have held one. Once
+            // a script of the game's own has been found on it (or the scene put one there), it is
+            // taken to hold all of its scripts, so a check for another script answers null.
+            if (m_placeholder && !m_destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface
+                && (type.Assembly == typeof(GameObject).Assembly || !HoldsSceneScript()))
             {
-                return AddComponent(type);
+                Component blank = AddComponent(type);
+                blank.m_fromScene = true;
+                return blank;
             }
             return null;
+        }
+
+        private bool HoldsSceneScript()
+        {
+            return m_components.Exists(c => c.m_fromScene && !c.m_destroyed && c.GetType().Assembly != typeof(GameObject).Assembly);
         }
 
         public T GetComponent<T>()
@@ -398,6 +409,7 @@ namespace UnityEngine
                 }
                 Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
                 copy.m_gameObject = go;
+                copy.m_fromScene = c.m_fromScene;
                 go.m_components.Add(copy);
                 map[c] = copy;
             }

@@ -58,7 +58,8 @@ namespace UnityEngine
                 {
                     return null;
                 }
-                type = typeof(GameObject);
+                // The same prefab as Load<GameObject> of the path.
+                return Load(path, typeof(GameObject));
             }
             if (type == typeof(GameObject))
             {

@@ -1,0 +1,344 @@
+// Issue 13: pause, in-battle buys, revives, result boards, golden stages and the level counters.
+// The pop-ups and boards are prefabs: each test builds the scripts on the objects the prefab
+// would hold them on, and the battle's end is driven through the events GameModeManager hears.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class BattleFlowTests
+{
+    // The start with the sound hub on the prefab the title instantiates.
+    private static string Start()
+    {
+        string dir = Play.Fresh();
+        GameObject hub = Resources.Load<GameObject>("actor/common/AudioMgr");
+        hub.AddComponent<AudioSource>();
+        hub.AddComponent<AudioMusicManager>();
+        Play.Load("TitleScene");
+        return dir;
+    }
+
+    // From the start into a battle of the mode, its scene built as the start builds it.
+    private static string Battle(EN_MODETYPE mode)
+    {
+        string dir = Start();
+        Engine.Run(0.2f);
+        GlobalLevelData.Instance.levelNum = 1;
+        GlobalLevelData.Instance.SetModeType(mode);
+        Play.Load(GlobalLevelData.Instance.m_nextScene);
+        Engine.Run(0.5f);
+        return dir;
+    }
+
+    private static Transform Prefab(string path, string child)
+    {
+        return Resources.Load<GameObject>(path).transform.Find(child);
+    }
+
+    private static string TextOf(Transform t, string path)
+    {
+        return t.Find(path).GetComponent<Text>().text;
+    }
+
+    private static void Click(Transform t, string path)
+    {
+        t.Find(path).GetComponent<Button>().onClick.Invoke();
+    }
+
+    private static bool IsOpen(string clone)
+    {
+        return Array.Exists(UnityEngine.Object.FindObjectsOfType<GameObject>(), g => g.name == clone);
+    }
+
+    private static PlayerDataManager Player
+    {
+        get { return PlayerDataManager.GetInstance(); }
+    }
+
+    [Fact]
+    public void PauseStopsTimeShowsTheObjectivesAndResumesAndItsSliderStoresTheSensitivity()
+    {
+        string dir = Battle(EN_MODETYPE.E_Adventure);
+        Transform ui = Prefab("common/DroneBoard", "CurUi");
+        ui.gameObject.AddComponent<DroneBoard>();
+        ui.Find("PanelBg/mission").gameObject.AddComponent<PauseMissionManager>();
+        ui.Find("PanelBg/slider").gameObject.AddComponent<PauseSliderManager>();
+        // Level 1: kill all, three headshots, a combo of five.
+        GameStatistics.SetKillAllEnemy();
+        GameStatistics.setMaxCommboCount(2);
+
+        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_DroneBoard);
+        Engine.Frame();
+        Assert.Equal(0f, Time.timeScale);
+        float time = Time.time;
+        Engine.Run(1f);
+        Assert.Equal(time, Time.time);
+        Transform board = UnityEngine.Object.FindObjectOfType<DroneBoard>().transform;
+        Transform mission = board.Find("PanelBg/mission");
+        Assert.Equal("Plain Grassland 1", TextOf(board, "PanelBg/title"));
+        Assert.Equal("消灭所有敌人", TextOf(mission, "award_1/awardText"));
+        Assert.Equal("m_sucessImage", mission.Find("award_1").GetComponent<Image>().sprite.name);
+        Assert.Equal("m_failImage", mission.Find("award_3").GetComponent<Image>().sprite.name);
+
+        // Sensitivity 5 of 100 shows as 0.05; each press moves it by one.
+        Slider slider = board.Find("PanelBg/slider").GetComponent<Slider>();
+        Assert.Equal(0.05f, slider.value, 4);
+        PauseSliderManager sliderManager = slider.GetComponent<PauseSliderManager>();
+        sliderManager.AddButtonPress();
+        sliderManager.AddButtonPress();
+        sliderManager.MinButtonPress();
+        Assert.Equal(6, (int)Player.P_playerinfo.m_TouchSen);
+        Assert.Equal(6f, GameObject.Find("CameraRoot").GetComponent<CameraRootController>().CameraMoveSpeed, 3);
+
+        board.GetComponent<DroneBoard>().RemoveSelf();
+        Assert.Equal(1f, Time.timeScale);
+        Engine.Frame();
+        Assert.Null(UnityEngine.Object.FindObjectOfType<DroneBoard>());
+
+        Play.Restart(dir);
+        Play.Load("TitleScene");
+        Assert.Equal(6, (int)Player.P_playerinfo.m_TouchSen);
+    }
+
+    [Fact]
+    public void ItemsAreBoughtInBattleWithDiamondsAndTooFewOpenTheDiamondOffer()
+    {
+        Battle(EN_MODETYPE.E_Adventure);
+        Prefab("common/ItemBuyBoard", "CurUi").gameObject.AddComponent<BuyItemNotice>();
+        Prefab("common/AvatarBombBuyBoard", "CurUi").gameObject.AddComponent<BuyItemTips>();
+        int grenades = ItemManager.instance.getItemNumById(402);
+        Assert.Equal(100, (int)Player.Diamonds);
+
+        // Grenades: item_shop row 2, three for 20 diamonds; the board pauses while open.
+        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_ItemBuyBoard);
+        Engine.Frame();
+        vp_GlobalEvent<GameDefine.itemIDs>.Send(EventName.ITEM_BUY_BOARD, GameDefine.itemIDs.E_Grenades);
+        Transform notice = UnityEngine.Object.FindObjectOfType<BuyItemNotice>().transform;
+        Assert.Equal("20", TextOf(notice, "PanelBg/shopBoard/content/price/priceText"));
+        Assert.Equal(0f, Time.timeScale);
+        Click(notice, "PanelBg/shopBoard/content/shopSure");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(80, (int)Player.Diamonds);
+        Assert.Equal(grenades + 3, ItemManager.instance.getItemNumById(402));
+
+        // Item 901: two for 30 diamonds.
+        bool bought = false;
+        vp_GlobalEvent.Register(EventName.BUYITEMS, () => bought = true);
+        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_BuyAvatarBombBoard, true);
+        Engine.Frame();
+        Assert.Equal("30", GameObject.Find("priceText").GetComponent<Text>().text);
+        UnityEngine.Object.FindObjectOfType<BuyItemTips>().OnClick();
+        Assert.True(bought);
+        Assert.Equal(50, (int)Player.Diamonds);
+        Assert.Equal(2, ItemManager.instance.getItemNumById(901));
+
+        // Rockets cost 30: with 20 diamonds nothing is bought and the diamond offer opens.
+        Player.DiamondsChange(-30);
+        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_ItemBuyBoard);
+        Engine.Frame();
+        vp_GlobalEvent<GameDefine.itemIDs>.Send(EventName.ITEM_BUY_BOARD, GameDefine.itemIDs.E_RPG);
+        int rockets = ItemManager.instance.getItemNumById(401);
+        Click(UnityEngine.Object.FindObjectOfType<BuyItemNotice>().transform, "PanelBg/shopBoard/content/shopSure");
+        Assert.Equal(20, (int)Player.Diamonds);
+        Assert.Equal(rockets, ItemManager.instance.getItemNumById(401));
+        Assert.True(IsOpen("DiamondGiftBoard(Clone)"));
+        Assert.Null(UnityEngine.Object.FindObjectOfType<BuyItemNotice>());
+    }
+
+    private static PlayerData Die()
+    {
+        PlayerData player = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
+        player.GetComponent<DamageHandler>().Damage(new DamageInfo(null, DamageInfo.DamageType.EnemyExplosion, null, 1e7f));
+        Engine.Frame();
+        return player;
+    }
+
+    [Fact]
+    public void APaidReviveRestoresThePlayerAndDecliningShowsTheDefeat()
+    {
+        Battle(EN_MODETYPE.E_Adventure);
+        Prefab("common/ReBornPresent", "CurUi").gameObject.AddComponent<ReBornManager>();
+        Player.DiamondsChange(150);
+        int medkits = ItemManager.instance.getItemNumById(403);
+
+        PlayerData player = Die();
+        Assert.Equal(0, (int)player.Hero_CurHP);
+        Assert.Equal(0f, Time.timeScale);
+        Transform revive = UnityEngine.Object.FindObjectOfType<ReBornManager>().transform;
+        Click(revive, "PanelBg/ImageBg/ButtonReborn");
+        Assert.Equal((int)player.HeroData1.hero_total_HP, (int)player.Hero_CurHP);
+        Assert.False(Player.m_IsGameOver);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(50, (int)Player.Diamonds);
+        Assert.Equal(medkits + 2, ItemManager.instance.getItemNumById(403));
+        Assert.Equal(1, GameStatistics.PlayerRebornCount);
+
+        // Too few diamonds now: the offer opens and the clock stops until the buy ends.
+        Die();
+        revive = UnityEngine.Object.FindObjectOfType<ReBornManager>().transform;
+        Click(revive, "PanelBg/ImageBg/ButtonReborn");
+        Assert.True(IsOpen("DiamondGiftBoard(Clone)"));
+        Engine.Run(3f);
+        Assert.Equal("0 0 : 0 15秒", TextOf(revive, "PanelBg/ImageBg/rebornClock/clockTime"));
+        vp_GlobalEvent.Send(EventName.NOT_BUY);
+        Click(revive, "PanelBg/ImageBg/ButtonEnd");
+        Engine.Frame();
+        Assert.Null(UnityEngine.Object.FindObjectOfType<ReBornManager>());
+        Assert.True(Player.m_IsGameOver);
+        Assert.Equal(1, SaveManager.loadFailNum());
+        Assert.Equal(0f, Time.timeScale);
+    }
+
+    [Fact]
+    public void TheVersusReviveRunningOutOfTimeShowsTheDefeat()
+    {
+        Battle(EN_MODETYPE.E_PvpAsyn);
+        Prefab("common/UIPVPReborn", "CurUi").gameObject.AddComponent<UIPVPReborn>();
+        Die();
+        Transform revive = UnityEngine.Object.FindObjectOfType<UIPVPReborn>().transform;
+        Engine.Run(5.5f);
+        Assert.Equal("0 0 : 0 4秒", TextOf(revive, "PanelBg/ImageBg/rebornClock/clockTime"));
+        Engine.Run(5f);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<UIPVPReborn>());
+        Assert.Equal(1, SaveManager.loadFailNum());
+        Assert.Equal(0f, Time.timeScale);
+    }
+
+    [Fact]
+    public void TheEndlessBoardShowsTheRunWithTheVipBonusAndRecordsTheWaveAndBestScore()
+    {
+        Battle(EN_MODETYPE.E_Infinite);
+        Transform board = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultSucess/resultSucessImage2");
+        board.gameObject.SetActive(false);
+        board.gameObject.AddComponent<SucessBoardManager2>();
+        board.Find("ok").GetComponent<Button>().interactable = false;
+        int gold = Player.GoldMoney;
+        DropItemDataManger.Instance.AddDropRealItemNumByType(DropItemDataManger.GOLD_ID, 250);
+        DropItemDataManger.Instance.AddDropRealItemNumByType(DropItemDataManger.DIAMOND_ID, 3);
+        DropItemDataManger.Instance.AddDropRealItemNumByType(402, 2);
+        vp_GlobalEvent<int>.Send(EventName.SETSCORE, 1200);
+        GlobalLevelData.Instance.SetScrollLevelCount(4);
+        VipManage.GetInstance().SetIsBuyVip(true);
+
+        vp_GlobalEvent.Send(EventName.ENDLESS_BOARD);
+        Engine.Run(0.1f);
+        Assert.True(board.gameObject.activeSelf);
+        Assert.Equal("1200", TextOf(board, "endCounts/allCount"));
+        Assert.Equal("爆头数：0", TextOf(board, "endCounts/headCount"));
+        Assert.Equal("250", TextOf(board, "passImg/goldImg/coin_value"));
+        Assert.Equal("3", TextOf(board, "passImg/diamondImg/diamond_value"));
+        Assert.Equal("+20%", TextOf(board, "passImg/goldImg/goldPercent/vipValue"));
+        Assert.Equal("+100%", TextOf(board, "passImg/diamondImg/dimondPercent/vipValue"));
+        Transform drop = board.Find("sucess_ScrollP/sucess_ScrollZ").GetChild(0);
+        Assert.Equal("Grenade", TextOf(drop, "name"));
+        Assert.Equal("2", TextOf(drop, "num"));
+        Assert.Equal(gold + 250, (int)Player.GoldMoney);
+        Assert.Equal(1200, SaveManager.Instance.GetMaxScrollLevelScore("maxInfinite"));
+
+        // The wave is recorded and the buttons open after 1.5 s.
+        Assert.False(board.Find("ok").GetComponent<Button>().interactable);
+        Engine.Run(2f);
+        Assert.True(board.Find("ok").GetComponent<Button>().interactable);
+        Assert.Equal(6, SaveManager.Instance.ModeGroup[(int)EN_MODETYPE.E_Infinite].GetUnlockLevel());
+    }
+
+    [Fact]
+    public void TheVersusBoardShowsTheGradeAndSavesTheHonor()
+    {
+        Battle(EN_MODETYPE.E_PvpAsyn);
+        vp_GlobalEvent.Send(EventName.POPSUCESSBOARD);
+        Assert.True(Play.Until(() => UnityEngine.Object.FindObjectOfType<SucessBoardPvpManager>() != null));
+        Transform board = UnityEngine.Object.FindObjectOfType<SucessBoardPvpManager>().transform;
+        // Full HP within 60 s: PVP_clearing row 1 (S), worth 30 points; division 1 gives 10 honor.
+        Assert.Equal("30", TextOf(board, "endCounts/Integral/IntegralNum"));
+        Assert.Equal("10", TextOf(board, "endCounts/honorImg/honor_value"));
+        Assert.Equal(10f, SaveManager.Instance.GetHonor());
+        Engine.Run(2f);
+        Assert.True(board.Find("exit").GetComponent<Button>().interactable);
+    }
+
+    [Fact]
+    public void GoldenStagesGiveOneFreePlayADayAndSellMorePlaysAtARisingPrice()
+    {
+        Start();
+        Engine.Run(0.2f);
+        Resources.Load<GameObject>("common/GoldenBuyBoard").AddComponent<GoldenBuyBoard>();
+        EN_MODETYPE golden = EN_MODETYPE.E_Golden1;
+        for (int level = 1; level < 10; level++)
+        {
+            SaveManager.Instance.ModeGroup[(int)EN_MODETYPE.E_Adventure].PassLevel(level, 3);
+        }
+
+        // The free play goes to the battle; its board ends the level and counts the play.
+        GoldenStatic.EnterGoledn(golden);
+        Assert.True(Play.Until(() => Application.loadedLevelName == "PlayScene_golden1"));
+        Engine.Run(0.5f);
+        DropItemDataManger.Instance.AddDropRealItemNumByType(DropItemDataManger.GOLD_ID, 250);
+        vp_GlobalEvent.Send(EventName.GOLDEN_BOARD);
+        Engine.Frame();
+        Transform board = UnityEngine.Object.FindObjectOfType<SucessBoardManager3>().transform;
+        Assert.Equal("250", TextOf(board, "GoldenSuccessImage/GoldGroup/GoldText"));
+        Assert.Equal("2", TextOf(board, "GoldenSuccessImage/DiamondGroup/DiamondText"));
+        Assert.Equal(0, SaveManager.Instance.LoadGoldenTimes(golden));
+        Assert.Equal(2, SaveManager.Instance.ModeGroup[(int)golden].GetUnlockLevel());
+
+        // Same day: the buy board, 20 diamonds for the first play bought.
+        GoldenStatic.EnterGoledn(golden);
+        GoldenBuyBoard buy = UnityEngine.Object.FindObjectOfType<GoldenBuyBoard>();
+        Assert.Equal("20", TextOf(buy.transform, "Canvas/NeedDiamondText"));
+        Click(buy.transform, "Canvas/BuyButton");
+        Assert.Equal(80, (int)Player.Diamonds);
+        Assert.Equal(1, SaveManager.Instance.LoadGoldenTimes(golden));
+        Assert.False(buy.gameObject.activeSelf);
+
+        // Used again: the second play costs 30; with 20 diamonds the diamond offer opens instead.
+        SaveManager.Instance.SaveGoldenTimes(golden, -1);
+        Player.DiamondsChange(-60);
+        GoldenStatic.EnterGoledn(golden);
+        Assert.Equal("30", TextOf(buy.transform, "Canvas/NeedDiamondText"));
+        Click(buy.transform, "Canvas/BuyButton");
+        Assert.Equal(20, (int)Player.Diamonds);
+        Assert.Equal(0, SaveManager.Instance.LoadGoldenTimes(golden));
+        Assert.True(IsOpen("DiamondGiftBoard(Clone)"));
+
+        // The next day the free play is back.
+        SaveManager.Instance.SaveGoldenTimesEnterTime(golden, DateTime.Now.AddDays(-1).ToString());
+        GoldenStatic.EnterGoledn(golden);
+        Assert.Equal(1, SaveManager.Instance.LoadGoldenTimes(golden));
+        Assert.True(Play.Until(() => Application.loadedLevelName == "loading"));
+    }
+
+    [Fact]
+    public void LevelCountersResetBetweenLevelsAndAreSavedPerLevelNumber()
+    {
+        string dir = Start();
+        GameStatistics.SetKillAllEnemy();
+        GameStatistics.setMaxCommboCount(7);
+        GameStatistics.setMaxCommboCount(4);
+        GameStatistics.addCrateCount(2);
+        GameStatistics.addRPGCount(1);
+        GameStatistics.setCostTime(95);
+        GameStatistics.PlayerRebornCount = 1;
+        Assert.True(MissionInfo.isFinishMission((int)MissionManager.EN_GlobalMissionType.KillCombo, 7));
+        Assert.True(MissionInfo.isFinishMission((int)MissionManager.EN_GlobalMissionType.PassLevel, 120));
+        GameStatistics.SaveLevelData(3);
+
+        GameStatistics.ResetData();
+        Assert.False(GameStatistics.GetKillAllEnemy());
+        Assert.Equal(0, GameStatistics.GettMaxCommboCount());
+        Assert.False(MissionInfo.isFinishMission((int)MissionManager.EN_GlobalMissionType.PassLevel, 120));
+
+        Application.Quit();
+        Play.Restart(dir);
+        Assert.False(GameStatistics.LoadLevelData(4));
+        Assert.Equal(0, GameStatistics.GetCrateCount());
+        Assert.True(GameStatistics.LoadLevelData(3));
+        Assert.True(GameStatistics.GetKillAllEnemy());
+        Assert.Equal(7, GameStatistics.GettMaxCommboCount());
+        Assert.Equal(2, GameStatistics.GetCrateCount());
+        Assert.Equal(1, GameStatistics.GetRPGCount());
+        Assert.Equal(95, GameStatistics.GetCostTime());
+        Assert.Equal(1, GameStatistics.PlayerRebornCount);
+    }
+}

@@ -1,0 +1,257 @@
+// Issue 9: the shop, purchases, ads and gift boards, opened from the lobby.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+using EN_KindType = BuyManager.EN_KindType;
+
+public class ShopTests
+{
+    // From the start to the lobby, with MainCanvas and its buttons as the scene holds them.
+    internal static MainUiControl Lobby(string restartOn = null)
+    {
+        if (restartOn == null)
+        {
+            Play.Fresh();
+        }
+        else
+        {
+            Play.Restart(restartOn);
+        }
+        Play.Load("TitleScene");
+        Assert.True(Play.Until(() => Application.loadedLevelName == "MenuScene", 30f));
+        Engine.Run(0.5f);
+        GameObject canvas = GameObject.Find("MainCanvas");
+        canvas.SetActive(false);
+        canvas.AddComponent<AnimationPosition>();
+        MainUiControl ui = canvas.AddComponent<MainUiControl>();
+        Sprite[] sprites = new Sprite[6];
+        for (int i = 0; i < 6; i++)
+        {
+            sprites[i] = new Sprite();
+        }
+        typeof(MainUiControl).GetField("m_sprite", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ui, sprites);
+        for (int i = 1; i <= 7; i++)
+        {
+            canvas.transform.Find("PanelBtm/Imagefuc" + i).gameObject.AddComponent<MainFunc>();
+        }
+        MainSceneControl.Instance.ShopPrefab = "ShopCanvas";
+        MainSceneControl.Instance.HonorShopPrefab = "HonorShopCanvas";
+        MainSceneControl.Instance.ActivityPrefab = "ActivityCanvas";
+        canvas.SetActive(true);
+        Engine.Run(0.5f);
+        Engine.Errors.Clear();
+        return ui;
+    }
+
+    internal static int Gold { get { return PlayerDataManager.GetInstance().GoldMoney; } }
+    internal static int Diamonds { get { return PlayerDataManager.GetInstance().Diamonds; } }
+
+    // A click as the player makes it: nothing happens on a hidden or disabled button.
+    internal static void Click(Transform t, string path = null)
+    {
+        Button b = (path == null ? t : t.Find(path)).GetComponent<Button>();
+        b.OnPointerClick(new PointerEventData(EventSystem.current));
+        Engine.Run(0.1f);
+    }
+
+    // A board prefab holding its script on the object the script's paths start from.
+    private static T Board<T>(string prefab, string holder = null) where T : Component
+    {
+        Transform t = Resources.Load<GameObject>(prefab).transform;
+        return (holder == null ? t : t.Find(holder)).gameObject.AddComponent<T>();
+    }
+
+    private static void OpenStore()
+    {
+        Resources.Load<GameObject>("PreLoadUI/ShopCanvas").AddComponent<UIShop>();
+        MainFunc.gotoShop(GameDefine.EN_GoodType.GoodGold);
+        Engine.Run(0.1f);
+    }
+
+    // A card of the given goods on the store's page, as the store lists it.
+    private static GoodModel StoreCard(EN_KindType kind)
+    {
+        GoodModel card = MainFunc.m_shopMenu.transform.Find("shopUi/allScoll/scoll2/content/" + kind).gameObject.AddComponent<GoodModel>();
+        ShopManager.GoodInfor info = new ShopManager.GoodInfor();
+        info.kindsId = kind;
+        info.goodName = kind.ToString();
+        info.goodIcon = info.goodBgName = info.goodDescribe = info.price = "";
+        card.CreateGood(info);
+        return card;
+    }
+
+    [Fact]
+    public void StoreSpendsTheGoldOrDiamondsAndGrantsTheGoodsOrOffersTheDiamondShop()
+    {
+        Lobby();
+        Board<DiamondGiftBoard>("common/DiamondGiftBoard", "CurUi");
+        OpenStore();
+        GoodModel bag = StoreCard(EN_KindType.e_BigGOld);
+        Assert.True(MainFunc.m_shopMenu.activeInHierarchy);
+        int gold = Gold;
+        Click(bag.transform, "BuyButton");
+        Click(bag.transform, "BuyButton");
+        Assert.Equal(gold + 12000, Gold);
+        Assert.Equal(0, Diamonds);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<DiamondGiftBoard>());
+
+        Click(bag.transform, "BuyButton");
+        Assert.Equal(gold + 12000, Gold);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<DiamondGiftBoard>());
+
+        int parts = ItemManager.instance.getItemNumById(301);
+        Click(StoreCard(EN_KindType.e_GoldLotteryOnce).transform, "BuyButton");
+        Assert.Equal(gold + 11000, Gold);
+        Assert.Equal(parts + 1, ItemManager.instance.getItemNumById(301));
+        Assert.Empty(Engine.Errors);
+    }
+
+    // The lobby's honour button: the server chain, then the honour shop with the bought counts.
+    private static void OpenHonorShop()
+    {
+        MainFunc button = GameObject.Find("MainCanvas/PanelBtm/Imagefuc7").GetComponent<MainFunc>();
+        button.OnPointerUp(new PointerEventData(EventSystem.current));
+        Assert.True(Play.Until(() => MainFunc.HonorShop != null && MainFunc.HonorShop.activeSelf));
+    }
+
+    [Fact]
+    public void HonorShopBuysWithHonorAndKeepsTheBoughtCount()
+    {
+        string dir = Play.Fresh();
+        Lobby(dir);
+        SaveManager.Instance.ModeGroup[1].PassLevel(24, 3);
+        SaveManager.Instance.SaveModeData(1);
+        PlayerPrefs.SetString("PlayerNetName", "p4");
+        CurrencyManager.Instance.SetHonor(300, 48);
+        lock (GameServer.Server.Sync)
+        {
+            GameServer.Server.Prices[111] = 100;
+        }
+        OpenHonorShop();
+        HonorGoods rockets = HonorShopManager.Instance.GetDataByGoodsID((EN_KindType)111);
+        Assert.Equal(0u, rockets.CurBuyNumber);
+
+        int rocketItems = ItemManager.instance.getItemNumById(401);
+        GameObject pop = PopUiManager.GetInstance().CreatePopUI("common/PresentModel", (EN_KindType)111);
+        pop.GetComponent<PresentModel>().ShopBuy();
+        Assert.True(Play.Until(() => rockets.CurBuyNumber == 1));
+        Assert.Equal(200f, (float)CurrencyManager.Instance.Honor);
+        Assert.Equal(rocketItems + 5, ItemManager.instance.getItemNumById(401));
+        PlayerPrefs.Save();
+
+        Lobby(dir);
+        OpenHonorShop();
+        Assert.Equal(1u, HonorShopManager.Instance.GetDataByGoodsID((EN_KindType)111).CurBuyNumber);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void RealMoneyIsGrantedOnlyForAPaidResultAndOnce()
+    {
+        Lobby();
+        OpenStore();
+        GoodModel pack = StoreCard(EN_KindType.e_SmallDiamond);
+        int diamonds = Diamonds;
+        Click(pack.transform, "BuyButton");
+        Engine.Run(0.1f);
+        Assert.Equal(diamonds, Diamonds);
+        Assert.Equal(0f, SaveManager.Instance.LoadCostMoney());
+
+        AdPayCallback.Instance.handleResult("1,0,1");
+        AdPayCallback.Instance.handleResult("1,0,1");
+        Assert.Equal(diamonds + 60, Diamonds);
+        Assert.Equal(6f, SaveManager.Instance.LoadCostMoney());
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void RewardVideoGivesItsRewardOnlyWhenWatched()
+    {
+        Lobby();
+        Board<GoldGiftBoard>("common/GoldGiftBoard", "CurUi");
+        PopUiManager.GetInstance().ShowGoldGift();
+        Engine.Run(0.1f);
+        Assert.Equal("gold_icon", Adunion4Unity.Instance.curIconName);
+        int gold = Gold;
+        Adunion4Unity.Instance.ShowVideoAd(Adunion4Unity.Instance.curIconPosition);
+        Engine.Run(0.1f);
+        Assert.Equal(gold, Gold);
+
+        Adunion.NativeSdk.NextVideoWatched = true;
+        Adunion4Unity.Instance.ShowVideoAd(Adunion4Unity.Instance.curIconPosition);
+        Engine.Run(0.1f);
+        Assert.Equal(gold + 5000, Gold);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void GiftBoardsListTheirGoodsPausePlayAndTheFirstBoardGivesItsGiftOnceAfterPaying()
+    {
+        Lobby();
+        Board<DiamondGiftBoard>("common/DiamondGiftBoard", "CurUi");
+        PopUiManager.GetInstance().ShowDiamondGift();
+        Engine.Run(0.1f);
+        Assert.Equal(0f, Time.timeScale);
+        DiamondGiftBoard board = UnityEngine.Object.FindObjectOfType<DiamondGiftBoard>();
+        Transform content = board.transform.Find("GiftPanel/Background/ScrollBack/content");
+        Assert.Equal(new[] { "60 Diamonds", "130 Diamonds", "350 Diamonds" }, Names(content));
+        Click(board.transform, "GiftPanel/CloseButton");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<DiamondGiftBoard>());
+
+        Board<FirstBoard>("common/FirstBoard");
+        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_FirstBoard);
+        Engine.Run(0.1f);
+        int diamonds = Diamonds;
+        Click(UnityEngine.Object.FindObjectOfType<FirstBoard>().transform, "CurUi/PanelBg/shopSuccess/shopSure");
+        Assert.Equal(diamonds, Diamonds);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<FirstBoard>());
+        Assert.True(MainFunc.m_shopMenu.activeInHierarchy);
+
+        Click(StoreCard(EN_KindType.e_SmallDiamond).transform, "BuyButton");
+        AdPayCallback.Instance.handleResult("1,0,1");
+        for (int i = 0; i < 2; i++)
+        {
+            PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_FirstBoard);
+            Engine.Run(0.1f);
+            Click(UnityEngine.Object.FindObjectOfType<FirstBoard>().transform, "CurUi/PanelBg/shopSuccess/shopSure");
+        }
+        Assert.Equal(diamonds + 60 + 2000, Diamonds);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void PopUpsAreCreatedByName()
+    {
+        Lobby();
+        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_XunZhang);
+        PresentModel offer = UnityEngine.Object.FindObjectOfType<PresentModel>();
+        Transform gift = offer.transform.Find("CurUi/GiftBoard");
+        Assert.True(gift.gameObject.activeSelf);
+        Assert.Equal("Medal Box", gift.Find("TitleText").GetComponent<Text>().text);
+        Assert.Equal(2, gift.Find("Grid").childCount);
+        Assert.Equal(0f, Time.timeScale);
+        Click(gift, "CloseButton");
+        Assert.Null(UnityEngine.Object.FindObjectOfType<PresentModel>());
+        Assert.Equal(1f, Time.timeScale);
+
+        PopUiManager.GetInstance().ShowNetError(-2);
+        Text dialog = GameObject.Find("DialogBoard(Clone)").transform.Find("CurUi/PanelBg/shopSuccess/buySuccessText").GetComponent<Text>();
+        Assert.Contains("-2", dialog.text);
+        Assert.Empty(Engine.Errors);
+    }
+
+    private static string[] Names(Transform grid)
+    {
+        List<string> names = new List<string>();
+        foreach (Transform t in grid)
+        {
+            names.Add(t.Find("NameText").GetComponent<Text>().text);
+        }
+        return names.ToArray();
+    }
+}
