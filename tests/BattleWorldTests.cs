@@ -92,6 +92,8 @@ public class BattleWorldTests
         gun.transform.position = new Vector3(x, 0, z);
         if (target != null)
         {
+            // Close in front of the target, so no other target stands in the way.
+            gun.transform.position = target.position + new Vector3(0, 0, 0.9f);
             gun.transform.LookAt(target);
         }
         for (int i = 0; i < times; i++)
@@ -346,7 +348,8 @@ public class BattleWorldTests
         });
         GlobalData.m_collectionActivityIsOpen = true;
         Assert.True(Play.Until(() => Balloons("NormalBallon").Length > 0, 10f));
-        BallonDamage ball = Balloons("NormalBallon")[0];
+        // The front one: a shot from in front reaches it before any balloon behind it.
+        BallonDamage ball = Balloons("NormalBallon").OrderByDescending(b => b.transform.position.z).First();
         float y = ball.transform.position.y;
         Engine.Run(0.5f);
         Assert.True(ball.transform.position.y > y);

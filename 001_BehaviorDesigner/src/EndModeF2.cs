@@ -1,14 +1,12 @@
 /// <summary>
 /// End of a battle lost while the player lives, because a target escaped: the reason is shown,
-/// then the battle fails.
+/// then the battle fails, as in EndModeF1.
 /// </summary>
-public class EndModeF2
+public class EndModeF2 : EndModeF1
 {
-    private const float FAIL_DELAY = 2f;
-
     private static EndModeF2 m_instance;
 
-    public static EndModeF2 Instance
+    public static new EndModeF2 Instance
     {
         get
         {
@@ -18,17 +16,5 @@ public class EndModeF2
             }
             return m_instance;
         }
-    }
-
-    // _model is the enemy that got away, _reason the text shown for it.
-    public void SetModel(EnemyModel _model, string _reason)
-    {
-        BattleUIManager.Instance.ShowTips(string.Empty, _reason);
-        TimerUtil.In(FAIL_DELAY, Fail);
-    }
-
-    private void Fail()
-    {
-        vp_GlobalEvent.Send(EventName.GAMEFAIL_NODEAD);
     }
 }

@@ -16,16 +16,8 @@ namespace BehaviorDesigner.Runtime.Tasks
     [System.AttributeUsage(System.AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
     public class TaskCategoryAttribute : System.Attribute
     {
-        private readonly string m_category;
-
         public TaskCategoryAttribute(string category)
         {
-            m_category = category;
-        }
-
-        public string Category
-        {
-            get { return m_category; }
         }
     }
 

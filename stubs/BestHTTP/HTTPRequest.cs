@@ -24,8 +24,6 @@ namespace BestHTTP
 
     public class HTTPRequest
     {
-        private readonly List<KeyValuePair<string, string>> m_fields = new List<KeyValuePair<string, string>>();
-        private readonly List<KeyValuePair<string, string>> m_headers = new List<KeyValuePair<string, string>>();
 
         // Engine resets so far: an answer to a request sent before a reset belongs to a game that
         // is gone and is dropped.
@@ -70,16 +68,6 @@ namespace BestHTTP
 
         // The body as is; when set, the fields are not sent.
         public byte[] RawData { get; set; }
-
-        public void AddField(string fieldName, string value)
-        {
-            m_fields.Add(new KeyValuePair<string, string>(fieldName, value ?? string.Empty));
-        }
-
-        public void AddHeader(string name, string value)
-        {
-            m_headers.Add(new KeyValuePair<string, string>(name, value));
-        }
 
         public HTTPRequest Send()
         {
@@ -127,22 +115,6 @@ namespace BestHTTP
             if (RawData != null)
             {
                 message.Content = new ByteArrayContent(RawData);
-            }
-            else if (m_fields.Count > 0)
-            {
-                message.Content = new FormUrlEncodedContent(m_fields);
-            }
-            foreach (KeyValuePair<string, string> header in m_headers)
-            {
-                if (!message.Headers.TryAddWithoutValidation(header.Key, header.Value))
-                {
-                    if (message.Content == null)
-                    {
-                        message.Content = new ByteArrayContent(new byte[0]);
-                    }
-                    message.Content.Headers.Remove(header.Key);
-                    message.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
-                }
             }
             return message;
         }

@@ -41,11 +41,6 @@ namespace UnityEngine
             return true;
         }
 
-        public void CrossFade(string animation)
-        {
-            Play(animation);
-        }
-
         public void Stop()
         {
             m_playing = null;

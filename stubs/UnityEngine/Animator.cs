@@ -53,11 +53,6 @@ namespace UnityEngine
             return Get<float>(name);
         }
 
-        public void SetTrigger(string name)
-        {
-            m_parameters[name] = true;
-        }
-
         private T Get<T>(string name)
         {
             object value;

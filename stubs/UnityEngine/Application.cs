@@ -13,7 +13,6 @@ namespace UnityEngine
         private static string s_persistentDataPath;
 
         public static int targetFrameRate = -1;
-        public static bool runInBackground;
 
         public static RuntimePlatform platform
         {

@@ -67,11 +67,6 @@ namespace UnityEngine
             m_paused = m_playing;
         }
 
-        public void UnPause()
-        {
-            m_paused = false;
-        }
-
         private float Duration(AudioClip c)
         {
             float p = Math.Abs(pitch);

@@ -11,12 +11,6 @@ namespace UnityEngine
 
         public float nearClipPlane { get; set; } = 0.3f;
 
-        public float farClipPlane { get; set; } = 1000f;
-
-        public float depth { get; set; }
-
-        public int cullingMask { get; set; } = -1;
-
         // The first enabled live camera tagged MainCamera; with none, the scene's "Main Camera"
         // (the name and tag of a scene's camera object), else the first enabled live camera.
         public static Camera main
@@ -74,12 +68,6 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
             return transform.position + transform.rotation * ViewDirection(position) * position.z;
-        }
-
-        public Ray ScreenPointToRay(Vector3 position)
-        {
-            Vector3 dir = transform.rotation * ViewDirection(position);
-            return new Ray(transform.position + dir * nearClipPlane, dir);
         }
 
         // The camera-space direction through a screen point, scaled to 1 along the view axis.

@@ -1,71 +1,10 @@
-// Part of the stand-in for the Unity engine (not engine code): rectangles, axis-aligned boxes
+// Part of the stand-in for the Unity engine (not engine code): axis-aligned boxes
 // and rays.
 using System;
 using System.Globalization;
 
 namespace UnityEngine
 {
-    public struct Rect
-    {
-        public float x;
-        public float y;
-        public float width;
-        public float height;
-
-        public Rect(float x, float y, float width, float height)
-        {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
-        }
-
-        public float xMin
-        {
-            get { return x; }
-        }
-
-        public float yMin
-        {
-            get { return y; }
-        }
-
-        public float xMax
-        {
-            get { return x + width; }
-        }
-
-        public float yMax
-        {
-            get { return y + height; }
-        }
-
-        public Vector2 position
-        {
-            get { return new Vector2(x, y); }
-        }
-
-        public Vector2 size
-        {
-            get { return new Vector2(width, height); }
-        }
-
-        public Vector2 center
-        {
-            get { return new Vector2(x + width / 2f, y + height / 2f); }
-        }
-
-        public bool Contains(Vector2 point)
-        {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
-        }
-    }
-
     public struct Bounds
     {
         private Vector3 m_center;
@@ -89,12 +28,6 @@ namespace UnityEngine
             set { m_extents = value * 0.5f; }
         }
 
-        public Vector3 extents
-        {
-            get { return m_extents; }
-            set { m_extents = value; }
-        }
-
         public Vector3 min
         {
             get { return m_center - m_extents; }
@@ -110,15 +43,6 @@ namespace UnityEngine
             Vector3 lo = min;
             Vector3 hi = max;
             return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-        }
-
-        public bool Intersects(Bounds other)
-        {
-            Vector3 lo = min;
-            Vector3 hi = max;
-            Vector3 olo = other.min;
-            Vector3 ohi = other.max;
-            return lo.x <= ohi.x && hi.x >= olo.x && lo.y <= ohi.y && hi.y >= olo.y && lo.z <= ohi.z && hi.z >= olo.z;
         }
 
         public void Expand(float amount)

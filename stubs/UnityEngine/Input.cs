@@ -16,11 +16,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-
         public Vector2 position { get; set; }
-
-        public Vector2 deltaPosition { get; set; }
 
         public TouchPhase phase { get; set; }
     }
@@ -46,11 +42,6 @@ namespace UnityEngine
             get { return 0; }
         }
 
-        public static Vector3 mousePosition
-        {
-            get { return Vector3.zero; }
-        }
-
         public static Touch GetTouch(int index)
         {
             throw new ArgumentException("Index out of bounds.");
@@ -61,17 +52,7 @@ namespace UnityEngine
             return 0f;
         }
 
-        public static bool GetKey(KeyCode key)
-        {
-            return false;
-        }
-
         public static bool GetKeyDown(KeyCode key)
-        {
-            return false;
-        }
-
-        public static bool GetKeyUp(KeyCode key)
         {
             return false;
         }
@@ -81,14 +62,5 @@ namespace UnityEngine
             return false;
         }
 
-        public static bool GetMouseButtonDown(int button)
-        {
-            return false;
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return false;
-        }
     }
 }

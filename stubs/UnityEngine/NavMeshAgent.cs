@@ -23,11 +23,6 @@ namespace UnityEngine
 
         public Vector3 velocity { get; set; }
 
-        public bool hasPath
-        {
-            get { return m_hasPath; }
-        }
-
         public NavMeshPathStatus pathStatus
         {
             get { return NavMeshPathStatus.PathComplete; }
@@ -70,11 +65,6 @@ namespace UnityEngine
         public void Stop(bool stopUpdates)
         {
             Stop();
-        }
-
-        public void Resume()
-        {
-            isStopped = false;
         }
 
         private void Update()

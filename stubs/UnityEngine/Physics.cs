@@ -10,8 +10,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
 
-        public bool isTrigger { get; set; }
-
         // A unit box at the object's position, scaled by its world scale.
         public Bounds bounds
         {
@@ -22,10 +20,6 @@ namespace UnityEngine
             }
         }
 
-        public Rigidbody attachedRigidbody
-        {
-            get { return GetComponentInParent<Rigidbody>(); }
-        }
     }
 
     public class Collision
@@ -42,7 +36,6 @@ namespace UnityEngine
             get { return collider == null ? null : collider.transform; }
         }
 
-        public Vector3 relativeVelocity { get; set; }
     }
 
     public struct RaycastHit
@@ -76,7 +69,6 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 4;
         public const int DefaultRaycastLayers = -5;
         public const int AllLayers = -1;
 
@@ -89,11 +81,6 @@ namespace UnityEngine
         {
             RaycastHit hit;
             return Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask);
-        }
-
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Sweep(ray, 0f, maxDistance, layerMask, false).ToArray();
         }
 
         public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)

@@ -96,19 +96,10 @@ namespace UnityEngine
             Values[key] = new[] { "s", value };
         }
 
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
-        }
-
         public static void DeleteKey(string key)
         {
             Values.Remove(key);
         }
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-        }
     }
 }

@@ -12,16 +12,6 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
 
-        public Material sharedMaterial
-        {
-            get { return m_material; }
-            set
-            {
-                m_material = value;
-                m_ownMaterial = false;
-            }
-        }
-
         public Material material
         {
             get

@@ -23,29 +23,14 @@ namespace UnityEngine
             get { return Engine.InFixedUpdate ? fixedDeltaTime : s_deltaTime; }
         }
 
-        public static float smoothDeltaTime
-        {
-            get { return s_deltaTime; }
-        }
-
         public static float unscaledDeltaTime
         {
             get { return Engine.FrameTime; }
         }
 
-        public static float unscaledTime
-        {
-            get { return s_unscaledTime; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return s_unscaledTime; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return s_time - s_levelLoadTime; }
         }
 
         public static int frameCount

@@ -98,19 +98,6 @@ namespace UnityEngine
             }
         }
 
-        public void DetachChildren()
-        {
-            foreach (Transform child in m_children.ToArray())
-            {
-                child.SetParent(null, true);
-            }
-        }
-
-        public int GetSiblingIndex()
-        {
-            return m_parent == null ? 0 : m_parent.m_children.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (m_parent != null)
@@ -128,18 +115,6 @@ namespace UnityEngine
         public void SetAsLastSibling()
         {
             SetSiblingIndex(int.MaxValue);
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.m_parent)
-            {
-                if (t == p)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         // Finds a child by path; under a placeholder a missing child is a new placeholder.
@@ -311,11 +286,6 @@ namespace UnityEngine
             return rotation * d;
         }
 
-        public Vector3 InverseTransformDirection(Vector3 d)
-        {
-            return Quaternion.Inverse(rotation) * d;
-        }
-
         private static float Div(float a, float b)
         {
             return b == 0f ? 0f : a / b;
@@ -386,13 +356,6 @@ namespace UnityEngine
             Rotate(axis.normalized, angle * Mathf.Rad2Deg, Space.Self);
         }
 
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-
         public void LookAt(Transform target)
         {
             LookAt(target.position, Vector3.up);
@@ -421,15 +384,6 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         private Vector2 m_sizeDelta = new Vector2(100f, 100f);
-        private Vector2 m_anchorMin = new Vector2(0.5f, 0.5f);
-        private Vector2 m_anchorMax = new Vector2(0.5f, 0.5f);
-        private Vector2 m_pivot = new Vector2(0.5f, 0.5f);
-
-        public enum Axis
-        {
-            Horizontal = 0,
-            Vertical = 1
-        }
 
         internal override void CopyLocalFrom(Transform src)
         {
@@ -438,9 +392,6 @@ namespace UnityEngine
             if (r != null)
             {
                 m_sizeDelta = r.m_sizeDelta;
-                m_anchorMin = r.m_anchorMin;
-                m_anchorMax = r.m_anchorMax;
-                m_pivot = r.m_pivot;
             }
         }
 
@@ -463,39 +414,5 @@ namespace UnityEngine
             set { m_sizeDelta = value; }
         }
 
-        public Vector2 anchorMin
-        {
-            get { return m_anchorMin; }
-            set { m_anchorMin = value; }
-        }
-
-        public Vector2 anchorMax
-        {
-            get { return m_anchorMax; }
-            set { m_anchorMax = value; }
-        }
-
-        public Vector2 pivot
-        {
-            get { return m_pivot; }
-            set { m_pivot = value; }
-        }
-
-        public Rect rect
-        {
-            get { return new Rect(-m_sizeDelta.x * m_pivot.x, -m_sizeDelta.y * m_pivot.y, m_sizeDelta.x, m_sizeDelta.y); }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            if (axis == Axis.Horizontal)
-            {
-                m_sizeDelta = new Vector2(size, m_sizeDelta.y);
-            }
-            else
-            {
-                m_sizeDelta = new Vector2(m_sizeDelta.x, size);
-            }
-        }
     }
 }
