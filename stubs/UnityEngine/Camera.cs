@@ -24,7 +24,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    if (c.CompareTag("MainCamera"))
+                    if (c.gameObject.CompareTag("MainCamera"))
                     {
                         return c;
                     }

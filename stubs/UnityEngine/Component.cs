@@ -69,11 +69,6 @@ namespace UnityEngine
             set { m_gameObject.tag = value; }
         }
 
-        public bool CompareTag(string t)
-        {
-            return m_gameObject.CompareTag(t);
-        }
-
         public Component GetComponent(Type type)
         {
             return m_gameObject.GetComponent(type);
@@ -139,10 +134,6 @@ namespace UnityEngine
             m_gameObject.SendMessage(methodName, value, options);
         }
 
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_gameObject.BroadcastMessage(methodName, value, options);
-        }
     }
 
     public class Behaviour : Component

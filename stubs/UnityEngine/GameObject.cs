@@ -295,15 +295,6 @@ namespace UnityEngine
             }
         }
 
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform child in m_transform.m_children.ToArray())
-            {
-                child.gameObject.BroadcastMessage(methodName, value, options);
-            }
-        }
-
         // Finds an active object by name or path; scene content that no live object supplies is a
         // placeholder named after the last part of the path, kept in the scene for the next lookup.
         public static GameObject Find(string name)
@@ -361,25 +352,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> found = new List<GameObject>();
-            foreach (GameObject go in Engine.LiveObjects())
-            {
-                if (go.activeInHierarchy && go.tag == tag)
-                {
-                    found.Add(go);
-                }
-            }
-            return found.ToArray();
         }
 
         // Copies the tree (objects and blank components); the caller copies the fields.

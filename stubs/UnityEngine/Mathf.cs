@@ -66,11 +66,6 @@ namespace UnityEngine
             return (float)Math.Floor(f);
         }
 
-        public static float Round(float f)
-        {
-            return (float)Math.Round(f, MidpointRounding.ToEven);
-        }
-
         public static int CeilToInt(float f)
         {
             return (int)Math.Ceiling(f);

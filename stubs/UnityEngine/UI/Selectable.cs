@@ -124,17 +124,13 @@ namespace UnityEngine.UI
         }
     }
 
-    // The value stays within minValue..maxValue (rounded when wholeNumbers); a change fires
-    // onValueChanged.
+    // The value stays within the default range 0..1; a change fires onValueChanged.
     public class Slider : Selectable
     {
         public class SliderEvent : UnityEvent<float>
         {
         }
 
-        private float m_minValue;
-        private float m_maxValue = 1f;
-        private bool m_wholeNumbers;
         private float m_value;
 
         [NonSerialized]
@@ -146,55 +142,19 @@ namespace UnityEngine.UI
             set { m_onValueChanged = value; }
         }
 
-        public float minValue
-        {
-            get { return m_minValue; }
-            set
-            {
-                m_minValue = value;
-                Set(m_value);
-            }
-        }
-
-        public float maxValue
-        {
-            get { return m_maxValue; }
-            set
-            {
-                m_maxValue = value;
-                Set(m_value);
-            }
-        }
-
-        public bool wholeNumbers
-        {
-            get { return m_wholeNumbers; }
-            set
-            {
-                m_wholeNumbers = value;
-                Set(m_value);
-            }
-        }
-
         public virtual float value
         {
             get { return m_value; }
-            set { Set(value); }
-        }
-
-        private void Set(float input)
-        {
-            float clamped = Mathf.Clamp(input, m_minValue, m_maxValue);
-            if (m_wholeNumbers)
+            set
             {
-                clamped = Mathf.Round(clamped);
+                float clamped = Mathf.Clamp01(value);
+                if (clamped == m_value)
+                {
+                    return;
+                }
+                m_value = clamped;
+                m_onValueChanged.Invoke(clamped);
             }
-            if (clamped == m_value)
-            {
-                return;
-            }
-            m_value = clamped;
-            m_onValueChanged.Invoke(clamped);
         }
     }
 }
