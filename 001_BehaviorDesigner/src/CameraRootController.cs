@@ -22,9 +22,8 @@ public class CameraRootController : MonoBehaviour
         }
         set
         {
-            // Touch sensitivity is stored as an int and saved at once, so fractional speeds are
-            // lost after reload.
-            PlayerDataManager.GetInstance().P_playerinfo.m_TouchSen = (int)value;
+            // Touch sensitivity is stored as an int and saved at once.
+            PlayerDataManager.GetInstance().P_playerinfo.m_TouchSen = Mathf.RoundToInt(value);
             m_cameraMoveSpeed = value;
             SaveManager.Instance.SavePlayerData(PlayerDataManager.GetInstance().P_playerData);
         }

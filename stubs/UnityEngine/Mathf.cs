@@ -71,6 +71,11 @@ namespace UnityEngine
             return (int)Math.Ceiling(f);
         }
 
+        public static int RoundToInt(float f)
+        {
+            return (int)Math.Round(f);
+        }
+
         public static float Sign(float f)
         {
             return f >= 0f ? 1f : -1f;
