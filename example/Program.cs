@@ -59,7 +59,7 @@ public static class Program
     // A click: the object's Button.onClick, else its pointer handlers.
     public static void Click(string path)
     {
-        GameObject go = GameObject.Find(path);
+        GameObject go = LiveObject(path.Trim('/'));
         if (go == null)
         {
             Console.WriteLine("(no active object at " + path + ")");
@@ -85,6 +85,25 @@ public static class Program
         {
             h.OnPointerClick(data);
         }
+    }
+
+    // The active object of that name or path among the live ones; GameObject.Find would make up
+    // a placeholder for a path that nothing holds.
+    private static GameObject LiveObject(string path)
+    {
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+        {
+            string full = t.name;
+            for (Transform p = t.parent; p != null; p = p.parent)
+            {
+                full = p.name + "/" + full;
+            }
+            if (t.name == path || full == path)
+            {
+                return t.gameObject;
+            }
+        }
+        return null;
     }
 
     // A button wired in the editor to a public method of a live script.

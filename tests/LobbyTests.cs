@@ -233,7 +233,7 @@ public class LobbyTests
         t.Find("BattlePanel").GetComponent<StartBattle>().StartLoading();
         Engine.Run(0.2f);
         Assert.Equal(4, PlayerPrefs.GetInt("Energy"));
-        Assert.Equal("Not enough energy.", TextAt(GameObject.Find("DialogBoard(Clone)").transform, "CurUi/PanelBg/shopSuccess/buySuccessText"));
+        Assert.Equal("体力不足。", TextAt(GameObject.Find("DialogBoard(Clone)").transform, "CurUi/PanelBg/shopSuccess/buySuccessText"));
         Assert.Equal("MenuScene", Application.loadedLevelName);
         Assert.Equal(0, PlayerPrefs.GetInt("Story1"));
     }

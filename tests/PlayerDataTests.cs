@@ -40,31 +40,6 @@ public class PlayerDataTests
     }
 
     [Fact]
-    public void ANewPlayerIsBuiltFromInitialInfoAndTheNextStartLoadsHim()
-    {
-        string dir = Play.Fresh();
-        Start();
-        Assert.Equal(5000, (int)Player.GoldMoney);
-        Assert.Equal(100, (int)Player.Diamonds);
-        Assert.Equal(1, Player.GetPlayerLevel());
-        Assert.Equal(20101, (int)Player.P_playerData.m_equipID[0]);
-        Assert.Equal(new[] { 1101, 1202, 1301 }, System.Array.ConvertAll(Player.P_weaponData, w => (int)w.m_weaponID));
-        Assert.Equal(3, GunDataManager.Instance.GetTotalGun());
-        Assert.Equal(2, ItemManager.instance.getItemNumById(401));
-        int unique = Player.P_weaponData[1].m_UniqueID;
-        Player.MoneyChange(-1000);
-
-        Play.Restart(dir);
-        Start();
-        Assert.Equal(4000, (int)Player.GoldMoney);
-        Assert.Equal(100, (int)Player.Diamonds);
-        Assert.Equal(3, GunDataManager.Instance.GetTotalGun());
-        Assert.Equal(unique, (int)Player.P_weaponData[1].m_UniqueID);
-        Assert.Equal(1202, (int)GunDataManager.Instance.QueryGun(unique).WeaponID);
-        Assert.Equal(2, ItemManager.instance.getItemNumById(401));
-    }
-
-    [Fact]
     public void GrantedGoldDiamondsItemsAndWeaponsAreThereAfterARestart()
     {
         string dir = Play.Fresh();

@@ -44,23 +44,42 @@ public class SoundLanguageTests
         Assert.True(source.isPlaying);
 
         // The settings' music switch.
-        GameObject musicSwitch = new GameObject("musicVol");
-        musicSwitch.AddComponent<SwitchManager>();
-        foreach (string part in new[] { "Button", "Text", "onImage" })
-        {
-            new GameObject(part).transform.SetParent(musicSwitch.transform);
-        }
-        musicSwitch.transform.Find("Text").gameObject.AddComponent<Text>();
-        musicSwitch.transform.Find("onImage").gameObject.AddComponent<Image>();
-        Engine.Frame();
-        musicSwitch.GetComponent<SwitchManager>().OnPointerClick(new PointerEventData(null));
+        SwitchManager musicSwitch = Switch("musicVol");
+        musicSwitch.OnPointerClick(new PointerEventData(null));
         Assert.False(source.isPlaying);
         Assert.True(PlayerDataManager.GetInstance().P_playerinfo.m_IsMusicClose);
-        musicSwitch.GetComponent<SwitchManager>().OnPointerClick(new PointerEventData(null));
+        musicSwitch.OnPointerClick(new PointerEventData(null));
         Assert.True(source.isPlaying);
 
         vp_GlobalEvent<bool>.Send(EventName.MUSICSTOP, true);
         Assert.False(source.isPlaying);
+
+        // The effect switch silences the effects at once, and turned again lets them play.
+        Resources.Load<AudioClip>("audio/fight/Bullet_BodyImpact").length = 1f;
+        SwitchManager effectSwitch = Switch("musicEffect");
+        effectSwitch.OnPointerClick(new PointerEventData(null));
+        effects.Stop();
+        AudioMusicManager.PlayEffectByID("Bullet_BodyImpact");
+        Assert.False(effects.isPlaying);
+        effectSwitch.OnPointerClick(new PointerEventData(null));
+        AudioMusicManager.PlayEffectByID("Bullet_BodyImpact");
+        Assert.True(effects.isPlaying);
+        Assert.Empty(Engine.Errors);
+    }
+
+    // A switch of the settings panel as its prefab holds it.
+    private static SwitchManager Switch(string name)
+    {
+        GameObject button = new GameObject(name);
+        SwitchManager manager = button.AddComponent<SwitchManager>();
+        foreach (string part in new[] { "Button", "Text", "onImage" })
+        {
+            new GameObject(part).transform.SetParent(button.transform);
+        }
+        button.transform.Find("Text").gameObject.AddComponent<Text>();
+        button.transform.Find("onImage").gameObject.AddComponent<Image>();
+        Engine.Frame();
+        return manager;
     }
 
     [Fact]

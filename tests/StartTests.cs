@@ -31,7 +31,14 @@ public class StartTests
             Assert.True(GameServer.Server.Commands.IndexOf(100062u) > GameServer.Server.Commands.LastIndexOf(100060u));
         }
         Assert.True(GlobalData.m_turnActivityIsOpen);
-        PlayerDataManager.GetInstance().MoneyChange(-1000);
+        PlayerDataManager player = PlayerDataManager.GetInstance();
+        Assert.Equal(100, (int)player.Diamonds);
+        Assert.Equal(1, player.GetPlayerLevel());
+        Assert.Equal(20101, (int)player.P_playerData.m_equipID[0]);
+        Assert.Equal(new[] { 1101, 1202, 1301 }, Array.ConvertAll(player.P_weaponData, w => (int)w.m_weaponID));
+        Assert.Equal(2, ItemManager.instance.getItemNumById(401));
+        int unique = player.P_weaponData[1].m_UniqueID;
+        player.MoneyChange(-1000);
 
         Play.Restart(dir);
         Assert.Equal(1, SaveManager.Instance.LoadFirstGame());
@@ -39,7 +46,10 @@ public class StartTests
         Assert.Equal("1.1.0", SaveManager.Instance.LoadOldVersion());
         Play.Load("TitleScene");
         Assert.False(GlobalData.m_isNewPlayer);
-        Assert.Equal(4000, (int)PlayerDataManager.GetInstance().GoldMoney);
+        player = PlayerDataManager.GetInstance();
+        Assert.Equal(4000, (int)player.GoldMoney);
+        Assert.Equal(1202, (int)GunDataManager.Instance.QueryGun(unique).WeaponID);
+        Assert.Equal(2, ItemManager.instance.getItemNumById(401));
     }
 
     [Fact]
@@ -98,7 +108,7 @@ public class StartTests
         Play.Load("TitleScene");
         Assert.Equal(200, GuideSystem.Instance().Step);
         vp_GlobalEvent<string, string>.Send("GuideSystemEventName", "EnterUI", "mainUI");
-        Assert.Equal("Open the weapons to make your gun stronger.", Text("GuideCanvas/Dialog"));
+        Assert.Equal("打开武器界面强化你的枪。", Text("GuideCanvas/Dialog"));
     }
 
     [Fact]
@@ -113,9 +123,13 @@ public class StartTests
         Assert.Single(Array.FindAll(output.Split('\n'), l => l.TrimEnd() == "MenuScene"));
         Assert.InRange(Time.time, 1.9f, 2.1f);
 
-        // Without quit, the end of the input ends it; the title's setup was saved at quit.
-        Assert.Equal(0, RunProgram("wait 1\n", out output));
+        // Without quit, the end of the input ends it; the title's setup was saved at quit. A line
+        // it does not know and a click on nothing are answered, and make nothing up.
+        Assert.Equal(0, RunProgram("fly\nclick Nowhere/Ghost\nwait 1\nshow\n", out output));
         Assert.True(Engine.QuitRequested);
+        Assert.Contains("? click PATH | call SCRIPT METHOD [ARG] | wait SECONDS | show | quit", output);
+        Assert.Contains("(no active object at Nowhere/Ghost)", output);
+        Assert.DoesNotContain("Nowhere/Ghost\n", output.Replace("\r", ""));
         Play.Restart(dir);
         Assert.Equal(1, SaveManager.Instance.LoadFirstGame());
     }

@@ -43,6 +43,7 @@ public class AudioMusicManager : MonoBehaviour
         audiosourceObj = this.GetComponent<AudioSource>();
         m_audiosourceObj = audiosourceObj;
         m_playingEffect = new CountEffect();
+        vp_GlobalEvent<bool>.Register(EventName.EFFECT, new vp_GlobalCallback<bool>(SwitchEffect));
 
         // Because the tables are static, a later manager (for example after a scene reload) skips
         // loading them again.
@@ -82,6 +83,17 @@ public class AudioMusicManager : MonoBehaviour
             }
         }
 	}
+
+    void OnDestroy()
+    {
+        vp_GlobalEvent<bool>.Unregister(EventName.EFFECT, new vp_GlobalCallback<bool>(SwitchEffect));
+    }
+
+    // The settings' effect switch: true closes the sound effects.
+    void SwitchEffect(bool _value)
+    {
+        IsEffectClose = _value;
+    }
 
     /// <summary>
     /// 读取设置中默认音效配置
