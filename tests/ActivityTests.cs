@@ -141,14 +141,20 @@ public class ActivityTests
         Assert.Empty(Engine.Errors);
     }
 
-    // The money activity as the SDK reports it running, then a paid purchase that counts into it.
+    // The money activity as the SDK reports it running.
+    private static void ReportTheMoneyActivity()
+    {
+        BuyCallBackManager sdk = new GameObject("BuyCallBackManager").AddComponent<BuyCallBackManager>();
+        sdk.MoneyActivityCallBack("{\"Status\":1,\"StartTime\":\"2020/01/01\",\"Deadline\":\"2099/12/31\"}");
+        Assert.True(Play.Until(() => BuyCallBackManager.m_isOpenMoneyActivity));
+    }
+
+    // A paid purchase that counts into the running money activity.
     private static void PayWhileTheMoneyActivityRuns(BuyManager.EN_KindType pack)
     {
-        if (MoneyActivityChange.m_isOpenMoney == 0)
+        if (!BuyCallBackManager.m_isOpenMoneyActivity)
         {
-            BuyCallBackManager sdk = new GameObject("BuyCallBackManager").AddComponent<BuyCallBackManager>();
-            sdk.MoneyActivityCallBack("{\"Status\":1,\"StartTime\":\"2020/01/01\",\"Deadline\":\"2099/12/31\"}");
-            Assert.True(Play.Until(() => MoneyActivityChange.m_isOpenMoney == 1));
+            ReportTheMoneyActivity();
         }
         AdPayCallback.Instance.SetCallback(null);
         SdkManager.GetInstance().Buy(BuyManager.GetInstance().GetBuyIdBuKindId(pack));
@@ -159,12 +165,16 @@ public class ActivityTests
     public void GrowthFundCostsDiamondsOnceAndPaysItsStepsInTableOrder()
     {
         MainUiControl ui = ShopTests.Lobby();
+        Transform entry = ui.transform.Find("PanelPresent/MoneyActivity");
+        Assert.False(entry.gameObject.activeSelf);
         PayWhileTheMoneyActivityRuns(BuyManager.EN_KindType.e_SmallDiamond);
         Assert.Equal(6, PlayerPrefs.GetInt("activity_rmb"));
+        // The lobby shows the running activity's entry, its tip saying the fund can be joined.
+        Assert.True(entry.gameObject.activeSelf);
+        Assert.True(entry.Find("TipImg").gameObject.activeSelf);
         Prefab("MoneyActivity/moneyActivity").gameObject.AddComponent<MoneyActivityChange>();
         Prefab("MoneyActivity/growUpActivity").gameObject.AddComponent<GrowUpActivity>();
-        // Nothing in the lobby's code calls OpenMoneyActivity; its button would.
-        MoneyActivityChange.OpenMoneyActivity();
+        Click(entry);
         MoneyActivityChange.m_moneyActivity.GetComponent<MoneyActivityChange>().OpenGrowUp();
         Engine.Run(0.1f);
         GrowUpActivity fund = UnityEngine.Object.FindObjectOfType<GrowUpActivity>();
@@ -193,6 +203,7 @@ public class ActivityTests
         Click(second, "enter");
         Click(third, "enter");
         Assert.Equal(diamonds - 1000 + 200 + 300, Diamonds);
+        Assert.False(entry.Find("TipImg").gameObject.activeSelf);
         Assert.Empty(Engine.Errors);
     }
 
@@ -202,12 +213,17 @@ public class ActivityTests
         string dir = Play.Fresh();
         ShopTests.Lobby(dir);
         PayWhileTheMoneyActivityRuns(BuyManager.EN_KindType.e_SmallDiamond);
+        // Joined to the growth fund, at the level of its first step.
+        PlayerPrefs.SetInt("m_yet_join", 1);
+        PlayerDataManager.GetInstance().AddExp(1000);
         PlayerPrefs.Save();
         MainUiControl ui = ShopTests.Lobby(dir);
         Assert.Equal(6, (int)MoneyActivityChange.m_rmb);
         Prefab("MoneyActivity/moneyActivity").gameObject.AddComponent<MoneyActivityChange>();
         Prefab("MoneyActivity/wealthActivity").gameObject.AddComponent<WealthChange>();
-        MoneyActivityChange.OpenMoneyActivity();
+        ReportTheMoneyActivity();
+        Assert.True(ui.transform.Find("PanelPresent/MoneyActivity/TipImg").gameObject.activeSelf);
+        Click(ui.transform, "PanelPresent/MoneyActivity");
         MoneyActivityChange.m_moneyActivity.GetComponent<MoneyActivityChange>().OpenWealth();
         int diamonds = Diamonds;
         UnityEngine.Object.FindObjectOfType<WealthChange>().JoinBtn();
@@ -266,11 +282,16 @@ public class ActivityTests
     [Fact]
     public void CdKeyIsSentToTheServerItsGoodsGrantedOnceAndAUsedKeyRefused()
     {
-        ShopTests.Lobby();
-        // The lobby's GoCdKey is empty in the first commit: the board as a settings button opens it.
+        MainUiControl ui = ShopTests.Lobby();
+        // The server knows one key, which this test hands out.
+        lock (GameServer.Server.Sync)
+        {
+            GameServer.Server.CdKeys["FPSGIFT"] = "[[2,1,100]]";
+        }
         Prefab("common/CdKeyBoard").Find("CurUi").gameObject.AddComponent<cdKeyManager>();
-        cdKeyManager board = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("common/CdKeyBoard"))).GetComponentInChildren<cdKeyManager>();
+        ui.GoCdKey();
         Engine.Run(0.1f);
+        cdKeyManager board = UnityEngine.Object.FindObjectOfType<cdKeyManager>();
         Transform panel = board.transform.Find("PanelBg/shopSuccess");
         panel.Find("InputField/Text").GetComponent<Text>().text = "FPSGIFT";
         int diamonds = Diamonds;

@@ -153,16 +153,28 @@ public class LobbyTests
             Assert.True(menu.activeInHierarchy);
             Assert.False(canvas.activeSelf);
             Assert.Equal("back4", back.sprite.name);
-            MainFunc.back();
+            Program.Click("BackBtnImage");
             Engine.Run(0.1f);
             Assert.True(canvas.activeSelf);
             Assert.False(menu.activeSelf);
             Assert.Equal("back5", back.sprite.name);
         }
 
+        // On the lobby the back button opens the settings, which lead to help and about.
+        Transform t = canvas.transform;
+        MainUiControl ui = canvas.GetComponent<MainUiControl>();
+        Program.Click("BackBtnImage");
+        Assert.True(ActiveAt(t, "SettingPanel"));
+        ui.GoHelp();
+        Assert.True(ActiveAt(t, "HelpPanel"));
+        Assert.False(ActiveAt(t, "SettingPanel"));
+        ui.BackSetting();
+        ui.GoAbout();
+        Assert.True(ActiveAt(t, "AboutPanel"));
+        Assert.False(ActiveAt(t, "HelpPanel"));
 
         Program.Click("MainCanvas/PanelPresent/PresentAttendance");
-        canvas.GetComponent<MainUiControl>().OpenActCenter();
+        ui.OpenActCenter();
         Engine.Run(0.1f);
         Assert.True(GameObject.Find("SignInCenter(Clone)").activeInHierarchy);
         Assert.Equal("ActivityCanvas(Clone)", MainFunc.m_activityMenu.name);
@@ -206,8 +218,11 @@ public class LobbyTests
         Assert.True(ActiveAt(t, "BattlePanel"));
         Assert.Equal("-5", TextAt(t, "BattlePanel/Energy/Text"));
         Assert.Equal(30, PlayerPrefs.GetInt("Energy"));
+        System.DateTime spent = System.DateTime.Now;
         t.Find("BattlePanel").GetComponent<StartBattle>().StartLoading();
         Assert.Equal(25, PlayerPrefs.GetInt("Energy"));
+        // Energy comes back from when it was spent, not from the start.
+        Assert.InRange(new System.DateTime(long.Parse(PlayerPrefs.GetString("EnergyTime"))), spent, System.DateTime.Now);
         Assert.Equal(1, GlobalLevelData.Instance.levelNum);
         Assert.Equal(EN_MODETYPE.E_Adventure, GlobalLevelData.Instance.CurModeType);
         Assert.Equal("PlayScene_1", GlobalLevelData.Instance.m_nextScene);
@@ -222,20 +237,31 @@ public class LobbyTests
     }
 
     [Fact]
-    public void StartingALevelWithoutEnoughEnergySaysSoAndStays()
+    public void TheMapsLastLevelCostsItsEnergyStartsItsBattleAndWithoutEnoughEnergySaysSo()
     {
         Lobby();
+        PassLevels(39, 3);
         LevelPrefab();
         Transform t = OpenLevelMenu().transform;
-        Program.Click(t.name + "/allMap/map_2/level/level_1");
+        Transform page = ShownPage(t);
+        Assert.Equal("40", TextAt(page, "level/level_5/levelText"));
+        Program.Click(t.name + "/allMap/" + page.name + "/level/level_5");
+        Assert.Equal("-5", TextAt(t, "BattlePanel/Energy/Text"));
         Assert.True(EnergyMgr.Instance.CostEnergy(26));
-        Assert.False(EnergyMgr.Instance.CostEnergy(5));
-        t.Find("BattlePanel").GetComponent<StartBattle>().StartLoading();
+        StartBattle battle = t.Find("BattlePanel").GetComponent<StartBattle>();
+        battle.StartLoading();
         Engine.Run(0.2f);
         Assert.Equal(4, PlayerPrefs.GetInt("Energy"));
         Assert.Equal("Not enough energy.", TextAt(GameObject.Find("DialogBoard(Clone)").transform, "CurUi/PanelBg/shopSuccess/buySuccessText"));
         Assert.Equal("MenuScene", Application.loadedLevelName);
-        Assert.Equal(0, PlayerPrefs.GetInt("Story1"));
+        Assert.Empty(Engine.Errors);
+
+        EnergyMgr.Instance.AddEnergy(1);
+        battle.StartLoading();
+        Assert.Equal(0, PlayerPrefs.GetInt("Energy"));
+        Assert.Equal(40, GlobalLevelData.Instance.levelNum);
+        Assert.Equal("PlayScene_3", GlobalLevelData.Instance.m_nextScene);
+        Assert.True(Play.Until(() => Application.loadedLevelName == "PlayScene_3", 10f));
     }
 
     [Fact]

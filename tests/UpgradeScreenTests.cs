@@ -94,10 +94,11 @@ public class UpgradeScreenTests
     public void AWeaponPartLevelsUpForGoldAndMaterialsAndShowsAndSavesItsNewStats()
     {
         string dir = Play.Fresh();
-        // The M4A1 at part level 5: level 6 costs 500 gold and two weapon parts (301).
+        // The M4A1 in hand at part level 5: level 6 costs 500 gold and two weapon parts (301).
         PlayerPrefs.SetInt("11013GunLevel", 5);
         Lobby();
-        MainFunc.gotoWeapon(1101);
+        // The weapons button opens the screen on the gun in hand.
+        Program.Click("MenuScene/Imagefuc2");
         Engine.Frame();
         GameObject screen = MainFunc.m_weponMenu;
         Click(screen, "GunLevel/info/buttonGrid/goldUpgrade");
@@ -113,6 +114,8 @@ public class UpgradeScreenTests
         Assert.Equal("6", Text(screen, "GunLevel/info/scrollProperty/PanelAll/attr0/curText"));
         Assert.Equal(nextCE, Text(screen, "GunLevel/info/scrollProperty/PanelAll/attr1/curText"));
         Assert.Equal(nextCE, Player.m_weaponData[0].Weapon_all_combat.ToString());
+
+        Assert.Empty(Engine.Errors);
 
         Play.Restart(dir);
         Start();

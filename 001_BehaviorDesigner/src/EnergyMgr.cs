@@ -36,6 +36,12 @@ public class EnergyMgr
 
     public void AddEnergy(int num)
     {
+        // The renewal clock starts when the energy drops below the maximum.
+        int max = physical_strength_renew.Instance().getInt(0, "renew_max");
+        if (m_energy >= max && m_energy + num < max)
+        {
+            m_renewTime = DateTime.Now;
+        }
         m_energy = m_energy + num;
         Save();
         vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);

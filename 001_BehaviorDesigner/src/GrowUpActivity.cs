@@ -37,7 +37,8 @@ public class GrowUpActivity : MonoBehaviour {
     /// Static, so only one growth window can be open across all instances.
     /// </summary>
     private static bool m_isOpen = false;
-    private static int m_size = 0;
+    // From the table, so the lobby's tip can be read before the window first opens.
+    private static int m_size = growUp.Instance().num();
 
 	void Awake () 
     {

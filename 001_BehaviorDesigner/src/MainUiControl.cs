@@ -122,6 +122,8 @@ public class MainUiControl : MonoBehaviour
     private GameObject m_onlineTipGo;
     private Text m_onlineTimeText;
     private GameObject m_timeGo;
+    private Button m_moneyActivityButton;
+    private GameObject m_moneyActivityTip;
 
     private float m_timeValue = 0.0f;
 
@@ -159,14 +161,22 @@ public class MainUiControl : MonoBehaviour
 
     public void GoHelp()
     {
+        AudioMusicManager.PlayEffectByID("UI_button");
+        m_settingObject.SetActive(false);
+        m_helpObject.SetActive(true);
     }
 
     public void GoAbout()
     {
+        AudioMusicManager.PlayEffectByID("UI_button");
+        m_settingObject.SetActive(false);
+        m_aboutObject.SetActive(true);
     }
 
     public void GoCdKey()
     {
+        AudioMusicManager.PlayEffectByID("UI_button");
+        PopUiManager.GetInstance().CreatePopUI("common/CdKeyBoard");
     }
 
     void Awake()
@@ -187,6 +197,10 @@ public class MainUiControl : MonoBehaviour
         vp_GlobalEvent<bool>.Register(EventName.UPDATE_BACK_HAND, setBackHand);
         vp_GlobalEvent.Register(EventName.CHANGE_SIGN_TIPS, new vp_GlobalCallback(setSignInTipState));
         vp_GlobalEvent.Register(EventName.CHANGE_DIAMOND, RefreshFirst);
+        m_moneyActivityButton = transform.Find("PanelPresent/MoneyActivity").GetComponent<Button>();
+        m_moneyActivityTip = transform.Find("PanelPresent/MoneyActivity/TipImg").gameObject;
+        vp_GlobalEvent.Register(EventName.OPEN_MONEY_ACTIVITY, RefreshMoneyActivity);
+        vp_GlobalEvent.Register(EventName.CHANGE_MONEY_ACTIVITY_TIPS, RefreshMoneyActivity);
         vp_GlobalEvent.Send(EventName.CHANGE_MONEY_ACTIVITY_TIPS);
         m_animPos = GetComponent<AnimationPosition>();
         m_btnBack = GameObject.Find("BackBtnImage").GetComponent<Button>();
@@ -194,6 +208,8 @@ public class MainUiControl : MonoBehaviour
         // needs at least 6 entries.
         m_btnBack.image.sprite = m_sprite[5];
         m_btnBack.image.SetNativeSize();
+        // The button sits outside this canvas and works while a menu hides it.
+        m_btnBack.onClick.AddListener(OnBack);
         m_moreGameObject = GameObject.Find("moreGame").gameObject;
         m_vipObject = GameObject.Find("PanelPresent/PresentVip").gameObject;
         m_vipEffect = GameObject.Find("PanelPresent/PresentVip/uief_libaotubiao-liuguang").gameObject;
@@ -483,6 +499,32 @@ public class MainUiControl : MonoBehaviour
 
 
     /// <summary>
+    /// On the main screen the back button goes to control(); a menu goes back through its own
+    /// MAINMENUBACK, or through MainFunc.back() when it does not listen.
+    /// </summary>
+    private void OnBack()
+    {
+        if (MainFunc.m_currentMenu == MainFunc.m_mainMenu)
+        {
+            vp_TargetEvent.Send(transform, EventName.MAINMENUBACKFROMMAIN);
+            return;
+        }
+        vp_TargetEvent.Send(MainFunc.m_currentMenu.transform, EventName.MAINMENUBACK, vp_TargetEventOptions.DontRequireReceiver);
+        if (MainFunc.m_currentMenu != MainFunc.m_mainMenu)
+        {
+            MainFunc.back();
+        }
+    }
+
+    // The money activity's entry is shown while the activity runs, its tip while the growth fund has
+    // something to do.
+    private void RefreshMoneyActivity()
+    {
+        m_moneyActivityButton.gameObject.SetActive(BuyCallBackManager.m_isOpenMoneyActivity);
+        m_moneyActivityTip.SetActive(GrowUpActivity.IsShowTips());
+    }
+
+    /// <summary>
     /// The back action only applies while the main menu is current. It closes the detail or
     /// character-buy view if one is open, and otherwise opens settings.
     /// </summary>
@@ -612,6 +654,7 @@ public class MainUiControl : MonoBehaviour
         });
 
         m_CatDogBigFight.onClick.AddListener(()=>{ShowCatDog();});
+        m_moneyActivityButton.onClick.AddListener(MoneyActivityChange.OpenMoneyActivity);
         
 
 
@@ -734,6 +777,7 @@ public class MainUiControl : MonoBehaviour
         m_turnActButton.onClick.RemoveAllListeners();
         m_tenStarButton.onClick.RemoveAllListeners();
         m_CatDogBigFight.onClick.RemoveAllListeners();
+        m_moneyActivityButton.onClick.RemoveAllListeners();
         m_googleADButton.onClick.RemoveAllListeners();
         m_facebookButton.onClick.RemoveAllListeners();
         m_freeGiftButton.onClick.RemoveAllListeners();
@@ -756,6 +800,8 @@ public class MainUiControl : MonoBehaviour
         vp_GlobalEvent.Unregister(EventName.CHANGE_DIAMOND, RefreshFirst);
         vp_GlobalEvent.Unregister(EventName.ATTENDMONTHDAY, AttendMonthHand);
         vp_GlobalEvent.Unregister(EventName.HIDE_FREE_GIFT, HideFreeGift);
+        vp_GlobalEvent.Unregister(EventName.OPEN_MONEY_ACTIVITY, RefreshMoneyActivity);
+        vp_GlobalEvent.Unregister(EventName.CHANGE_MONEY_ACTIVITY_TIPS, RefreshMoneyActivity);
     }
 
     void OnShowPlayerDetail()

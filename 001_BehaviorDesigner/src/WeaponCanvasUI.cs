@@ -4,8 +4,20 @@ using UnityEngine;
 // turning model (WeaponDataManager.m_currentDataIndex is its wpnConfig row).
 public class WeaponCanvasUI : MonoBehaviour
 {
+    private bool m_isShown;
+
+    // Opened with no gun chosen (the lobby's weapons button), it shows the equipped gun.
+    void Start()
+    {
+        if (!m_isShown)
+        {
+            ShowGun(1, (int)PlayerDataManager.GetInstance().P_weaponData[0].m_weaponID);
+        }
+    }
+
     public void SetUiData(GunData _data)
     {
+        m_isShown = true;
         CSVReader config = wpnConfig.Instance();
         for (int i = 0; i < config.num(); i++)
         {

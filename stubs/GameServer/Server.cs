@@ -76,7 +76,6 @@ namespace GameServer
                 CdKeys.Clear();
                 UsedCdKeys.Clear();
                 Commands.Clear();
-                CdKeys["FPSGIFT"] = "[[2,1,100]]";
                 m_nextUid = 10001;
                 TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
                 probe.Start();
