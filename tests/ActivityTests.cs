@@ -129,6 +129,11 @@ public class ActivityTests
         Engine.Run(0.5f);
         Assert.Equal(gold + 5000, Gold);
         Assert.Equal(diamonds + 50, Diamonds);
+        MainFunc.m_activityMenu.SetActive(false);
+        MainFunc.m_activityMenu.SetActive(true);
+        Engine.Run(0.1f);
+        // The next chapter opens the day after the claim, and says so.
+        Assert.Equal("第2章明日开启", TextAt(chapter.parent.GetChild(2), "TitleText"));
 
         Transform hunter = UnityEngine.Object.FindObjectOfType<ActModeSix>().transform.Find("ScrollRect/Grid").GetChild(1);
         Assert.Equal("Hunter", TextAt(hunter, "TitleText"));
