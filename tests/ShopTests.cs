@@ -65,48 +65,67 @@ public class ShopTests
         return (holder == null ? t : t.Find(holder)).gameObject.AddComponent<T>();
     }
 
-    private static void OpenStore()
+    // The store prefab with its scripts where the scene holds them.
+    private static void StorePrefab()
     {
-        Resources.Load<GameObject>("PreLoadUI/ShopCanvas").AddComponent<UIShop>();
-        MainFunc.gotoShop(GameDefine.EN_GoodType.GoodGold);
-        Engine.Run(0.1f);
+        Transform store = Resources.Load<GameObject>("PreLoadUI/ShopCanvas").transform;
+        store.gameObject.AddComponent<UIShop>();
+        store.Find("shopUi").gameObject.AddComponent<ShopManager>();
+        store.Find("shopUi/shopButtons").gameObject.AddComponent<DragEvent>();
     }
 
-    // A card of the given goods on the store's page, as the store lists it.
-    private static GoodModel StoreCard(EN_KindType kind)
+    // The lobby's shop button.
+    private static void OpenStore()
     {
-        GoodModel card = MainFunc.m_shopMenu.transform.Find("shopUi/allScoll/scoll2/content/" + kind).gameObject.AddComponent<GoodModel>();
-        ShopManager.GoodInfor info = new ShopManager.GoodInfor();
-        info.kindsId = kind;
-        info.goodName = kind.ToString();
-        info.goodIcon = info.goodBgName = info.goodDescribe = info.price = "";
-        card.CreateGood(info);
-        return card;
+        StorePrefab();
+        Program.Click("MainCanvas/PanelBtm/Imagefuc6");
+        Engine.Run(0.2f);
+    }
+
+    private static Transform Page(int type)
+    {
+        return MainFunc.m_shopMenu.transform.Find("shopUi/allScoll/scoll" + type);
+    }
+
+    // The card of the named goods on the store's page.
+    private static Transform StoreCard(int type, string name)
+    {
+        Transform content = Page(type).Find("content");
+        return content.GetChild(Array.IndexOf(Names(content), name));
     }
 
     [Fact]
     public void StoreSpendsTheGoldOrDiamondsAndGrantsTheGoodsOrOffersTheDiamondShop()
     {
-        Lobby();
+        MainUiControl ui = Lobby();
         Board<DiamondGiftBoard>("common/DiamondGiftBoard", "CurUi");
         OpenStore();
-        GoodModel bag = StoreCard(EN_KindType.e_BigGOld);
         Assert.True(MainFunc.m_shopMenu.activeInHierarchy);
+        Assert.Equal(new[] { "Gold Pouch", "Gold Bag", "Gold Chest" }, Names(Page(2).Find("content")));
+        Transform bag = StoreCard(2, "Gold Bag");
         int gold = Gold;
-        Click(bag.transform, "BuyButton");
-        Click(bag.transform, "BuyButton");
+        Click(bag, "BuyButton");
+        Click(bag, "BuyButton");
         Assert.Equal(gold + 12000, Gold);
         Assert.Equal(0, Diamonds);
         Assert.Null(UnityEngine.Object.FindObjectOfType<DiamondGiftBoard>());
 
-        Click(bag.transform, "BuyButton");
+        Click(bag, "BuyButton");
         Assert.Equal(gold + 12000, Gold);
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<DiamondGiftBoard>());
 
         int parts = ItemManager.instance.getItemNumById(301);
-        Click(StoreCard(EN_KindType.e_GoldLotteryOnce).transform, "BuyButton");
+        Click(StoreCard(4, "Gold Draw"), "BuyButton");
         Assert.Equal(gold + 11000, Gold);
         Assert.Equal(parts + 1, ItemManager.instance.getItemNumById(301));
+
+        // An activity's shop button opens the store on the page of its gun.
+        Resources.Load<GameObject>("PreLoadUI/ActivityCanvas").transform.Find("ModeTwo").gameObject.AddComponent<ActModeTwo>();
+        ui.OpenActCenter();
+        Engine.Run(0.1f);
+        Click(UnityEngine.Object.FindObjectOfType<ActModeTwo>().transform, "GotoButton");
+        Assert.True(Page(3).gameObject.activeInHierarchy);
+        Assert.False(Page(2).gameObject.activeSelf);
         Assert.Empty(Engine.Errors);
     }
 
@@ -127,17 +146,17 @@ public class ShopTests
         SaveManager.Instance.SaveModeData(1);
         PlayerPrefs.SetString("PlayerNetName", "p4");
         CurrencyManager.Instance.SetHonor(300, 48);
-        lock (GameServer.Server.Sync)
-        {
-            GameServer.Server.Prices[111] = 100;
-        }
+        Resources.Load<GameObject>("PreLoadUI/HonorShopCanvas").transform.Find("UIHonorShop").gameObject.AddComponent<UIHonorShop>();
         OpenHonorShop();
         HonorGoods rockets = HonorShopManager.Instance.GetDataByGoodsID((EN_KindType)111);
         Assert.Equal(0u, rockets.CurBuyNumber);
+        Transform list = MainFunc.HonorShop.transform.Find("UIHonorShop/content");
+        Assert.Equal(new[] { "Honor Rockets", "Honor SVD" }, Names(list));
 
+        // The card opens its offer board, whose buy button is wired in the editor.
         int rocketItems = ItemManager.instance.getItemNumById(401);
-        GameObject pop = PopUiManager.GetInstance().CreatePopUI("common/PresentModel", (EN_KindType)111);
-        pop.GetComponent<PresentModel>().ShopBuy();
+        Click(list.GetChild(0));
+        UnityEngine.Object.FindObjectOfType<PresentModel>().ShopBuy();
         Assert.True(Play.Until(() => rockets.CurBuyNumber == 1));
         Assert.Equal(200f, (float)CurrencyManager.Instance.Honor);
         Assert.Equal(rocketItems + 5, ItemManager.instance.getItemNumById(401));
@@ -154,9 +173,8 @@ public class ShopTests
     {
         Lobby();
         OpenStore();
-        GoodModel pack = StoreCard(EN_KindType.e_SmallDiamond);
         int diamonds = Diamonds;
-        Click(pack.transform, "BuyButton");
+        Click(StoreCard(1, "60 Diamonds"), "BuyButton");
         Engine.Run(0.1f);
         Assert.Equal(diamonds, Diamonds);
         Assert.Equal(0f, SaveManager.Instance.LoadCostMoney());
@@ -165,6 +183,44 @@ public class ShopTests
         AdPayCallback.Instance.handleResult("1,0,1");
         Assert.Equal(diamonds + 60, Diamonds);
         Assert.Equal(6f, SaveManager.Instance.LoadCostMoney());
+        Assert.Empty(Engine.Errors);
+    }
+
+    // Packs offered while the versus result board is up (the SDK shows a show-type-1 offer): one
+    // is granted on the payment, one the server confirms on its answer, each once.
+    [Fact]
+    public void APackPaidOnTheVersusBoardIsGrantedOnce()
+    {
+        Play.Fresh();
+        Play.Load("TitleScene");
+        Engine.Run(0.2f);
+        lock (GameServer.Server.Sync)
+        {
+            GameServer.Server.Players[7] = new GameServer.Server.Player { Uid = 7 };
+        }
+        PlayerPrefs.SetInt("UID", 7);
+        GlobalLevelData.Instance.levelNum = 1;
+        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_PvpAsyn);
+        Play.Load(GlobalLevelData.Instance.m_nextScene);
+        Engine.Run(0.5f);
+        vp_GlobalEvent.Send(EventName.POPSUCESSBOARD);
+        Assert.True(Play.Until(() => UnityEngine.Object.FindObjectOfType<SucessBoardPvpManager>() != null));
+        // The battle's enemies have no prefabs in the pool here.
+        Engine.Errors.Clear();
+        int diamonds = Diamonds;
+        PushManager.Instance.ShowPoint(EN_KindType.e_BigDiamond, DataReportManager.EN_ITEMSOURCE.ITEM_PVPAYSN_SUCCESS_PUSH, false);
+        AdPayCallback.Instance.handleResult("1,0,1");
+        Engine.Run(0.5f);
+        Assert.Equal(diamonds + 130, Diamonds);
+
+        PushManager.Instance.ShowPoint(EN_KindType.e_ColossalDiamond, DataReportManager.EN_ITEMSOURCE.ITEM_PVPAYSN_SUCCESS_PUSH, false);
+        AdPayCallback.Instance.handleResult("1,0,1");
+        Assert.Equal(diamonds + 130, Diamonds);
+        Assert.Equal(198f, SaveManager.Instance.LoadHonorCostMoney());
+        Assert.Equal(210f, SaveManager.Instance.LoadCostMoney());
+        Assert.True(Play.Until(() => Diamonds == diamonds + 130 + 2600));
+        Engine.Run(0.5f);
+        Assert.Equal(diamonds + 130 + 2600, Diamonds);
         Assert.Empty(Engine.Errors);
     }
 
@@ -192,6 +248,7 @@ public class ShopTests
     public void GiftBoardsListTheirGoodsPausePlayAndTheFirstBoardGivesItsGiftOnceAfterPaying()
     {
         Lobby();
+        StorePrefab();
         Board<DiamondGiftBoard>("common/DiamondGiftBoard", "CurUi");
         PopUiManager.GetInstance().ShowDiamondGift();
         Engine.Run(0.1f);
@@ -211,8 +268,11 @@ public class ShopTests
         Assert.Equal(diamonds, Diamonds);
         Assert.Null(UnityEngine.Object.FindObjectOfType<FirstBoard>());
         Assert.True(MainFunc.m_shopMenu.activeInHierarchy);
+        Assert.True(Page(1).gameObject.activeSelf);
+        Assert.False(Page(2).gameObject.activeSelf);
+        Assert.Same(Page(1).Find("content"), UnityEngine.Object.FindObjectOfType<DragEvent>().GetCurrentContent());
 
-        Click(StoreCard(EN_KindType.e_SmallDiamond).transform, "BuyButton");
+        Click(StoreCard(1, "60 Diamonds"), "BuyButton");
         AdPayCallback.Instance.handleResult("1,0,1");
         for (int i = 0; i < 2; i++)
         {

@@ -191,12 +191,17 @@ public class BuyManager
     }
 
     // The SDK's success callback: the paid goods, counted as money spent, then a purchase that
-    // waited for these diamonds.
+    // waited for these diamonds. Goods the server confirms (net) are granted on its answer, and
+    // their money is also counted as honor-shop money.
     public void AddObject(string buyId)
     {
         KindsInfo paid = GetKindsById(GetKindIdByBuyId(buyId));
-        AddItem(paid, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
-        SaveManager.Instance.AddCostMoney(paid.goodPrice, false);
+        bool net = IsNetGoods(paid.kindId);
+        if (!net)
+        {
+            AddItem(paid, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
+        }
+        SaveManager.Instance.AddCostMoney(paid.goodPrice, net);
         if (m_hasReturnBuy && MoneyCheck(m_returnGoods.goodUnit, m_returnGoods.goodPrice))
         {
             CostMoney(m_returnGoods.goodUnit, m_returnGoods.goodPrice);
@@ -207,6 +212,11 @@ public class BuyManager
             }
             ClearReturnBuy();
         }
+    }
+
+    public bool IsNetGoods(EN_KindType kind)
+    {
+        return goods.Instance().getIntById(((int)kind).ToString(), "net") == 1;
     }
 
     public void AddObject(EN_KindType kind, DataReportManager.EN_ITEMSOURCE source)

@@ -3,7 +3,9 @@ using UnityEngine.UI;
 using DG.Tweening;
 
 /// <summary>
-/// Store screen root that only ties the shared main-menu back event to leaving the store.
+/// The store's pages allScoll/scoll1..5: a GoodModel card per row of the shop table on the page of
+/// the row's type. SCOLLCLICK and LOCATIONGOODS show a page and hand its content to DragEvent; the
+/// main-menu back event leaves the store.
 /// </summary>
 public class ShopManager : MonoBehaviour
 {
@@ -32,9 +34,32 @@ public class ShopManager : MonoBehaviour
         public string Description;
     }
     private GoodInfor m_goodInfo;
+    public GameObject m_goodPrefab;
+    private DragEvent m_dragEvent;
 
     void Awake()
     {
+        m_dragEvent = GetComponentInChildren<DragEvent>();
+        CSVReader table = shop.Instance();
+        for (int i = 0; i < table.num(); i++)
+        {
+            m_goodInfo = new GoodInfor();
+            m_goodInfo.goodId = table.getInt(i, "ID");
+            m_goodInfo.goodType = (GameDefine.EN_GoodType)table.getInt(i, "type");
+            m_goodInfo.goodName = table.get(i, "name");
+            m_goodInfo.goodDescribe = table.get(i, "describe");
+            m_goodInfo.goodIcon = table.get(i, "pic");
+            m_goodInfo.goodBgName = table.get(i, "object_frame");
+            m_goodInfo.price = table.get(i, "price");
+            m_goodInfo.kindsId = (BuyManager.EN_KindType)table.getInt(i, "goods_ID");
+            GameObject go = GameObject.Instantiate(m_goodPrefab) as GameObject;
+            go.transform.SetParent(GetPage((int)m_goodInfo.goodType).Find("content"));
+            go.transform.localPosition = Vector3.zero;
+            go.transform.localScale = Vector3.one;
+            go.GetComponent<GoodModel>().CreateGood(m_goodInfo);
+        }
+        vp_GlobalEvent<int>.Register(EventName.SCOLLCLICK, ShowPage);
+        vp_GlobalEvent<int, BuyManager.EN_KindType>.Register(EventName.LOCATIONGOODS, LocationGoods);
     }
 
     void Start()
@@ -59,7 +84,29 @@ public class ShopManager : MonoBehaviour
     }
     void OnDestroy()
     {
+        vp_GlobalEvent<int>.Unregister(EventName.SCOLLCLICK, ShowPage);
+        vp_GlobalEvent<int, BuyManager.EN_KindType>.Unregister(EventName.LOCATIONGOODS, LocationGoods);
+    }
 
+    Transform GetPage(int type)
+    {
+        return transform.Find("allScoll/scoll" + type);
+    }
+
+    // Shows the page of the good type and no other; DragEvent then pages its content.
+    void ShowPage(int type)
+    {
+        for (int i = 1; i < 6; i++)
+        {
+            GetPage(i).gameObject.SetActive(i == type);
+        }
+        vp_TargetEvent<GameDefine.EN_GoodType>.Send(m_dragEvent.transform, EventName.CURRENTSHOPCONTENT, (GameDefine.EN_GoodType)type);
+    }
+
+    // The page of the good's type holds the good.
+    void LocationGoods(int type, BuyManager.EN_KindType kind)
+    {
+        ShowPage(type);
     }
 
 

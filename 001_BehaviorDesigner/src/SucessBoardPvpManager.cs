@@ -52,7 +52,8 @@ public class SucessBoardPvpManager : MonoBehaviour {
 
     private void OnSdkCallBack(BuyManager.EN_KindType arg1, EN_PAYSTATE arg2)
     {
-        if (arg2 == EN_PAYSTATE.e_Sucess && arg1 == PushManager.Instance.curPayInfo.kindId)
+        // Only goods the server confirms are granted here; BuyManager granted the others.
+        if (arg2 == EN_PAYSTATE.e_Sucess && arg1 == PushManager.Instance.curPayInfo.kindId && BuyManager.GetInstance().IsNetGoods(arg1))
         {
             SMSPaySuccess();
         }

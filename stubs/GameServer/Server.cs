@@ -37,7 +37,8 @@ namespace GameServer
         public static readonly Dictionary<int, Player> Players = new Dictionary<int, Player>();
         // Cat-and-dog event points by machine code.
         public static readonly Dictionary<string, int> Points = new Dictionary<string, int>();
-        // Honour price of each honour-shop package; a package not listed is not on sale.
+        // Honour price of each honour-shop package, from the game's honorshop table; a package not
+        // listed is not on sale.
         public static readonly Dictionary<uint, int> Prices = new Dictionary<uint, int>();
         // Known cd-keys and their reward ([[type, id, num], ...]); a reported key is used up.
         public static readonly Dictionary<string, string> CdKeys = new Dictionary<string, string>();
@@ -61,7 +62,8 @@ namespace GameServer
         static string m_url;
         static int m_nextUid;
 
-        // Starts the server (once; a second call returns the same URL) with an empty memory.
+        // Starts the server (once; a second call returns the same URL) with an empty memory but for the
+        // honour prices.
         public static string Start()
         {
             lock (Sync)
@@ -73,6 +75,7 @@ namespace GameServer
                 Players.Clear();
                 Points.Clear();
                 Prices.Clear();
+                LoadPrices();
                 CdKeys.Clear();
                 UsedCdKeys.Clear();
                 Commands.Clear();
@@ -100,6 +103,21 @@ namespace GameServer
                 {
                     m_listener.Close();
                     m_listener = null;
+                }
+            }
+        }
+
+        // Resources/honorshop.csv beside the program: a note line, the '#'-separated header, rows.
+        static void LoadPrices()
+        {
+            string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "honorshop.csv"));
+            List<string> keys = new List<string>(lines[1].Split('#'));
+            for (int i = 2; i < lines.Length; i++)
+            {
+                string[] row = lines[i].Split('#');
+                if (row.Length == keys.Count)
+                {
+                    Prices[uint.Parse(row[keys.IndexOf("goods_ID")])] = int.Parse(row[keys.IndexOf("price")]);
                 }
             }
         }
