@@ -62,8 +62,8 @@ namespace GameServer
         static string m_url;
         static int m_nextUid;
 
-        // Starts the server (once; a second call returns the same URL) with an empty memory but for the
-        // honour prices.
+        // Starts the server (once; a second call returns the same URL) with an empty memory, but for
+        // the honour prices.
         public static string Start()
         {
             lock (Sync)
