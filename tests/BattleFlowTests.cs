@@ -1,4 +1,5 @@
-// Issue 13: pause, in-battle buys, revives, result boards, golden stages and the level counters.
+// Issues 13 and 20: pause, in-battle buys, revives, result boards, golden stages and the adventure
+// win with its stars and counters.
 // The pop-ups and boards are prefabs: each test builds the scripts on the objects the prefab
 // would hold them on, and the battle's end is driven through the events GameModeManager hears.
 using System;
@@ -8,25 +9,40 @@ using Xunit;
 
 public class BattleFlowTests
 {
-    // The start with the sound hub on the prefab the title instantiates.
-    private static string Start()
+    // The start with the sound hub on the prefab the title instantiates (_prefabs sets up more of
+    // the game's prefabs while the title is built) and the shooter on the battle's camera.
+    private static string Start(Action _prefabs = null)
     {
         string dir = Play.Fresh();
-        GameObject hub = Resources.Load<GameObject>("actor/common/AudioMgr");
-        hub.AddComponent<AudioSource>();
-        hub.AddComponent<AudioMusicManager>();
+        Engine.SceneLoaded = scene =>
+        {
+            if (scene == "TitleScene")
+            {
+                GameObject hub = Resources.Load<GameObject>("actor/common/AudioMgr");
+                hub.AddComponent<AudioSource>();
+                hub.AddComponent<AudioMusicManager>();
+                _prefabs?.Invoke();
+            }
+            SceneTable.Build(scene);
+            if (scene.StartsWith("PlayScene_"))
+            {
+                GameObject.Find("Main Camera").AddComponent<Shoot>();
+            }
+        };
         Play.Load("TitleScene");
         return dir;
     }
 
-    // From the start into a battle of the mode, its scene built as the start builds it.
-    private static string Battle(EN_MODETYPE mode)
+    // From the lobby through the loading scene into level 1 of the mode, its scene built as the
+    // start builds it.
+    private static string Battle(EN_MODETYPE mode, Action _prefabs = null)
     {
-        string dir = Start();
-        Engine.Run(0.2f);
+        string dir = Start(_prefabs);
+        Assert.True(Play.Until(() => Application.loadedLevelName == "MenuScene", 30f));
         GlobalLevelData.Instance.levelNum = 1;
         GlobalLevelData.Instance.SetModeType(mode);
-        Play.Load(GlobalLevelData.Instance.m_nextScene);
+        Application.LoadLevel("loading");
+        Assert.True(Play.Until(() => Application.loadedLevelName == GlobalLevelData.Instance.m_nextScene, 30f));
         Engine.Run(0.5f);
         return dir;
     }
@@ -68,8 +84,12 @@ public class BattleFlowTests
         GameStatistics.SetKillAllEnemy();
         GameStatistics.setMaxCommboCount(2);
 
-        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_DroneBoard);
+        // Sensitivity 37 of 100; the pause button opens one pop-up however often it is pressed.
+        Player.P_playerinfo.m_TouchSen = 37;
+        BattleUIManager.Instance.PauseClick();
+        BattleUIManager.Instance.PauseClick();
         Engine.Frame();
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<DroneBoard>());
         Assert.Equal(0f, Time.timeScale);
         float time = Time.time;
         Engine.Run(1f);
@@ -81,24 +101,26 @@ public class BattleFlowTests
         Assert.Equal("m_sucessImage", mission.Find("award_1").GetComponent<Image>().sprite.name);
         Assert.Equal("m_failImage", mission.Find("award_3").GetComponent<Image>().sprite.name);
 
-        // Sensitivity 5 of 100 shows as 0.05; each press moves it by one.
+        // 37 shows as 0.37; each press moves it by one.
         Slider slider = board.Find("PanelBg/slider").GetComponent<Slider>();
-        Assert.Equal(0.05f, slider.value, 4);
+        Assert.Equal(0.37f, slider.value, 4);
         PauseSliderManager sliderManager = slider.GetComponent<PauseSliderManager>();
         sliderManager.AddButtonPress();
         sliderManager.AddButtonPress();
-        sliderManager.MinButtonPress();
-        Assert.Equal(6, (int)Player.P_playerinfo.m_TouchSen);
-        Assert.Equal(6f, GameObject.Find("CameraRoot").GetComponent<CameraRootController>().CameraMoveSpeed, 3);
+        sliderManager.AddButtonPress();
+        Assert.Equal(40, (int)Player.P_playerinfo.m_TouchSen);
+        Assert.Equal(40f, GameObject.Find("CameraRoot").GetComponent<CameraRootController>().CameraMoveSpeed, 3);
 
         board.GetComponent<DroneBoard>().RemoveSelf();
         Assert.Equal(1f, Time.timeScale);
         Engine.Frame();
         Assert.Null(UnityEngine.Object.FindObjectOfType<DroneBoard>());
+        Assert.False(GlobalData.m_showDroneBoard);
+        Assert.Empty(Engine.Errors);
 
         Play.Restart(dir);
         Play.Load("TitleScene");
-        Assert.Equal(6, (int)Player.P_playerinfo.m_TouchSen);
+        Assert.Equal(40, (int)Player.P_playerinfo.m_TouchSen);
     }
 
     [Fact]
@@ -144,6 +166,7 @@ public class BattleFlowTests
         Assert.Equal(rockets, ItemManager.instance.getItemNumById(401));
         Assert.True(IsOpen("DiamondGiftBoard(Clone)"));
         Assert.Null(UnityEngine.Object.FindObjectOfType<BuyItemNotice>());
+        Assert.Empty(Engine.Errors);
     }
 
     private static PlayerData Die()
@@ -173,6 +196,11 @@ public class BattleFlowTests
         Assert.Equal(50, (int)Player.Diamonds);
         Assert.Equal(medkits + 2, ItemManager.instance.getItemNumById(403));
         Assert.Equal(1, GameStatistics.PlayerRebornCount);
+        // The revived player walks on toward the stage's point.
+        Transform root = player.PlayerRoot.transform;
+        Vector3 at = root.position;
+        Engine.Run(0.2f);
+        Assert.True(Vector3.Distance(at, player.m_TargetPos) - Vector3.Distance(root.position, player.m_TargetPos) > 0.5f);
 
         // Too few diamonds now: the offer opens and the clock stops until the buy ends.
         Die();
@@ -188,6 +216,7 @@ public class BattleFlowTests
         Assert.True(Player.m_IsGameOver);
         Assert.Equal(1, SaveManager.loadFailNum());
         Assert.Equal(0f, Time.timeScale);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -203,10 +232,11 @@ public class BattleFlowTests
         Assert.Null(UnityEngine.Object.FindObjectOfType<UIPVPReborn>());
         Assert.Equal(1, SaveManager.loadFailNum());
         Assert.Equal(0f, Time.timeScale);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
-    public void TheEndlessBoardShowsTheRunWithTheVipBonusAndRecordsTheWaveAndBestScore()
+    public void TheEndlessBoardShowsTheRunWithTheVipBonusRecordsTheWaveAndBestScoreAndExitsToTheLobby()
     {
         Battle(EN_MODETYPE.E_Infinite);
         Transform board = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultSucess/resultSucessImage2");
@@ -241,10 +271,15 @@ public class BattleFlowTests
         Engine.Run(2f);
         Assert.True(board.Find("ok").GetComponent<Button>().interactable);
         Assert.Equal(6, SaveManager.Instance.ModeGroup[(int)EN_MODETYPE.E_Infinite].GetUnlockLevel());
+
+        // Its exit goes back to the lobby.
+        board.GetComponent<SucessBoardManager2>().ExitButton();
+        Assert.True(Play.Until(() => Application.loadedLevelName == "MenuScene", 10f));
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
-    public void TheVersusBoardShowsTheGradeAndSavesTheHonor()
+    public void TheVersusBoardShowsTheGradeSavesTheHonorAndRepeatsTheLevel()
     {
         Battle(EN_MODETYPE.E_PvpAsyn);
         vp_GlobalEvent.Send(EventName.POPSUCESSBOARD);
@@ -256,6 +291,13 @@ public class BattleFlowTests
         Assert.Equal(10f, SaveManager.Instance.GetHonor());
         Engine.Run(2f);
         Assert.True(board.Find("exit").GetComponent<Button>().interactable);
+
+        // Its repeat starts the same versus level again.
+        board.GetComponent<SucessBoardPvpManager>().repeatButton();
+        Engine.Frame();
+        Assert.Equal("loading", Application.loadedLevelName);
+        Assert.True(Play.Until(() => Application.loadedLevelName == "PlayScene_pvp", 10f));
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -307,38 +349,81 @@ public class BattleFlowTests
         GoldenStatic.EnterGoledn(golden);
         Assert.Equal(1, SaveManager.Instance.LoadGoldenTimes(golden));
         Assert.True(Play.Until(() => Application.loadedLevelName == "loading"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    // Adventure level 1 with its enemies' models holding their head's hit box, body point and gun.
+    private static void Fight()
+    {
+        Battle(EN_MODETYPE.E_Adventure, () =>
+        {
+            foreach (string model in new[] { "1001", "1002" })
+            {
+                GameObject enemy = Resources.Load<GameObject>("actor/enemy/enemy" + model);
+                enemy.AddComponent<EnemyModel>();
+                enemy.transform.Find("Model").gameObject.AddComponent<Animator>();
+                GameObject head = enemy.transform.Find("Head").gameObject;
+                head.layer = Layers.Enemy;
+                head.AddComponent<Collider>();
+                head.AddComponent<HitPoint>();
+                enemy.transform.Find("Body").gameObject.AddComponent<BodyPoint>().transform.localPosition = new Vector3(0, -1, 0);
+                enemy.transform.Find("Hand").gameObject.AddComponent<RightHand>();
+            }
+            GameObject gun = Resources.Load<GameObject>("effect/ef_gunfire");
+            gun.AddComponent<Shooter>();
+            gun.transform.Find("Laser").gameObject.AddComponent<LaserOwer>();
+            gun.transform.Find("Muzzle").gameObject.AddComponent<MuzzleFlashOwer>();
+        });
     }
 
     [Fact]
-    public void LevelCountersResetBetweenLevelsAndAreSavedPerLevelNumber()
+    public void AWonLevelGrantsItsRewardsAndOpensTheNextLevelWithTheStarsOfItsObjectives()
     {
-        string dir = Start();
-        GameStatistics.SetKillAllEnemy();
-        GameStatistics.setMaxCommboCount(7);
-        GameStatistics.setMaxCommboCount(4);
-        GameStatistics.addCrateCount(2);
-        GameStatistics.addRPGCount(1);
-        GameStatistics.setCostTime(95);
-        GameStatistics.PlayerRebornCount = 1;
-        Assert.True(MissionInfo.isFinishMission((int)MissionManager.EN_GlobalMissionType.KillCombo, 7));
-        Assert.True(MissionInfo.isFinishMission((int)MissionManager.EN_GlobalMissionType.PassLevel, 120));
-        GameStatistics.SaveLevelData(3);
+        Fight();
+        Transform board = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultSucess/resultSucessImage");
+        board.gameObject.SetActive(false);
+        board.gameObject.AddComponent<SucessBoardManager>();
+        board.gameObject.AddComponent<StartBattle>();
+        int gold = Player.GoldMoney;
 
-        GameStatistics.ResetData();
+        // Each enemy of the level is shot in the head until the last one falls; each hit is counted.
+        int shots = 0;
+        for (int i = 0; i < 600 && !board.gameObject.activeSelf; i++)
+        {
+            EnemyModel enemy = Array.Find(UnityEngine.Object.FindObjectsOfType<EnemyModel>(), e => e.Enemy_CurrentHp > 0 && e.gameObject.activeInHierarchy);
+            if (enemy != null)
+            {
+                enemy.transform.position = new Vector3(0, 0, 20);
+                float hp = enemy.Enemy_CurrentHp;
+                BattleUIManager.Instance.Fire();
+                shots += enemy.Enemy_CurrentHp < hp ? 1 : 0;
+            }
+            Engine.Run(0.1f);
+        }
+        Assert.True(board.gameObject.activeSelf);
+        Assert.Equal("击杀3", TextOf(board, "endCounts/killCount"));
+        Assert.Equal("爆头数：" + shots, TextOf(board, "endCounts/headCount"));
+        // The level's 100 coins and the gold picked up; its 50 EXP.
+        Assert.Equal((Player.GoldMoney - gold).ToString(), TextOf(board, "passImg/goldImg/coin_value"));
+        Assert.True(Player.GoldMoney >= gold + 100);
+        Assert.Equal(50, (int)Player.P_playerData.m_curExp);
+
+        // Kill all and three headshots are met, a combo of five is not: two stars, and level 2 opens.
+        ModeData adventure = SaveManager.Instance.ModeGroup[(int)EN_MODETYPE.E_Adventure];
+        Assert.Equal(2, adventure.m_stars[0]);
+        Assert.Equal(2, adventure.GetUnlockLevel());
+
+        // The next button: level 2 starts with its counters at zero; level 1's are kept.
+        board.GetComponent<StartBattle>().NextLevelBattle();
+        Assert.True(Play.Until(() => Application.loadedLevelName == "loading"));
+        Assert.True(Play.Until(() => Application.loadedLevelName == "PlayScene_1", 10f));
+        Engine.Run(0.1f);
+        Assert.Equal(2, GlobalLevelData.Instance.levelNum);
+        Assert.Equal(0, GameStatistics.GetKillEnemyCount());
         Assert.False(GameStatistics.GetKillAllEnemy());
-        Assert.Equal(0, GameStatistics.GettMaxCommboCount());
-        Assert.False(MissionInfo.isFinishMission((int)MissionManager.EN_GlobalMissionType.PassLevel, 120));
-
-        Application.Quit();
-        Play.Restart(dir);
-        Assert.False(GameStatistics.LoadLevelData(4));
-        Assert.Equal(0, GameStatistics.GetCrateCount());
-        Assert.True(GameStatistics.LoadLevelData(3));
-        Assert.True(GameStatistics.GetKillAllEnemy());
-        Assert.Equal(7, GameStatistics.GettMaxCommboCount());
-        Assert.Equal(2, GameStatistics.GetCrateCount());
-        Assert.Equal(1, GameStatistics.GetRPGCount());
-        Assert.Equal(95, GameStatistics.GetCostTime());
-        Assert.Equal(1, GameStatistics.PlayerRebornCount);
+        Assert.True(GameStatistics.LoadLevelData(1));
+        Assert.Equal(3, GameStatistics.GetKillEnemyCount());
+        Assert.Equal(shots, GameStatistics.GetHitHeadCount());
+        Assert.Empty(Engine.Errors);
     }
 }

@@ -625,6 +625,16 @@ public class BattleUIManager : MonoBehaviour
         m_changeWeapon.SetBulletNum((int)m_AddBulletButton.getCurrentBullet(), 0);
     }
 
+    // The pause button: the pause pop-up (DroneBoard), one at a time.
+    public void PauseClick()
+    {
+        if (!GlobalData.m_showDroneBoard)
+        {
+            GlobalData.m_showDroneBoard = true;
+            PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_DroneBoard);
+        }
+    }
+
     public void Fire()                              //鼠标检测
     {
         if (m_AddBulletButton)

@@ -307,6 +307,7 @@ class BattleUtil
             {
                 _Iscrit = 2;
                 _attackWeight = AttackSp.WeaponData.headshot_damage;
+                GameStatistics.addHitHeadCount(1, damage.Hit.hit.GetComponentInParent<EnemyModel>().enemy_type);
             }
         }
 

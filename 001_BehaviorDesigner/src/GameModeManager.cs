@@ -84,6 +84,7 @@ public class GameModeManager : MonoBehaviour
         vp_GlobalEvent.Register(EventName.GOLDEN_BOARD, new vp_GlobalCallback(ShowGoldenSucessBoard));
         vp_GlobalEvent.Register(EventName.END_PVP_BOARD, new vp_GlobalCallback(EndPvpBoard));
         vp_GlobalEvent<PvpBoardData, int>.Register(EventName.UPDATE_PVP_SUECCESS_HONOR, new vp_GlobalCallback<PvpBoardData, int>(EventUpdatePvpHonor));
+        vp_GlobalEvent<int>.Register(EventName.GAME_START, GameStart);
     }
 
     void OnDestroy()
@@ -100,6 +101,13 @@ public class GameModeManager : MonoBehaviour
         vp_GlobalEvent.Unregister(EventName.GOLDEN_BOARD, new vp_GlobalCallback(ShowGoldenSucessBoard));
         vp_GlobalEvent.Unregister(EventName.END_PVP_BOARD, new vp_GlobalCallback(EndPvpBoard));
         vp_GlobalEvent<PvpBoardData, int>.Unregister(EventName.UPDATE_PVP_SUECCESS_HONOR, new vp_GlobalCallback<PvpBoardData, int>(EventUpdatePvpHonor));
+        vp_GlobalEvent<int>.Unregister(EventName.GAME_START, GameStart);
+    }
+
+    // Each battle counts from zero, however it was entered.
+    private void GameStart(int _hide)
+    {
+        GameStatistics.ResetData();
     }
 
     /// <summary>
@@ -467,6 +475,12 @@ public class GameModeManager : MonoBehaviour
         // The target scene is set before loading, since the loading scene reads m_nextScene.
         GlobalLevelData.Instance.m_nextScene = "MenuScene";
         GlobalData.m_isExitFormBattle = true;
+        RepeatBattle();
+    }
+
+    // A result board's repeat: m_nextScene still names this battle's scene.
+    public void RepeatBattle()
+    {
         Application.LoadLevel("loading");
         // Resumes time after the load is requested so the paused battle does not freeze the
         // transition.

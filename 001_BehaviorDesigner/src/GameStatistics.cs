@@ -254,8 +254,8 @@ public class GameStatistics
     }
 
     /// <summary>
-    /// Heal, RPG and machine-gun headshot counts and the only-weapon flags are not cleared here, so
-    /// they carry over into the next level unless set elsewhere.
+    /// The only-weapon flags are not cleared here, so they carry over into the next level unless
+    /// set elsewhere.
     /// </summary>
     public static void ResetData()
     {
@@ -265,6 +265,9 @@ public class GameStatistics
         m_hitHeadCount = 0;
         m_grenadeHitHeadCount = 0;
         m_snipeHitHeadCount = 0;
+        m_addHPHitHeadCount = 0;
+        m_rpgHitHeadCount = 0;
+        m_MACHI_HitHeadCount = 0;
         m_crateCount = 0;
         m_hpPercent = 0;
         m_costTime = 0;

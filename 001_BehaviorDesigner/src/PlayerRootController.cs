@@ -38,6 +38,7 @@ public class PlayerRootController : MonoBehaviour
         vp_GlobalEvent<int>.Register(EventName.ROTATETOCENTER, new vp_GlobalCallback<int>(EventRotateToCenter));
         vp_TargetEvent<GameDefine.MessageType, object>.Register(gameObject, "TargetMessageType", EventMessageHandle);
         vp_GlobalEvent<int>.Register(EventName.GAME_START, GameStart);
+        vp_GlobalEvent.Register(EventName.RESURGENCE, Resurgence);
     }
 
     private void Start()
@@ -57,11 +58,18 @@ public class PlayerRootController : MonoBehaviour
         vp_GlobalEvent<int>.Unregister(EventName.ROTATETOCENTER, new vp_GlobalCallback<int>(EventRotateToCenter));
         vp_TargetEvent<GameDefine.MessageType, object>.Unregister(gameObject, "TargetMessageType", EventMessageHandle);
         vp_GlobalEvent<int>.Unregister(EventName.GAME_START, GameStart);
+        vp_GlobalEvent.Unregister(EventName.RESURGENCE, Resurgence);
     }
 
     private void GameStart(int hide)
     {
         agent.enabled = true;
+    }
+
+    // A revived player walks on: the agent was stopped at game over.
+    private void Resurgence()
+    {
+        agent.Resume();
     }
 
     public void MeshRenderShow(bool show)

@@ -139,7 +139,7 @@ public class SucessBoardManager2 : MonoBehaviour
 
     void showSucessBoard()
     {
-        ShowDropItem();
+        ShowDropItem(m_success_ScrollZ);
 
         // The timings set the order: title effect at 0.5 s, InfiniteLevelEnd at 1.5 s, and buttons
         // at 1.6 s, so the player can leave only after the level has ended.
@@ -165,7 +165,8 @@ public class SucessBoardManager2 : MonoBehaviour
         m_repeatGame.interactable = true;
     }
 
-    void ShowDropItem()
+    // The adventure board lists its drops the same way.
+    internal static void ShowDropItem(Transform _scrollZ)
     {
         // One prefab row is built per dropped item id; an empty dictionary builds no rows.
         Dictionary<int, DropItem> DIC = DropItemDataManger.Instance.GetItems();
@@ -173,7 +174,7 @@ public class SucessBoardManager2 : MonoBehaviour
         foreach (int item in DIC.Keys)
         {
             Temp = Instantiate(Resources.Load("common/SucDropItem")) as GameObject;
-            Temp.transform.SetParent(m_success_ScrollZ);
+            Temp.transform.SetParent(_scrollZ);
             Temp.transform.localScale = Vector3.one;
             Sprite Spr = IconManager.Instance.GetSpriteOfItemByItemId(item);
             Image TempIcon = Temp.transform.Find("icon").GetComponent<Image>();
@@ -194,15 +195,15 @@ public class SucessBoardManager2 : MonoBehaviour
         }
         // The content is 100 units wide per item, e.g. 3 items gives 300 x 120; with no items the
         // width is zero.
-        m_success_ScrollZ.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(DIC.Count * 100, 120);
+        _scrollZ.GetComponent<RectTransform>().sizeDelta = new Vector2(DIC.Count * 100, 120);
     }
 
     public void ExitButton()
     {
-        
+        vp_GlobalEvent.Send(EventName.END_PVP_BOARD);
     }
     public void repeatButton()
     {
-       
+        GameModeManager.Instance.RepeatBattle();
     }
 }

@@ -120,11 +120,12 @@ public class SucessBoardManager4 : MonoBehaviour
 
     public void ExitButton()
     {
-        
+        vp_GlobalEvent.Send(EventName.END_PVP_BOARD);
     }
+    // Another play goes through the golden entry, so the daily plays stay counted.
     public void repeatButton()
     {
-        
+        GoldenStatic.EnterGoledn(GlobalLevelData.Instance.CurModeType);
     }
 
     /// <summary>

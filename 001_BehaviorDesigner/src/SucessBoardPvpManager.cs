@@ -182,6 +182,7 @@ public class SucessBoardPvpManager : MonoBehaviour {
     /// </summary>
     public void ExitButton()
     {
+        vp_GlobalEvent.Send(EventName.END_PVP_BOARD);
     }
 
     /// <summary>
@@ -189,6 +190,7 @@ public class SucessBoardPvpManager : MonoBehaviour {
     /// </summary>
     public void repeatButton()
     {
+        GameModeManager.Instance.RepeatBattle();
     }
 
     private string RefreshRating(int _rating)

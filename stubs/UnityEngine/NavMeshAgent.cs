@@ -67,6 +67,11 @@ namespace UnityEngine
             Stop();
         }
 
+        public void Resume()
+        {
+            isStopped = false;
+        }
+
         private void Update()
         {
             if (!m_hasPath || isStopped)
