@@ -183,6 +183,7 @@ public class SucessBoardPvpManager : MonoBehaviour {
     /// </summary>
     public void ExitButton()
     {
+        vp_GlobalEvent.Send(EventName.END_PVP_BOARD);
     }
 
     /// <summary>
@@ -190,6 +191,7 @@ public class SucessBoardPvpManager : MonoBehaviour {
     /// </summary>
     public void repeatButton()
     {
+        GameModeManager.Instance.RepeatBattle();
     }
 
     private string RefreshRating(int _rating)
