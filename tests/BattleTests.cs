@@ -36,7 +36,11 @@ public class BattleTests
                 AddPart(root, "PlayerBody", Layers.Police, typeof(BodyPoint));
                 GameObject.Find("spawn_1").transform.position = new Vector3(0, 0, 20);
                 root.transform.Find("BigSkill").gameObject.AddComponent<PlaySkills>();
-                root.transform.Find("itemManager/item_2").gameObject.AddComponent<GrenadeButton>();
+                GameDefine.itemIDs[] items = { GameDefine.itemIDs.E_Cure, GameDefine.itemIDs.E_Grenades, GameDefine.itemIDs.E_RPG };
+                for (int i = 0; i < items.Length; i++)
+                {
+                    root.transform.Find("itemManager/item_" + (i + 1)).gameObject.AddComponent<ItemButton>().m_item = items[i];
+                }
             }
         };
         Play.Load("TitleScene");
@@ -97,11 +101,12 @@ public class BattleTests
         return new List<EnemyModel>(UnityEngine.Object.FindObjectsOfType<EnemyModel>());
     }
 
-    // The first wave is on the field; the world then stands still, with the enemies where the test
-    // puts them.
+    // The first wave is on the field (a frame on, their behaviour trees have started); the world
+    // then stands still, with the enemies where the test puts them.
     private static List<EnemyModel> HoldFirstWave(params Vector3[] _places)
     {
         Assert.True(Play.Until(() => Enemies().Count == 2, 10f));
+        Engine.Frame();
         EnemyBornManager.Instance.StopAllEnemys();
         List<EnemyModel> enemies = Enemies();
         for (int i = 0; i < enemies.Count; i++)
@@ -133,6 +138,7 @@ public class BattleTests
         Assert.Equal("2", TextAt("itemManager/item_2/NumText"));
         Assert.Equal("3", TextAt("BigSkill/BombNumText"));
         Assert.Equal(level.Instance().getIntById("1001", "level_mode"), GameModeManager.GameMode);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -173,6 +179,7 @@ public class BattleTests
         Assert.Equal(next, (int)p.HeroData1.hero_cur_weaponID);
         Engine.Run(wpnConfig.Instance().getFloatById(next.ToString(), "reload_speed") + 0.1f);
         Assert.Equal(wpnConfig.Instance().getById(next.ToString(), "magazine_size"), TextAt("BulletNum"));
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -190,7 +197,7 @@ public class BattleTests
             grenade.transform.Find("Core");
             grenade.transform.Find("Tail").gameObject.AddComponent<GrenadesTail>();
             Prefab("actor/bullet/AvatarBomb", typeof(Explosion));
-            Prefab("common/ItemBuyBoard").transform.Find("Board").gameObject.AddComponent<BuyItemNotice>();
+            BuyBoard();
         });
         List<EnemyModel> enemies = HoldFirstWave(new Vector3(0, 1, 20), new Vector3(30, 0, 11));
 
@@ -218,6 +225,64 @@ public class BattleTests
         Assert.Equal(0f, enemies[1].Enemy_CurrentHp);
         root.Find("BigSkill").GetComponent<Button>().onClick.Invoke();
         Assert.True(Exists("AvatarBombBuyBoard(Clone)"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    // The buy board the item buttons open, and its text.
+    private static void BuyBoard()
+    {
+        Prefab("common/ItemBuyBoard").transform.Find("Board").gameObject.AddComponent<BuyItemNotice>();
+    }
+
+    private static string BuyBoardText()
+    {
+        Engine.Frame();
+        return GameObject.Find("ItemBuyBoard(Clone)").transform.Find("Board/PanelBg/shopBoard/content/buyDescribeText").GetComponent<Text>().text;
+    }
+
+    [Fact]
+    public void TheMedkitHealsByItsItemRowAndThenOffersMore()
+    {
+        PlayerData p = Battle(1, () => ItemManager.instance.SetItemNum(403, 1), BuyBoard);
+        EnemyModel enemy = HoldFirstWave(new Vector3(0, 1, 20), new Vector3(10, 1, 20))[0];
+        int max = p.HeroData1.hero_total_HP;
+        for (int i = 0; i < 10000 && p.Hero_CurHP > max - 400; i++)
+        {
+            vp_TargetEvent<DamageInfo>.Send(p.gameObject, EventName.DAMAGE, new DamageInfo(enemy, DamageInfo.DamageType.EnemyHand, enemy.transform, 0));
+        }
+        int hp = p.Hero_CurHP;
+        Button medkit = BattleUIManager.Instance.transform.Find("itemManager/item_1").GetComponent<Button>();
+        Assert.Equal("1", TextAt("itemManager/item_1/NumText"));
+        medkit.onClick.Invoke();
+        Assert.Equal(hp + (int)(300 * (1 + p.ItemData3.AddFactor)), (int)p.Hero_CurHP);
+        Assert.Equal(p.Hero_CurHP + "/" + max, TextAt("HP/HPText"));
+        Assert.Equal("0", TextAt("itemManager/item_1/NumText"));
+        medkit.onClick.Invoke();
+        Assert.Equal("Two medkits.", BuyBoardText());
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ARocketFliesToTheSightAndBlastsWhatIsInItsRangeAndThenOffersMore()
+    {
+        Battle(1, () => ItemManager.instance.SetItemNum(401, 1), () =>
+        {
+            Prefab("actor/bullet/RP_projectile", typeof(Explosion));
+            BuyBoard();
+        });
+        // The enemy in the sight, and one 7 to its side, within the rocket's range of 8.
+        List<EnemyModel> enemies = HoldFirstWave(new Vector3(0, 1, 20), new Vector3(7, 1, 20));
+        Button rocket = BattleUIManager.Instance.transform.Find("itemManager/item_3").GetComponent<Button>();
+        Assert.Equal("1", TextAt("itemManager/item_3/NumText"));
+        rocket.onClick.Invoke();
+        Assert.Equal("0", TextAt("itemManager/item_3/NumText"));
+        Assert.Equal(100f, enemies[0].Enemy_CurrentHp);
+        Engine.Run(0.6f);
+        Assert.Equal(0f, enemies[0].Enemy_CurrentHp);
+        Assert.Equal(0f, enemies[1].Enemy_CurrentHp);
+        rocket.onClick.Invoke();
+        Assert.Equal("Three rockets.", BuyBoardText());
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -233,19 +298,24 @@ public class BattleTests
         {
             Prefab("battleui/GunSkill", typeof(SkillRelease));
             Prefab("effect/SkillSplit", typeof(SkillSplit));
+            Prefab("actor/bullet/SkillBullet", typeof(SkillBullet));
             Prefab("effect/SplitChainsEffect", typeof(SplitChainsEffect));
+            Prefab("effect/SingleLightChain", typeof(SkillBullet));
             Prefab("battleui/DroneSkill", typeof(DroneSkill));
         });
-        HoldFirstWave(new Vector3(0, 1, 20), new Vector3(3, 1, 20));
+        List<EnemyModel> enemies = HoldFirstWave(new Vector3(0, 1, 20), new Vector3(-15, 1, 20));
         Transform root = BattleUIManager.Instance.transform;
         Button gunSkill = root.Find("GunSkill").GetComponent<Button>();
 
-        // The split shot of 1106 fires its fans for 5 s after a 0.5 s wind-up; its 20 s cooldown
+        // The split shot of 1106 fires its fans at the sight for 5 s after a 0.5 s wind-up: the
+        // enemy in the sight falls, the one far to the side is out of the fan. Its 20 s cooldown
         // refuses a second release.
         gunSkill.onClick.Invoke();
         Assert.Equal(20f, vp_GlobalEventReturn<float>.Send(EventName.SKILL_CD));
         Engine.Run(3f);
         Assert.True(Exists("SkillSplit(Clone)"));
+        Assert.Equal(0f, enemies[0].Enemy_CurrentHp);
+        Assert.Equal(100f, enemies[1].Enemy_CurrentHp);
         Engine.Run(3f);
         Assert.False(Exists("SkillSplit(Clone)"));
         gunSkill.onClick.Invoke();
@@ -253,16 +323,19 @@ public class BattleTests
         Engine.Run(14.5f);
         Assert.True(vp_GlobalEventReturn<float>.Send(EventName.SKILL_CD) <= 0);
 
-        // The chain lightning of the other weapon reaches both enemies and ends after its 3 s and
-        // one more; the split shot keeps its cooldown across the switch.
+        // The chain lightning of the other weapon strikes the living enemy with a chain that goes
+        // after the skill's 3 s, its releaser a second later; the split shot keeps its cooldown
+        // across the switch.
         root.Find("ChangeButton").GetComponent<Button>().onClick.Invoke();
         gunSkill.onClick.Invoke();
         Assert.Equal(25f, vp_GlobalEventReturn<float>.Send(EventName.SKILL_CD));
-        // The releaser, and a chain to each enemy in sight (the chains are made from the skill's
-        // prefab_name too); the releaser goes after 4 s.
-        Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<SplitChainsEffect>().Length);
-        Engine.Run(4.2f);
-        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<SplitChainsEffect>().Length);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<SplitChainsEffect>());
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<SkillBullet>(), b => b.name == "SingleLightChain(Clone)");
+        Assert.Equal(0f, enemies[1].Enemy_CurrentHp);
+        Engine.Run(3.1f);
+        Assert.False(Exists("SingleLightChain(Clone)"));
+        Engine.Run(1f);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<SplitChainsEffect>());
 
         // The drone's missile skill adds its damage for 5 s and then cools down for 30 s.
         Button droneSkill = root.Find("DroneSkill").GetComponent<Button>();
@@ -279,6 +352,7 @@ public class BattleTests
         Assert.True(droneProgress.fillAmount <= 0);
         droneSkill.onClick.Invoke();
         Assert.Equal(power + 0.02f * 5, (float)p.HeroData1.hero_total_wpn, 4);
+        Assert.Empty(Engine.Errors);
     }
 
     // Declines the revive the player is offered at death.
@@ -325,6 +399,7 @@ public class BattleTests
         Assert.False(Exists("ReBornPresent(Clone)"));
         Assert.Equal(1, SaveManager.loadFailNum());
         Assert.Equal(0f, Time.timeScale);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -369,6 +444,7 @@ public class BattleTests
         board.SetActive(false);
         Fall(p);
         Assert.True(board.activeSelf);
+        Assert.Empty(Engine.Errors);
     }
 
     // An enemy's blows take the player's HP to zero, and the player declines the revive.

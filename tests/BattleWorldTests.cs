@@ -17,8 +17,8 @@ public class BattleWorldTests
         return c;
     }
 
-    // The art the battle loads: the enemy models (a body with the parts the scripts look for), the
-    // gunfire effect, balloons and ticket effects.
+    // The art the battle loads: the enemy models (a body and a head with the parts the scripts
+    // look for), the gunfire effect, balloons and ticket effects.
     static void Prefabs()
     {
         foreach (string id in new[] { "1001", "1002", "1003", "1004", "1005" })
@@ -33,6 +33,10 @@ public class BattleWorldTests
             body.AddComponent<BodyPoint>();
             body.AddComponent<MeshRenderer>();
             Child(body, "hand").AddComponent<RightHand>();
+            GameObject head = Child(e, "head", 0, 0, Layers.Enemy);
+            head.transform.localPosition = new Vector3(0, 1, 0);
+            head.AddComponent<Collider>();
+            head.AddComponent<HitPoint>();
         }
         GameObject fire = Resources.Load<GameObject>("effect/ef_gunfire");
         fire.AddComponent<Shooter>();
@@ -56,9 +60,13 @@ public class BattleWorldTests
     static PlayerData Battle(EN_MODETYPE mode, int level, Action<GameObject> scene = null)
     {
         Play.Fresh();
-        Prefabs();
         Engine.SceneLoaded = name =>
         {
+            // Set up while a scene is built, so the stand-in takes them for the prefabs' own.
+            if (name == "TitleScene")
+            {
+                Prefabs();
+            }
             GameObject root = SceneTable.Build(name);
             if (!name.StartsWith("PlayScene_"))
             {
@@ -168,6 +176,7 @@ public class BattleWorldTests
         Assert.Equal(new Vector3(6, 0, 30), gunner.transform.position);
         Assert.True(Play.Until(() => { Fire(6, 6); return won; }, 5f));
         Assert.True(Dropped(99999) - gunmanGold == 20 ^ Dropped(302) == 1);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -182,6 +191,11 @@ public class BattleWorldTests
         Assert.True(Play.Until(() => Enemies().Count == 1, 10f));
         EnemyModel boss = Enemies()[0];
         Assert.Equal("1004", boss.enemy_ID);
+        // The boss bar shows the boss's name and health.
+        Transform bar = BattleUIManager.Instance.transform.Find("BossUI");
+        Assert.True(bar.gameObject.activeSelf);
+        Assert.Equal("Shield King", bar.Find("BossName").GetComponent<Text>().text);
+        Assert.Equal(1f, bar.Find("BossHp").GetComponent<Image>().fillAmount);
         Assert.True(Play.Until(() => Live("ef_Skill_warnning(Clone)"), 30f));
         float warned = Time.time;
         int hp = player.Hero_CurHP;
@@ -204,6 +218,34 @@ public class BattleWorldTests
         Engine.Frame();
         Assert.True(guided > 0);
         Assert.Equal(56, GuideManager.Instance().GetCurrentID());
+        Assert.InRange(bar.Find("BossHp").GetComponent<Image>().fillAmount, 0.4f, 0.5f);
+        // Once finished, the guide does not start again.
+        vp_GlobalEvent<int>.Send("GUIDE_FINISH", 56);
+        Engine.Run(0.5f);
+        Assert.Equal(0, GuideManager.Instance().GetCurrentID());
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ADeadEnemysModelGoesBackToThePoolWhenItDisappearsAndTheNextSpawnTakesItUp()
+    {
+        // Level 2: two gunmen and a machine gunner, then two gunmen.
+        Battle(EN_MODETYPE.E_Adventure, 2);
+        Assert.True(Play.Until(() => Enemies().Count == 1, 10f));
+        EnemyModel first = Enemies()[0];
+        Assert.True(Play.Until(() => { Fire(0, 0, 1, first.transform); return first.Enemy_CurrentHp <= 0; }, 5f));
+        Engine.Run(4.1f);
+        Assert.Equal(Vector3.one * -255, first.transform.position);
+        int models = UnityEngine.Object.FindObjectsOfType<EnemyModel>().Length;
+        Assert.True(Play.Until(() =>
+        {
+            Fire(0, 0, 1, Enemies().Find(e => e.Wave == 1).transform);
+            return Enemies().Exists(e => e.Wave == 2);
+        }, 10f));
+        Assert.Same(first, Enemies().Find(e => e.Wave == 2));
+        Assert.Equal(100f, first.Enemy_CurrentHp);
+        Assert.Equal(models, UnityEngine.Object.FindObjectsOfType<EnemyModel>().Length);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -249,6 +291,7 @@ public class BattleWorldTests
         Assert.Equal(120f, gunner.Enemy_CurrentHp);
         cannon.ChangeCannonState(GameDefine.CannonState.S_Fire);
         Assert.InRange(gunner.Enemy_CurrentHp, 1f, 119f);
+        Assert.Empty(Engine.Errors);
     }
 
     // A cover of the scene: its pieces (breaking the first hides the second) and its effect.
@@ -300,6 +343,7 @@ public class BattleWorldTests
         Assert.False(enemyCover.transform.parent.Find("break_2").gameObject.activeSelf);
         Assert.True(effect.isPlaying);
         Assert.Equal(13, GuideManager.Instance().GetCurrentID());
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -334,6 +378,7 @@ public class BattleWorldTests
         Assert.Equal(owned + 1, Array.ConvertAll(ids, ItemManager.instance.getItemNumById).Sum());
         Assert.True(Play.Until(() => Items().Length > 0, 10f));
         Assert.InRange(Time.time - start, 10f, 20.1f);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -373,5 +418,6 @@ public class BattleWorldTests
         Assert.Equal(1, Dropped(7001));
         Engine.Run(2f);
         Assert.Equal(1, tickets);
+        Assert.Empty(Engine.Errors);
     }
 }

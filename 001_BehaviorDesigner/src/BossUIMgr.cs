@@ -16,11 +16,12 @@ public class BossUIMgr : MonoBehaviour
         m_hp = transform.Find("BossHp").GetComponent<Image>();
     }
 
+    // The bar is hidden until a boss comes, so its Awake runs when it is shown.
     public void SetBoss(EnemyModel _boss)
     {
+        gameObject.SetActive(true);
         m_boss = _boss;
         m_name.text = _boss.enemy_name;
-        gameObject.SetActive(true);
         Update();
     }
 

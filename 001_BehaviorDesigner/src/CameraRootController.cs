@@ -58,6 +58,7 @@ public class CameraRootController : MonoBehaviour
     {
         vp_GlobalEvent<int>.Register(EventName.SIGHTENEMY, Aimed);
         vp_GlobalEventReturn<CameraRootController>.Register(EventName.GETCAMARE, GetCameraFunction);
+        vp_GlobalEventReturn<Vector3>.Register(EventName.GETSIGHTPOINT, GetSightPoint);
         vp_GlobalEvent.Register(EventName.GAMESUCESS, EventGameSucess);
         vp_GlobalEvent.Register(EventName.PLAY_HELICOPTER_FLASH, EventPlayFlash);
     }
@@ -71,6 +72,7 @@ public class CameraRootController : MonoBehaviour
     {
         vp_GlobalEvent<int>.Unregister(EventName.SIGHTENEMY, Aimed);
         vp_GlobalEventReturn<CameraRootController>.Unregister(EventName.GETCAMARE, GetCameraFunction);
+        vp_GlobalEventReturn<Vector3>.Unregister(EventName.GETSIGHTPOINT, GetSightPoint);
         vp_GlobalEvent.Unregister(EventName.GAMESUCESS, EventGameSucess);
         vp_GlobalEvent.Unregister(EventName.PLAY_HELICOPTER_FLASH, EventPlayFlash);
     }
@@ -333,6 +335,18 @@ public class CameraRootController : MonoBehaviour
     }
 
     private Vector3 m_ScrennCenter = Vector3.zero;
+
+    // The point in sight: the first thing the view strikes, or the end of the detect distance.
+    private Vector3 GetSightPoint()
+    {
+        Transform camera = Camera.main.transform;
+        RaycastHit hit;
+        if (Physics.Raycast(new Ray(camera.position, camera.forward), out hit, detectDistance, Layers.Mask.PlayerBlockers))
+        {
+            return hit.point;
+        }
+        return camera.position + camera.forward * detectDistance;
+    }
 
     void MoveAim()
     {

@@ -1297,6 +1297,8 @@ public class EnemyModel : MonoBehaviour
         {
             ResoucesLoading.Instance.Remove(m_firealert.transform);
         }
+        // Back to the cache, for the next spawn of its kind.
+        ResoucesLoading.Instance.AddModelCache(this);
     }
 
     void PlayerKilledHand(int iscrit, DamageInfo damage)

@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 // The guide's mode (normal play, or a step that hands out the guide weapon) and the guide the
-// scripts asked for last. Made at game start; it follows the GUIDE_START and GUIDE_FINISH events.
+// scripts asked for last. Made at game start; it follows the GUIDE_START and GUIDE_FINISH events,
+// and a guide that was finished does not start again.
 public class GuideManager
 {
     public enum GuideMode
@@ -15,6 +17,7 @@ public class GuideManager
     private static GuideManager m_instance;
     private GuideMode m_mode;
     private int m_currentID;
+    private List<int> m_finished = new List<int>();
 
     public static GuideManager Instance()
     {
@@ -34,7 +37,10 @@ public class GuideManager
 
     private void OnGuideStart(int id)
     {
-        m_currentID = id;
+        if (!m_finished.Contains(id))
+        {
+            m_currentID = id;
+        }
     }
 
     private void OnGuideFinish(int id)
@@ -42,6 +48,7 @@ public class GuideManager
         if (id == m_currentID)
         {
             m_currentID = 0;
+            m_finished.Add(id);
         }
     }
 

@@ -9,8 +9,10 @@ public class SkillInfo
     public float m_skill_CD;
     public float m_skill_CDTime;
     public float m_skill_duration;
+    public float m_skill_damage;
     public string mres_skill_icon;
     public string mres_prefab_name;
+    public string mres_skill_VFX;
     public Transform m_ReleaseTransform;
     public List<Transform> m_TargetTraList = new List<Transform>();
     public Vector3 m_tarPosition;

@@ -46,8 +46,10 @@ public class SkillManager
         info.m_skill_name = SkillConfig.Instance().getById(key, "skill_name");
         info.m_skill_CD = values.getFloatById(row, "skill_CD");
         info.m_skill_duration = values.getFloatById(row, "skill_duration");
+        info.m_skill_damage = values.getFloatById(row, "skill_damage");
         info.mres_skill_icon = SkillResources.Instance().getById(resID, "skill_icon");
         info.mres_prefab_name = SkillResources.Instance().getById(resID, "prefab_name");
+        info.mres_skill_VFX = SkillResources.Instance().getById(resID, "skill_VFX");
         return info;
     }
 
@@ -61,7 +63,8 @@ public class SkillManager
     }
 
     // The living enemies are the skill's targets, each by the hit box of its body (which
-    // ColliderCache leads back to the enemy); the effect object reads them when it gets the skill.
+    // ColliderCache leads back to the enemy); the effect object (skill_VFX; prefab_name is what
+    // it makes, such as the chains of the chain lightning) reads them when it gets the skill.
     public void PlaySkill(SkillInfo info)
     {
         info.m_TargetTraList.Clear();
@@ -72,7 +75,7 @@ public class SkillManager
                 info.m_TargetTraList.Add(enemy.BodyPoint[0].transform);
             }
         }
-        GameObject res = Resources.Load("effect/" + info.mres_prefab_name) as GameObject;
+        GameObject res = Resources.Load("effect/" + info.mres_skill_VFX) as GameObject;
         if (res == null)
         {
             return;
