@@ -35,7 +35,7 @@ public class BattleFlowTests
 
     // From the lobby through the loading scene into level 1 of the mode, its scene built as the
     // start builds it.
-    private static string Battle(EN_MODETYPE mode, Action _prefabs = null)
+    internal static string Battle(EN_MODETYPE mode, Action _prefabs = null)
     {
         string dir = Start(_prefabs);
         Assert.True(Play.Until(() => Application.loadedLevelName == "MenuScene", 30f));

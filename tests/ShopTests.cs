@@ -43,7 +43,6 @@ public class ShopTests
         MainSceneControl.Instance.ActivityPrefab = "ActivityCanvas";
         canvas.SetActive(true);
         Engine.Run(0.5f);
-        Engine.Errors.Clear();
         return ui;
     }
 
@@ -191,22 +190,14 @@ public class ShopTests
     [Fact]
     public void APackPaidOnTheVersusBoardIsGrantedOnce()
     {
-        Play.Fresh();
-        Play.Load("TitleScene");
-        Engine.Run(0.2f);
+        BattleFlowTests.Battle(EN_MODETYPE.E_PvpAsyn);
         lock (GameServer.Server.Sync)
         {
             GameServer.Server.Players[7] = new GameServer.Server.Player { Uid = 7 };
         }
         PlayerPrefs.SetInt("UID", 7);
-        GlobalLevelData.Instance.levelNum = 1;
-        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_PvpAsyn);
-        Play.Load(GlobalLevelData.Instance.m_nextScene);
-        Engine.Run(0.5f);
         vp_GlobalEvent.Send(EventName.POPSUCESSBOARD);
         Assert.True(Play.Until(() => UnityEngine.Object.FindObjectOfType<SucessBoardPvpManager>() != null));
-        // The battle's enemies have no prefabs in the pool here.
-        Engine.Errors.Clear();
         int diamonds = Diamonds;
         PushManager.Instance.ShowPoint(EN_KindType.e_BigDiamond, DataReportManager.EN_ITEMSOURCE.ITEM_PVPAYSN_SUCCESS_PUSH, false);
         AdPayCallback.Instance.handleResult("1,0,1");
