@@ -238,13 +238,16 @@ public class BattleFlowTests
     [Fact]
     public void TheEndlessBoardShowsTheRunWithTheVipBonusRecordsTheWaveAndBestScoreAndExitsToTheLobby()
     {
-        Battle(EN_MODETYPE.E_Infinite);
+        Fight(EN_MODETYPE.E_Infinite);
+        // Two kills and their headshots count once in the lifetime and daily totals.
+        int shots = ShootHeads(() => GameStatistics.GetKillEnemyCount() >= 2);
         Transform board = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultSucess/resultSucessImage2");
         board.gameObject.SetActive(false);
         board.gameObject.AddComponent<SucessBoardManager2>();
         board.Find("ok").GetComponent<Button>().interactable = false;
         int gold = Player.GoldMoney;
         DropItemDataManger.Instance.AddDropRealItemNumByType(DropItemDataManger.GOLD_ID, 250);
+        int coins = DropItemDataManger.Instance.GetDropRealItemNumByType(DropItemDataManger.GOLD_ID);
         DropItemDataManger.Instance.AddDropRealItemNumByType(DropItemDataManger.DIAMOND_ID, 3);
         DropItemDataManger.Instance.AddDropRealItemNumByType(402, 2);
         vp_GlobalEvent<int>.Send(EventName.SETSCORE, 1200);
@@ -256,15 +259,24 @@ public class BattleFlowTests
         Assert.True(board.gameObject.activeSelf);
         Assert.Equal("1200", TextOf(board, "endCounts/allCount"));
         Assert.Equal("爆头数：0", TextOf(board, "endCounts/headCount"));
-        Assert.Equal("250", TextOf(board, "passImg/goldImg/coin_value"));
+        Assert.Equal(coins.ToString(), TextOf(board, "passImg/goldImg/coin_value"));
         Assert.Equal("3", TextOf(board, "passImg/diamondImg/diamond_value"));
         Assert.Equal("+20%", TextOf(board, "passImg/goldImg/goldPercent/vipValue"));
         Assert.Equal("+100%", TextOf(board, "passImg/diamondImg/dimondPercent/vipValue"));
-        Transform drop = board.Find("sucess_ScrollP/sucess_ScrollZ").GetChild(0);
-        Assert.Equal("Grenade", TextOf(drop, "name"));
-        Assert.Equal("2", TextOf(drop, "num"));
+        // The kills may have dropped more.
+        int grenades = DropItemDataManger.Instance.GetDropRealItemNumByType(402);
+        bool shown = false;
+        foreach (Transform drop in board.Find("sucess_ScrollP/sucess_ScrollZ"))
+        {
+            shown |= TextOf(drop, "name") == "Grenade" && TextOf(drop, "num") == grenades.ToString();
+        }
+        Assert.True(shown);
         Assert.Equal(gold + 250, (int)Player.GoldMoney);
         Assert.Equal(1200, SaveManager.Instance.GetMaxScrollLevelScore("maxInfinite"));
+        Assert.Equal(2, (int)Player.P_gameData.m_KillNum);
+        Assert.Equal(shots, (int)Player.P_gameData.m_HeadShootNum);
+        Assert.Equal(2, SaveManager.Instance.loadDailyDataByType(GameDefine.DailyDataType.e_killNum));
+        Assert.Equal(shots, SaveManager.Instance.loadDailyDataByType(GameDefine.DailyDataType.e_headShoot));
 
         // The wave is recorded and the buttons open after 1.5 s.
         Assert.False(board.Find("ok").GetComponent<Button>().interactable);
@@ -353,9 +365,9 @@ public class BattleFlowTests
     }
 
     // Adventure level 1 with its enemies' models holding their head's hit box, body point and gun.
-    private static void Fight()
+    private static void Fight(EN_MODETYPE mode = EN_MODETYPE.E_Adventure)
     {
-        Battle(EN_MODETYPE.E_Adventure, () =>
+        Battle(mode, () =>
         {
             foreach (string model in new[] { "1001", "1002" })
             {
@@ -376,19 +388,11 @@ public class BattleFlowTests
         });
     }
 
-    [Fact]
-    public void AWonLevelGrantsItsRewardsAndOpensTheNextLevelWithTheStarsOfItsObjectives()
+    // Shoots the nearest live enemy, placed in front of the gun, until done; returns the hits.
+    private static int ShootHeads(Func<bool> done)
     {
-        Fight();
-        Transform board = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultSucess/resultSucessImage");
-        board.gameObject.SetActive(false);
-        board.gameObject.AddComponent<SucessBoardManager>();
-        board.gameObject.AddComponent<StartBattle>();
-        int gold = Player.GoldMoney;
-
-        // Each enemy of the level is shot in the head until the last one falls; each hit is counted.
         int shots = 0;
-        for (int i = 0; i < 600 && !board.gameObject.activeSelf; i++)
+        for (int i = 0; i < 600 && !done(); i++)
         {
             EnemyModel enemy = Array.Find(UnityEngine.Object.FindObjectsOfType<EnemyModel>(), e => e.Enemy_CurrentHp > 0 && e.gameObject.activeInHierarchy);
             if (enemy != null)
@@ -400,6 +404,21 @@ public class BattleFlowTests
             }
             Engine.Run(0.1f);
         }
+        return shots;
+    }
+
+    [Fact]
+    public void AWonLevelGrantsItsRewardsAndOpensTheNextLevelWithTheStarsOfItsObjectives()
+    {
+        Fight();
+        Transform board = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultSucess/resultSucessImage");
+        board.gameObject.SetActive(false);
+        board.gameObject.AddComponent<SucessBoardManager>();
+        board.gameObject.AddComponent<StartBattle>();
+        int gold = Player.GoldMoney;
+
+        // Each enemy of the level is shot in the head until the last one falls; each hit is counted.
+        int shots = ShootHeads(() => board.gameObject.activeSelf);
         Assert.True(board.gameObject.activeSelf);
         Assert.Equal("击杀3", TextOf(board, "endCounts/killCount"));
         Assert.Equal("爆头数：" + shots, TextOf(board, "endCounts/headCount"));

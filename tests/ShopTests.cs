@@ -123,8 +123,26 @@ public class ShopTests
         ui.OpenActCenter();
         Engine.Run(0.1f);
         Click(UnityEngine.Object.FindObjectOfType<ActModeTwo>().transform, "GotoButton");
-        Assert.True(Page(3).gameObject.activeInHierarchy);
-        Assert.False(Page(2).gameObject.activeSelf);
+        Assert.Same(Page(3).Find("content"), UnityEngine.Object.FindObjectOfType<DragEvent>().GetCurrentContent());
+        Assert.Empty(Engine.Errors);
+    }
+
+    // The cheap-pack button opens the store on its page; the shop button later reaches every page.
+    [Fact]
+    public void TheShopButtonAfterTheCheapPackButtonReachesEveryPage()
+    {
+        Lobby();
+        StorePrefab();
+        Program.Click("MainCanvas/PanelPresent/CheapButton");
+        Engine.Run(0.2f);
+        Assert.Same(Page(5).Find("content"), UnityEngine.Object.FindObjectOfType<DragEvent>().GetCurrentContent());
+        Program.Click("BackBtnImage");
+        Engine.Run(0.1f);
+        Program.Click("MainCanvas/PanelBtm/Imagefuc6");
+        Engine.Run(0.2f);
+        int gold = Gold;
+        Click(StoreCard(2, "Gold Pouch"), "BuyButton");
+        Assert.Equal(gold + 1000, Gold);
         Assert.Empty(Engine.Errors);
     }
 
@@ -215,6 +233,31 @@ public class ShopTests
         Assert.Empty(Engine.Errors);
     }
 
+    // The same pack paid at a lobby offer is kept as an order and granted once the honour shop
+    // syncs it.
+    [Fact]
+    public void APackPaidAtALobbyOfferIsGrantedOnceOnEnteringTheHonorShop()
+    {
+        Lobby();
+        SaveManager.Instance.ModeGroup[1].PassLevel(24, 3);
+        PlayerPrefs.SetString("PlayerNetName", "p5");
+        Resources.Load<GameObject>("PreLoadUI/HonorShopCanvas").transform.Find("UIHonorShop").gameObject.AddComponent<UIHonorShop>();
+        int diamonds = Diamonds;
+        PushManager.Instance.ShowPoint(EN_KindType.e_ColossalDiamond, DataReportManager.EN_ITEMSOURCE.ITEM_enterPush, false);
+        AdPayCallback.Instance.handleResult("1,0,1");
+        Engine.Run(0.5f);
+        Assert.Equal(diamonds, Diamonds);
+        Assert.NotNull(SaveManager.Instance.GetUnUploadOrder());
+
+        OpenHonorShop();
+        Assert.Equal(diamonds + 2600, Diamonds);
+        Assert.Null(SaveManager.Instance.GetUnUploadOrder());
+        Program.Click("BackBtnImage");
+        OpenHonorShop();
+        Assert.Equal(diamonds + 2600, Diamonds);
+        Assert.Empty(Engine.Errors);
+    }
+
     [Fact]
     public void RewardVideoGivesItsRewardOnlyWhenWatched()
     {
@@ -259,8 +302,6 @@ public class ShopTests
         Assert.Equal(diamonds, Diamonds);
         Assert.Null(UnityEngine.Object.FindObjectOfType<FirstBoard>());
         Assert.True(MainFunc.m_shopMenu.activeInHierarchy);
-        Assert.True(Page(1).gameObject.activeSelf);
-        Assert.False(Page(2).gameObject.activeSelf);
         Assert.Same(Page(1).Find("content"), UnityEngine.Object.FindObjectOfType<DragEvent>().GetCurrentContent());
 
         Click(StoreCard(1, "60 Diamonds"), "BuyButton");

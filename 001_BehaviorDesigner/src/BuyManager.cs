@@ -191,8 +191,8 @@ public class BuyManager
     }
 
     // The SDK's success callback: the paid goods, counted as money spent, then a purchase that
-    // waited for these diamonds. Goods the server confirms (net) are granted on its answer, and
-    // their money is also counted as honor-shop money.
+    // waited for these diamonds. Goods the server confirms (net) are kept as an unuploaded order,
+    // granted on its answer, and their money is also counted as honor-shop money.
     public void AddObject(string buyId)
     {
         KindsInfo paid = GetKindsById(GetKindIdByBuyId(buyId));
@@ -200,6 +200,10 @@ public class BuyManager
         if (!net)
         {
             AddItem(paid, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
+        }
+        else
+        {
+            SaveManager.Instance.SaveUnUploadOrder((uint)paid.kindId, PushManager.Instance.CurInfoBuyNum);
         }
         SaveManager.Instance.AddCostMoney(paid.goodPrice, net);
         if (m_hasReturnBuy && MoneyCheck(m_returnGoods.goodUnit, m_returnGoods.goodPrice))

@@ -4,7 +4,7 @@ using DG.Tweening;
 
 /// <summary>
 /// The store's pages allScoll/scoll1..5: a GoodModel card per row of the shop table on the page of
-/// the row's type. SCOLLCLICK and LOCATIONGOODS show a page and hand its content to DragEvent; the
+/// the row's type. SCOLLCLICK and LOCATIONGOODS hand a page's content to DragEvent; the
 /// main-menu back event leaves the store.
 /// </summary>
 public class ShopManager : MonoBehaviour
@@ -93,13 +93,9 @@ public class ShopManager : MonoBehaviour
         return transform.Find("allScoll/scoll" + type);
     }
 
-    // Shows the page of the good type and no other; DragEvent then pages its content.
+    // The page of the good type becomes the one DragEvent pages; every page stays shown.
     void ShowPage(int type)
     {
-        for (int i = 1; i < 6; i++)
-        {
-            GetPage(i).gameObject.SetActive(i == type);
-        }
         vp_TargetEvent<GameDefine.EN_GoodType>.Send(m_dragEvent.transform, EventName.CURRENTSHOPCONTENT, (GameDefine.EN_GoodType)type);
     }
 

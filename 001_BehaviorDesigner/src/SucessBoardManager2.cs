@@ -56,15 +56,8 @@ public class SucessBoardManager2 : MonoBehaviour
         showMoney();
         showSucessBoard();
 
-        // This level's kills and headshots go into the lifetime totals and the daily totals; the
-        // single save after them writes both additions together.
-        PlayerDataManager.GetInstance().P_gameData.m_KillNum += GameStatistics.GetKillEnemyCount();
-        PlayerDataManager.GetInstance().P_gameData.m_HeadShootNum += GameStatistics.GetHitHeadCount();
-
-        SaveManager.Instance.addDailyDataByType(GameDefine.DailyDataType.e_killNum, GameStatistics.GetKillEnemyCount());
-        SaveManager.Instance.addDailyDataByType(GameDefine.DailyDataType.e_headShoot, GameStatistics.GetHitHeadCount());
-        
-        // Saving after the stat updates means a quit after this point keeps the new totals.
+        // GameStatistics already added this level's kills and headshots to the lifetime and daily
+        // totals; saving here keeps them.
         SaveManager.Instance.SaveGameData(PlayerDataManager.GetInstance().P_gameData);
 
         vp_GlobalEvent<bool>.Send(EventName.MUSICSTOP, true);

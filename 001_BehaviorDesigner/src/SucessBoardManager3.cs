@@ -29,12 +29,6 @@ public class SucessBoardManager3 : MonoBehaviour
         showMoney();
         showSucessBoard();
 
-        PlayerDataManager.GetInstance().P_gameData.m_KillNum += GameStatistics.GetKillEnemyCount();
-        PlayerDataManager.GetInstance().P_gameData.m_HeadShootNum += GameStatistics.GetHitHeadCount();
-
-        SaveManager.Instance.addDailyDataByType(GameDefine.DailyDataType.e_killNum, GameStatistics.GetKillEnemyCount());
-        SaveManager.Instance.addDailyDataByType(GameDefine.DailyDataType.e_headShoot, GameStatistics.GetHitHeadCount());
-
         SaveManager.Instance.SaveGameData(PlayerDataManager.GetInstance().P_gameData);
 
         vp_GlobalEvent<bool>.Send(EventName.MUSICSTOP, true);

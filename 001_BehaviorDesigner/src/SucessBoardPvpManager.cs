@@ -34,10 +34,6 @@ public class SucessBoardPvpManager : MonoBehaviour {
         showSucessBoard();
 
         showRatings();
-		  PlayerDataManager.GetInstance().P_gameData.m_KillNum += (ObscuredInt)GameStatistics.GetKillEnemyCount();
-		  PlayerDataManager.GetInstance().P_gameData.m_HeadShootNum += (ObscuredInt)GameStatistics.GetHitHeadCount();
-		  SaveManager.Instance.addDailyDataByType(GameDefine.DailyDataType.e_killNum, GameStatistics.GetKillEnemyCount());
-		  SaveManager.Instance.addDailyDataByType(GameDefine.DailyDataType.e_headShoot, GameStatistics.GetHitHeadCount());
         SaveManager.Instance.SaveGameData(PlayerDataManager.GetInstance().P_gameData);
         vp_GlobalEvent<bool>.Send(EventName.MUSICSTOP, true);
         AudioMusicManager.PlayEffectByID("BG_sucess", audio);
