@@ -56,8 +56,8 @@ public class SucessBoardManager2 : MonoBehaviour
         showMoney();
         showSucessBoard();
 
-        // GameStatistics already added this level's kills and headshots to the lifetime and daily
-        // totals; saving here keeps them.
+        // GameStatistics already added and saved this level's kills and headshots in the lifetime
+        // and daily totals; this save repeats it.
         SaveManager.Instance.SaveGameData(PlayerDataManager.GetInstance().P_gameData);
 
         vp_GlobalEvent<bool>.Send(EventName.MUSICSTOP, true);
