@@ -138,6 +138,10 @@ public class AttendanceMonth : MonoBehaviour
     /// </summary>
     private void AttHand()
     {
+        if (m_year == 0)
+        {
+            return;
+        }
         ShowMonthAttendanceEffect();
     }
 
