@@ -179,6 +179,7 @@ public class AudioMusicManager : MonoBehaviour
         if (_audio.clip == null)
         {
             Logger.LogWarning("sound not Add to AudioMgr:" + soundID);
+            return;
         }
         // The duration is clip length × looptimes × 2. For example, a 1.5 s clip with looptimes 3
         // is kept looping for 9 s.
@@ -438,7 +439,7 @@ public class AudioMusicManager : MonoBehaviour
     /// </summary>
     private static void AddEffefctToPlayingPool(AudioSource _audio)
     {
-        if (!CheckIsPlayingEffect(_audio.clip.name))
+        if (_audio.clip != null && !CheckIsPlayingEffect(_audio.clip.name))
         {
             playingEffectPool.Add(_audio);
         }
