@@ -718,9 +718,10 @@ public class mode : CSVReader
             {
                 if (null == _instance)
                 {
-                    _instance = new mode();
+                    mode loaded = new mode();
+                    loaded.Load("mode");
+                    _instance = loaded;
                 }
-                _instance.Load("mode");
             }
         }
         return _instance;
