@@ -159,13 +159,23 @@ public class CSVReader
     public int getInt(int dataIdx, string typeName)
     {
         string _getString = get(dataIdx, typeName);
-        return int.Parse(_getString);
+        int temp;
+        if (!int.TryParse(_getString, out temp))
+        {
+            temp = -1;
+        }
+        return temp;
     }
 
     public float getFloat(int dataIdx, string typeName)
     {
         string _getString = get(dataIdx, typeName);
-        return float.Parse(_getString);
+        float temp;
+        if (!float.TryParse(_getString, out temp))
+        {
+            temp = -1;
+        }
+        return temp;
     }
 
     //
