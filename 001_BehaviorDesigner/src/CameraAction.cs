@@ -183,8 +183,8 @@ public class CameraAction : MonoBehaviour {
 				
 			break;
 		}
-		// 目标FOV
-		m_camera.fieldOfView = m_TargetFOV;
+		// The zoom starts from the main camera's FOV.
+		m_camera.fieldOfView = Camera.main.fieldOfView;
 		// 禁用相机
 		m_camera.enabled = false;
 		
@@ -312,9 +312,9 @@ public class CameraAction : MonoBehaviour {
 	
 	IEnumerator RorateCamera(Transform _target,float _time)     //Rorate Camera
 	{
-		// The end test compares Euler angles, so two equal rotations written with different
-		// angles, such as 0 and 360, still count as more than 1 apart.
-		while (Vector3.Distance(m_camera.transform.eulerAngles, _target.eulerAngles) > 1)
+		// The end test compares the angle between the two rotations, and a rotate speed of zero
+		// or less ends the turn at once.
+		while (_time > 0 && Quaternion.Angle(m_camera.transform.rotation, _target.rotation) > 1)
 		{
 			m_camera.transform.rotation = Quaternion.Lerp(m_camera.transform.rotation, _target.rotation,Time.deltaTime * _time );
 
@@ -336,15 +336,15 @@ public class CameraAction : MonoBehaviour {
 
 	IEnumerator FadeCamera(float _target)
 	{
-		// Each frame alpha moves 0.1 in m_FadeDir, and the loop stops once it is within 0.5 of the
-		// target. From 0, a fade-in ends near 0.6, not 1.
-		while ( Mathf.Abs( m_curFadeAlpha - _target ) > 0.5f )
+		// Each frame alpha moves 0.1 toward the target, and the loop stops once it reaches the
+		// target.
+		while ( m_curFadeAlpha != _target )
 		{
 			// The colour is taken from GUI.color on every frame, so only its alpha comes from the
 			// fade.
 			m_color = GUI.color;
 
-			m_curFadeAlpha += m_FadeDir * 0.1f;
+			m_curFadeAlpha = Mathf.MoveTowards(m_curFadeAlpha, _target, 0.1f);
 			m_color.a = m_curFadeAlpha;
 			m_backImage.color = m_color;
 			yield return null;
