@@ -180,9 +180,9 @@ public class CameraRootController : MonoBehaviour
         {
             BattleUIManager.Instance.SetTouchEnable(false);
             // Touch stays disabled while the view lerps toward the target, so drags cannot fight
-            // the motion. Completion is judged on Euler distance, within 4.5 degrees.
+            // the motion. Completion is judged on the angle between rotations, within 4.5 degrees.
             m_transform.localRotation = Quaternion.Lerp(m_transform.localRotation, Quaternion.Euler(m_targetRotation), Time.deltaTime * 10f);
-            if (Vector3.Distance(m_transform.localRotation.eulerAngles, m_targetRotation) < 4.5f)
+            if (Quaternion.Angle(m_transform.localRotation, Quaternion.Euler(m_targetRotation)) < 4.5f)
             {
                 BattleUIManager.Instance.HideEventMask(true, BattleUIManager.HideMaskType.E_CameraRoot);
                 BattleUIManager.Instance.SetTouchEnable(true);
