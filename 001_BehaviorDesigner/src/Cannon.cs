@@ -141,7 +141,7 @@ public class Cannon : MonoBehaviour
 				break;
 			case GameDefine.CannonState.S_Fire:
 				// Fire and Aim act on the target found by the last scan. A null target skips them.
-				if(m_scanTarget!=null)
+				if(m_scanTarget!=null && m_shooter!=null)
 				{
                     m_shooter.Fire();
                     m_shooter.ShowEffect(0);
@@ -215,8 +215,8 @@ public class Cannon : MonoBehaviour
 	{
 		m_AllTargets = EnemyBornManager.Instance.GetActiveEnemys();
 		int Index = 0;
-		// Enemies 10000 or more units away never replace index 0. If every entry is null, entry 0
-		// is still read.
+		// Enemies 10000 or more units away never replace index 0. If the chosen entry is null, no
+		// target is returned.
 		float min_distance = 10000;
 		float temp_distance = 0;
 		if (m_AllTargets.Count > 0)
@@ -233,7 +233,7 @@ public class Cannon : MonoBehaviour
 					}						 
 				}			
 			}		
-			return m_AllTargets[Index].transform;
+			return m_AllTargets[Index] != null ? m_AllTargets[Index].transform : null;
 		}
 		else
 		return null;		
