@@ -41,6 +41,7 @@ public class CommomEffect
 
         if (m_effectinfo.m_IsRelyOn)
         {
+            m_transform = _parent;
             m_effect.transform.parent = m_transform;
         }
 
