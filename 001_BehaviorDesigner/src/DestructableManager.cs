@@ -29,6 +29,7 @@ public class DestructableManager : MonoBehaviour {
 			Obj.ID = csvreader.getInt(i, "ID");
 			Obj.scene = csvreader.get(i, "Scene");
 			Obj.ObjID = csvreader.getInt(i, "ObjID");
+			Obj.BuffID = csvreader.getInt(i, "BuffID");
 			Obj.name = csvreader.get(i, "Name");
 			Obj.pos = new Vector3(csvreader.getFloat(i, "PosX"),csvreader.getFloat(i,"PosY"),csvreader.getFloat(i,"PosZ"));
 			Obj.rotation = new Vector3(csvreader.getFloat(i, "RotaX"),csvreader.getFloat(i,"RotaY"),csvreader.getFloat(i,"RotaZ"));
