@@ -206,6 +206,19 @@ public class UpgradeScreenTests
         Assert.NotEqual(perk, PlayerPrefs.GetString("DronePerk1011"));
         string des = uac_pupils.Instance().getById(PlayerPrefs.GetString("DronePerk1011"), "pupils_describe");
         Assert.Contains(des, Text(screen, "Panel/InfoPanel/PerkPanel/Perk1/Des"));
+
+        // A purple perk's reroll asks first: cancelling spends nothing, confirming pays its 80.
+        PlayerPrefs.SetString("DronePerk1011", "12");
+        MainFunc.GotoDrone();
+        Engine.Frame();
+        Click(screen, "Panel/InfoPanel/PerkButton");
+        Click(screen, "Panel/InfoPanel/PerkPanel/Perk1/ResetButton");
+        Click(GameObject.Find("CustomConfirmBoard(Clone)"), "CurUi/PanelBg/shopSuccess/Cancel");
+        Assert.Equal(80, (int)Player.Diamonds);
+        Click(screen, "Panel/InfoPanel/PerkPanel/Perk1/ResetButton");
+        Click(GameObject.Find("CustomConfirmBoard(Clone)"), "CurUi/PanelBg/shopSuccess/Comfrim");
+        Assert.Equal(0, (int)Player.Diamonds);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

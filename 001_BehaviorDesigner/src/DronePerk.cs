@@ -96,9 +96,9 @@ public class DronePerk : MonoBehaviour {
     //刷新按钮
     private void OnReset()
     {
-        // The diamond check also spends them, so the cost is paid before any confirm dialog, and
-        // cancelling it does not refund.
-        if (DroneLevelManager.Instance.IsDiamondEnough(m_cost))
+        // Only the balance is checked here; the cost is paid in ConfirmReset, so cancelling the
+        // confirm dialog spends nothing.
+        if (m_cost <= (int)PlayerDataManager.GetInstance().Diamonds)
         {
             // Perk ids 11 to 15 are the purple tier shown in Reset; rerolling those asks for
             // confirmation first.
@@ -127,6 +127,11 @@ public class DronePerk : MonoBehaviour {
         // Every perk panel hears the same confirm event; only the one whose slot number matches
         // rerolls.
         if (_id != m_perkNum)
+        {
+            return;
+        }
+
+        if (!DroneLevelManager.Instance.IsDiamondEnough(m_cost))
         {
             return;
         }
