@@ -515,6 +515,10 @@ public class DroneUI : MonoBehaviour {
         }
         else
         {
+            for (int i = 0; i < m_materItems.Count; i++)
+            {
+                m_materItems[i].gameObject.SetActive(true);
+            }
             // Only reached when the pool already holds items and the level needs more than it
             // holds. The loop adds RequsetCount - Count items. For example, with 2 pooled and 4
             // needed, i runs 1..2 and adds two more.
