@@ -712,6 +712,11 @@ public class EnemyModel : MonoBehaviour
         State = E_ENEMY_STATE.Normal;
 
         this.enemy_ID = enemy_ID;
+        m_IsEscaped = false;
+        enemy_def_head = 0;
+        enemy_def_body = 0;
+        enemy_def_limbs = 0;
+        m_wpnPower = -1f;
         ActiveEffect(false);
         InitEnemyData();
         // Flying and fixed enemies get an explosion effect kept under the hit point; it is created
