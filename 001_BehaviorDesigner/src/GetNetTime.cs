@@ -35,7 +35,8 @@ public class GetNetTime : MonoBehaviour
 
     private void GetEnergyTime(bool arg1 = false)
     {
-        m_isShowLoading = arg1;
+        if (!m_isRequesting)
+            m_isShowLoading = arg1;
         StartCoroutine(IGetTimeData());
     }
 
@@ -60,11 +61,9 @@ public class GetNetTime : MonoBehaviour
             string str = www.text;
             // Checking m_isRequesting drops a late reply after the timeout has already reported
             // failure.
-            if (str.CompareTo(string.Empty) != 0 && m_isRequesting)
+            int num;
+            if (str.CompareTo(string.Empty) != 0 && m_isRequesting && int.TryParse(str, out num))
             {
-                // int.Parse throws on a non-numeric body, which stops the coroutine before the
-                // flag is cleared and the loading board is removed.
-                int num = int.Parse(str);
                 // The epoch is set at 08:00, so the seconds map to UTC+8 wall time: 3600 gives
                 // 1970-01-01 09:00.
                 DateTime dt = new DateTime(1970, 1, 1, 8, 0, 0);
@@ -107,9 +106,9 @@ public class GetNetTime : MonoBehaviour
         else
         {
             string str = www.text;
-            if (str.CompareTo(string.Empty) != 0)
+            int num;
+            if (str.CompareTo(string.Empty) != 0 && int.TryParse(str, out num))
             {
-                int num = int.Parse(str);
                 DateTime dt = new DateTime(1970, 1, 1, 8, 0, 0);
                 dt = dt.AddSeconds(num);
                 NetTimeManager.Instance.m_netTime = dt;
@@ -129,6 +128,8 @@ public class GetNetTime : MonoBehaviour
 
     IEnumerator IGetEnergyTimeData(bool showLoading,object obj)
     {
+        // Its own board, so a net-time request in flight keeps the one it opened.
+        GameObject loading = null;
         if (showLoading)
         {
             loading = Instantiate(Resources.Load("common/LoadingBoard")) as GameObject;
@@ -144,9 +145,9 @@ public class GetNetTime : MonoBehaviour
         else
         {
             string str = www.text;
-            if (str.CompareTo(string.Empty) != 0)
+            int num;
+            if (str.CompareTo(string.Empty) != 0 && int.TryParse(str, out num))
             {
-                int num = int.Parse(str);
                 DateTime dt = new DateTime(1970, 1, 1, 8, 0, 0);
                 dt = dt.AddSeconds(num);
                 NetTimeManager.Instance.m_netTime = dt;
