@@ -275,6 +275,19 @@ public class ShopTests
         Adunion4Unity.Instance.ShowVideoAd(Adunion4Unity.Instance.curIconPosition);
         Engine.Run(0.1f);
         Assert.Equal(gold + 5000, Gold);
+
+        // The lobby's video button gives 50 diamonds, then hides for its cooldown.
+        Transform adButton = UnityEngine.Object.FindObjectOfType<MainUiControl>().transform.Find("GoogleADButton");
+        int diamonds = Diamonds;
+        Click(adButton);
+        Click(GameObject.Find("CustomConfirmBoard(Clone)").transform, "CurUi/PanelBg/shopSuccess/Comfrim");
+        Assert.Equal(diamonds, Diamonds);
+        Adunion.NativeSdk.NextVideoWatched = true;
+        Click(adButton);
+        Click(GameObject.Find("CustomConfirmBoard(Clone)").transform, "CurUi/PanelBg/shopSuccess/Comfrim");
+        Engine.Run(0.1f);
+        Assert.Equal(diamonds + 50, Diamonds);
+        Assert.False(adButton.gameObject.activeSelf);
         Assert.Empty(Engine.Errors);
     }
 

@@ -747,6 +747,10 @@ public class MainUiControl : MonoBehaviour
         vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Register(EventName.SDKPAYHANDLE, OnPayCallBack);
 
         StartCoroutine(WaitGoogleAD());
+        if (!m_ADTime)
+        {
+            StartCoroutine(WaitNextAD());
+        }
         vp_GlobalEvent<int>.Register(EventName.CUSTOM_CONFIRM, showGoogleAD);
         RefreshFirst();
     }
@@ -1607,6 +1611,7 @@ public class MainUiControl : MonoBehaviour
                 _info.objectType = GameDefine.EN_ObjectType.ObjectDiamond;
                 _info.objectNum = int.Parse(num);
                 AddObjectManager.Instance.AddObjectByObjectInfo(_info, 69);
+                StartCoroutine(WaitNextAD());
                 PopUiManager.GetInstance().ShowPresentPopUI(PopUiManager.EN_PopType.e_CustomConfirm,ChooseTextHandle.getFontContent(757)+num+ChooseTextHandle.getFontContent(758), false, 889,IconManager.Instance.GetSpriteByImgName("z_diamond1"),null,ChooseTextHandle.getFontContent(756));
             });
         }
