@@ -29,6 +29,7 @@ public class PlayerData : MonoBehaviour
     public ObscuredInt hero_CurShield;
     private ObscuredFloat m_bloodBuff;
     private ObscuredFloat m_defenseBuff;
+    private HeroData m_battlebuffHeroData;          // hero data the battle buff was applied to
     public ObscuredInt hero_CurEXP;
     public ObscuredInt hero_Damage;
 
@@ -393,9 +394,13 @@ public class PlayerData : MonoBehaviour
         {
             m_skillinfo = SkillManager.GetInstance().GetSkillInfoByID(m_weaponData.skillID, m_weaponData.skillLevel);
         }
-        // The battle buff is applied again on every weapon load, so repeated switches stack
-        // additive buffs and multiply max HP again under 601.
-        AddBattlebuff(PlayerDataManager.GetInstance().m_battlebuffID, PlayerDataManager.GetInstance().m_battlebuffValue);
+        // The battle buff is applied once per hero data; only the weapon crit buff (604) is
+        // applied again on each weapon load.
+        if (m_battlebuffHeroData != m_heroData || PlayerDataManager.GetInstance().m_battlebuffID == 604)
+        {
+            m_battlebuffHeroData = m_heroData;
+            AddBattlebuff(PlayerDataManager.GetInstance().m_battlebuffID, PlayerDataManager.GetInstance().m_battlebuffValue);
+        }
     }
     
     /// <summary>
@@ -532,6 +537,7 @@ public class PlayerData : MonoBehaviour
     public void DataGameOver()
     {
         HeroData1.InitTotalData();
+        m_battlebuffHeroData = null;
       
     }
 
