@@ -125,9 +125,8 @@ public class PlayerRootController : MonoBehaviour
             // This eases about 5 × deltaTime of the remaining gap each step, so it slows near the
             // target and needs the 1-degree threshold below to stop.
             m_transform.rotation = Quaternion.Lerp(transform.rotation, m_targetRotation, Time.deltaTime * 5);
-            // Comparing Euler angles can read a wrap such as 359 against 0 as far apart, which
-            // keeps the turn running longer.
-            if (Vector3.Distance(m_transform.rotation.eulerAngles, m_targetRotation.eulerAngles) < 1)
+            // Comparing the angle between the rotations handles a wrap such as 359 against 0.
+            if (Quaternion.Angle(m_transform.rotation, m_targetRotation) < 1)
             {
                 m_IsSmoothRotate = false;
                 if (m_RotateTag == 2)
@@ -185,6 +184,7 @@ public class PlayerRootController : MonoBehaviour
         {
             m_IsShakeSnip = _value;
             m_SniperShake = data.WeaponData.stability_angle;
+            StopCoroutine("SniperShakeFrame");
             SniperShake();
         }
     }
