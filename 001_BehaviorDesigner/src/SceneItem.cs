@@ -10,8 +10,9 @@ public class SceneItem : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.layer == Layers.Police)
+        if (!isEnter && other.gameObject.layer == Layers.Police)
         {
+            isEnter = true;
             LogSystem.Logger.Log("Trigger");
             vp_GlobalEvent.Send("SceneItemDestroy");
             vp_GlobalEvent.Send("SceneItemCreate");
@@ -20,8 +21,9 @@ public class SceneItem : MonoBehaviour
     }
     void OnCollisionEnter(Collision collision)
     {
-        if (collision.gameObject.layer == Layers.Police)
+        if (!isEnter && collision.gameObject.layer == Layers.Police)
         {
+            isEnter = true;
             LogSystem.Logger.Log("Collision");
             vp_GlobalEvent.Send("SceneItemDestroy");
             vp_GlobalEvent.Send("SceneItemCreate");
