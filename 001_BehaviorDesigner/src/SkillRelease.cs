@@ -152,10 +152,11 @@ public class SkillRelease:MonoBehaviour {
 		if (m_SkillCD > 0) {//cd状态下不能释放
 			return;
 		}
-		if (m_skillInfo != null) {
-			m_SkillCD  = m_skillInfo.m_skill_CD;
+		if (m_skillInfo == null) {
+			return;
 		}
-		// Runs even when m_skillInfo is null, so this path expects Init to have succeeded first.
+		m_SkillCD  = m_skillInfo.m_skill_CD;
+		// Only reached once Init has found a skill for the equipped weapon.
 		m_skillInfo.m_ReleaseTransform = m_playerdata.transform;
 		SkillManager.GetInstance ().PlaySkill (m_skillInfo);
         if (GlobalLevelData.Instance.levelNum >= 9 && GlobalLevelData.Instance.levelNum <= 26)
