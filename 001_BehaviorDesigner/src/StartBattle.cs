@@ -110,8 +110,8 @@ public class StartBattle : MonoBehaviour
         }
         DataReportManager.instance.DotPointRecord((int)DataReport.Result_NextLevel);
         int[] statusArr = SaveManager.Instance.loadLevelStatus();
-        // The finish check reads the level just played, before levelNum is replaced.
-        if (statusArr[(int)GlobalLevelData.Instance.levelNum - 1] == 2)
+        // The finish check reads the next level, which is about to replace levelNum.
+        if (statusArr[(int)GlobalLevelData.Instance.nextLevelNum - 1] == 2)
         {
             GlobalLevelData.Instance.m_isfinishLevel = true;
         }
