@@ -60,8 +60,10 @@ public class UIPVPReborn : MonoBehaviour
             // the mode's result board opens.
             if (m_duringTime <= 0)
             {
+                PlayerDataManager.GetInstance().BattleOver();
                 RemoveSelf();
                 AfterReborn();
+                PlayerDataManager.GetInstance().m_IsGameOver = true;
             }
         }
     }
