@@ -35,6 +35,7 @@ public class UIWeaponDesBoard : MonoBehaviour
         string des = wpnConfig.Instance().getById(dataID, "wpn_introduce");
 
         // Rich-text color tags: orange for headings, grey for body text.
+        builder.Length = 0;
         builder.Append("<color=#FFA300>");
         builder.Append(star);
         builder.Append(ChooseTextHandle.getFontContent(668) + "</color>");
