@@ -302,20 +302,20 @@ public class AdVedioCallBack : MonoBehaviour
       int  h = 592;
 
         // Checks guns in order 1106, 1207, 1307 and shows the first whose IsNoHaveGunById is
-        // false; if none match, no icon is shown.
-        if(WeaponDataManager.instance.IsNoHaveGunById(1106) == false)
+        // true; if none match, no icon is shown.
+        if(WeaponDataManager.instance.IsNoHaveGunById(1106) == true)
         {
             // The saved watch count is appended to the image name, so each progress step uses its
             // own image.
             Adunion4Unity.Instance.ShowVideoIcon("dragon_pop" + freeGun0State, "20", 50,50,w,h,false);
             SetCallback(VideoReward_Gun0); 
         }
-        else if(WeaponDataManager.instance.IsNoHaveGunById(1207) == false)
+        else if(WeaponDataManager.instance.IsNoHaveGunById(1207) == true)
         {
             Adunion4Unity.Instance.ShowVideoIcon("barrett_lightning_pop" + freeGun1State, "20", 50,50,w,h,false);
             SetCallback(VideoReward_Gun1);
         }
-        else if(WeaponDataManager.instance.IsNoHaveGunById(1307) == false)
+        else if(WeaponDataManager.instance.IsNoHaveGunById(1307) == true)
         {
              Adunion4Unity.Instance.ShowVideoIcon("phoenix_pop" + freeGun2State, "20", 50,50,w,h,false);
             SetCallback(VideoReward_Gun2);
