@@ -80,10 +80,13 @@ public class ReBornManager : MonoBehaviour
             m_rebornTime.text = "0 0 : 0 " + m_duringTime.ToString() + ChooseTextHandle.getFontContent(667);
             if (m_duringTime <= 0)
             {
+                // Timing out ends the battle as declining does.
+                PlayerDataManager.GetInstance().BattleOver();
                 RemoveSelf();
                 // The failure board is raised after the dialog is removed. Either way the mode
                 // decides which board appears.
                 AfterReborn();
+                PlayerDataManager.GetInstance().m_IsGameOver = true;
             }
         }
     }
