@@ -1,5 +1,4 @@
 // Namespaces that the game's using lines name and that hold nothing the game calls.
-namespace LITJson { }
 namespace EventHandle { }
 namespace Core.Battle { }
 namespace Core.Audio { }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Xml.XPath;
-using LITJson;
+using LitJson;
 using System.Security.Cryptography.X509Certificates;
 
 /// <summary>
