@@ -1,4 +1,4 @@
-// Issue 14: activities, sign-in, tasks, draws and cd-keys, opened from the lobby.
+// Activities, sign-in, tasks, draws and cd-keys, opened from the lobby.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issues 13 and 20: pause, in-battle buys, revives, result boards, golden stages and the adventure
+// Pause, in-battle buys, revives, result boards, golden stages and the adventure
 // win with its stars and counters.
 // The pop-ups and boards are prefabs: each test builds the scripts on the objects the prefab
 // would hold them on, and the battle's end is driven through the events GameModeManager hears.

@@ -1,4 +1,4 @@
-// Issue 11: the battle, the player's side: start, firing, items and skills, damage and the end.
+// The battle, the player's side: start, firing, items and skills, damage and the end.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 12: the battle world: enemies, spawning, bosses, cannons, cover, pickups, balloons.
+// The battle world: enemies, spawning, bosses, cannons, cover, pickups, balloons.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Issues 2, 3 and 4: config tables, SimpleJSON values, saved progress, daily counters, timers.
+// Config tables, SimpleJSON values, saved progress, daily counters, timers.
 using System.IO;
 using System.Text;
 using SimpleJSON;

@@ -1,4 +1,4 @@
-// Issue 8: the lobby and level selection, from the start through the loading scene to MenuScene.
+// The lobby and level selection, from the start through the loading scene to MenuScene.
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;

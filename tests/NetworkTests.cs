@@ -1,4 +1,4 @@
-// Issue 5: the network layer, the server messages and the game-server stand-in.
+// The network layer, the server messages and the game-server stand-in.
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// Issue 6: the player's money, weapons, items and equipment, kept through the saves.
+// The player's money, weapons, items and equipment, kept through the saves.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// Issue 9: the shop, purchases, ads and gift boards, opened from the lobby.
+// The shop, purchases, ads and gift boards, opened from the lobby.
 using System;
 using System.Collections.Generic;
 using System.Reflection;

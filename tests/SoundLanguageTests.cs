@@ -1,4 +1,4 @@
-// Issue 15: sound, languages, settings and bug reports.
+// Sound, languages, settings and bug reports.
 using System;
 using System.IO;
 using UnityEngine;

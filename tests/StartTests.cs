@@ -1,5 +1,5 @@
-// Issue 7 (the start: title screen, data setup, loading and the guide) and the start job of
-// issue 2 (the example's program and its input lines).
+// The start: title screen, data setup, loading and the guide, and the example's program with its
+// input lines.
 using System;
 using System.IO;
 using UnityEngine;

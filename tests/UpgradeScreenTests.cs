@@ -1,4 +1,4 @@
-// Issue 10: the weapon, drone and hero screens, opened from the lobby.
+// The weapon, drone and hero screens, opened from the lobby.
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
