@@ -27,37 +27,37 @@ public class BuyCallBackManager : MonoBehaviour
 	}
 	public void XlcwPUCallback(string result)
 	{
-		string[] array = result.Split(new char[]
+		string[] parts = result.Split(new char[]
 		{
 			'|'
 		});
-		if (array[0].Equals("2"))
+		if (parts[0].Equals("2"))
 		{
-			string[] array2 = array[1].Split(new char[]
+			string[] fields = parts[1].Split(new char[]
 			{
 				'_'
 			});
-			DataReportManager.instance.BouncedState(array2[0], false, array2[1], array2[2]);
+			DataReportManager.instance.BouncedState(fields[0], false, fields[1], fields[2]);
 			PauseGameManager.Instance().ResumeGame();
 		}
-		else if (array[0].Equals("3"))
+		else if (parts[0].Equals("3"))
 		{
-			if (array[1].Equals("pay"))
+			if (parts[1].Equals("pay"))
 			{
-				string[] array2 = array[2].Split(new char[]
+				string[] fields = parts[2].Split(new char[]
 				{
 					'_'
 				});
-				SdkManager.GetInstance().Buy(array2[0], array2[1], int.Parse(array2[3]));
+				SdkManager.GetInstance().Buy(fields[0], fields[1], int.Parse(fields[3]));
 			}
-			else if (array[1].Equals("show"))
+			else if (parts[1].Equals("show"))
 			{
 				PauseGameManager.Instance().ResumeGame();
-				string[] array2 = array[2].Split(new char[]
+				string[] fields = parts[2].Split(new char[]
 				{
 					'_'
 				});
-				DataReportManager.instance.BouncedState(array2[0], true, array2[1], array2[2]);
+				DataReportManager.instance.BouncedState(fields[0], true, fields[1], fields[2]);
 			}
 		}
 		else
@@ -68,11 +68,11 @@ public class BuyCallBackManager : MonoBehaviour
 	private void BuyCallBack(string result)
 	{
 		LogSystem.Logger.Log("result = " + result);
-		string[] array = result.Split(new char[]
+		string[] parts = result.Split(new char[]
 		{
 			'|'
 		});
-		SdkManager.GetInstance().BuyCallBack(array[0], array[1], array[2], array[3], array[4]);
+		SdkManager.GetInstance().BuyCallBack(parts[0], parts[1], parts[2], parts[3], parts[4]);
 		DataReportManager.instance.POP_PLACE = DataReportManager.EN_ITEMSOURCE.ITEM_WHERE;
 	}
 	public void PayResultSucceed(string paycode)
@@ -88,19 +88,19 @@ public class BuyCallBackManager : MonoBehaviour
 	public void SdkPayResult(string result)
 	{
 		LogSystem.Logger.Log("xlcw sdk result = " + result);
-		string[] array = result.Split(new char[]
+		string[] parts = result.Split(new char[]
 		{
 			'|'
 		});
-		if (array[0].Equals("fail") || array[0].Equals("cancel"))
+		if (parts[0].Equals("fail") || parts[0].Equals("cancel"))
 		{
-			this.PayResultFail(array[1]);
+			this.PayResultFail(parts[1]);
 		}
 		else
 		{
-			if (array[0].Equals("succeed"))
+			if (parts[0].Equals("succeed"))
 			{
-				this.PayResultSucceed(array[1]);
+				this.PayResultSucceed(parts[1]);
 			}
 		}
 	}
@@ -115,18 +115,18 @@ public class BuyCallBackManager : MonoBehaviour
 	}
 	public void SDKCallBack(string result)
 	{
-		JSONNode jSONNode = JSONNode.Parse(result);
-		if (jSONNode != null)
+		JSONNode node = JSONNode.Parse(result);
+		if (node != null)
 		{
-			NewPayManager.Instance.GetNewPayConfig(jSONNode);
+			NewPayManager.Instance.GetNewPayConfig(node);
 		}
 	}
 	public void NetWorkCallBack(string result)
 	{
-		JSONNode jSONNode = JSONNode.Parse(result);
-		if (jSONNode != null)
+		JSONNode node = JSONNode.Parse(result);
+		if (node != null)
 		{
-			PushManager.Instance.GetConfig(jSONNode);
+			PushManager.Instance.GetConfig(node);
 		}
 	}
 	private void RequestNetTime()
@@ -158,11 +158,11 @@ public class BuyCallBackManager : MonoBehaviour
 	private void ReplacementCallBack(string result)
 	{
 		BuyManager.GetInstance().SupplyStrList.Clear();
-		string[] array = result.Split(new char[]
+		string[] parts = result.Split(new char[]
 		{
 			'|'
 		});
-		BuyManager.GetInstance().SupplyStrList.Add(array[0]);
+		BuyManager.GetInstance().SupplyStrList.Add(parts[0]);
 	}
 	public void MoneyActivityCallBack(string result)
 	{
@@ -228,34 +228,34 @@ public class BuyCallBackManager : MonoBehaviour
 		}
 		for (int i = 0; i < node["data"].Count; i++)
 		{
-			string text = (string)node["data"][i]["active_name"];
-			JSONNode jSONNode = node["data"][i];
-			string result = jSONNode.ToString();
-			if (text == "fund")
+			string name = (string)node["data"][i]["active_name"];
+			JSONNode active = node["data"][i];
+			string result = active.ToString();
+			if (name == "fund")
 			{
 				this.MoneyActivityCallBack(result);
 			}
 			else
 			{
-				if (text == "sale")
+				if (name == "sale")
 				{
 					this.SaleCallBack(result);
 				}
 				else
 				{
-					if (text == "push_notice")
+					if (name == "push_notice")
 					{
 						this.PushNoticeCallback(result);
 					}
 					else
 					{
-						if (text == "sign_in")
+						if (name == "sign_in")
 						{
 							this.SignInCallBack(result);
 						}
 						else
 						{
-							if (text == "double_eleven")
+							if (name == "double_eleven")
 							{
 								this.CatDogCallback(result);
 							}
@@ -272,41 +272,41 @@ public class BuyCallBackManager : MonoBehaviour
 	}
 	public void GoogleADCallBack(string result)
 	{
-		string[] array = result.Split(new char[]
+		string[] parts = result.Split(new char[]
 		{
 			'|'
 		});
-		if (array[0].Equals("1"))
+		if (parts[0].Equals("1"))
 		{
-			string text = array[1];
+			string amount = parts[1];
 			GameDefine.ObjectInfo objectInfo = default(GameDefine.ObjectInfo);
 			objectInfo.objectType = GameDefine.EN_ObjectType.ObjectDiamond;
-			objectInfo.objectNum = int.Parse(text);
+			objectInfo.objectNum = int.Parse(amount);
 			AddObjectManager.Instance.AddObjectByObjectInfo(objectInfo, 69);
-			PopUiManager.GetInstance().ShowPresentPopUI(PopUiManager.EN_PopType.e_CustomConfirm, ChooseTextHandle.getFontContent(757) + text + ChooseTextHandle.getFontContent(758), false, 889, IconManager.Instance.GetSpriteByImgName("z_diamond1"), null, ChooseTextHandle.getFontContent(756));
+			PopUiManager.GetInstance().ShowPresentPopUI(PopUiManager.EN_PopType.e_CustomConfirm, ChooseTextHandle.getFontContent(757) + amount + ChooseTextHandle.getFontContent(758), false, 889, IconManager.Instance.GetSpriteByImgName("z_diamond1"), null, ChooseTextHandle.getFontContent(756));
 		}
 	}
 	public void FacebookCallBack(string result)
 	{
-		string[] array = result.Split(new char[]
+		string[] parts = result.Split(new char[]
 		{
 			'|'
 		});
-		if (array[0].Equals("1"))
+		if (parts[0].Equals("1"))
 		{
 			if (string.IsNullOrEmpty(SaveManager.Instance.GetFacebookTime()))
 			{
-				SaveManager.Instance.SaveFacebookTime(array[2]);
-				this.SendDiamond(int.Parse(array[1]));
+				SaveManager.Instance.SaveFacebookTime(parts[2]);
+				this.SendDiamond(int.Parse(parts[1]));
 			}
 			else
 			{
 				DateTime dateTime = HttpUtility.StrToDateTime(SaveManager.Instance.GetFacebookTime());
-				if (HttpUtility.StrToDateTime(array[2]).Date > dateTime.Date)
+				if (HttpUtility.StrToDateTime(parts[2]).Date > dateTime.Date)
 				{
-					this.SendDiamond(int.Parse(array[1]));
+					this.SendDiamond(int.Parse(parts[1]));
 				}
-				SaveManager.Instance.SaveFacebookTime(array[2]);
+				SaveManager.Instance.SaveFacebookTime(parts[2]);
 			}
 		}
 	}
@@ -343,14 +343,14 @@ public class BuyCallBackManager : MonoBehaviour
 	}
 	private void SignIn(string str, DateTime netTime)
 	{
-		JSONNode jSONNode = JSONNode.Parse(str);
+		JSONNode node = JSONNode.Parse(str);
 		UDAct uDAct = new UDAct();
-		if (jSONNode["Status"] != null)
+		if (node["Status"] != null)
 		{
-			uDAct.m_status = jSONNode["Status"].AsInt;
+			uDAct.m_status = node["Status"].AsInt;
 		}
-		uDAct.m_beginTime = (string)jSONNode["StartTime"];
-		uDAct.m_endTime = (string)jSONNode["Deadline"];
+		uDAct.m_beginTime = (string)node["StartTime"];
+		uDAct.m_endTime = (string)node["Deadline"];
 		GameDefine.SIGN_ACT = uDAct;
 	}
 	public void SaleCallBack(string result)
@@ -373,28 +373,28 @@ public class BuyCallBackManager : MonoBehaviour
 	}
 	private void OpenSale(string str, DateTime netTime)
 	{
-		JSONNode jSONNode = JSONNode.Parse(str);
+		JSONNode node = JSONNode.Parse(str);
 		UDAct uDAct = new UDAct();
-		if (jSONNode["Status"] != null)
+		if (node["Status"] != null)
 		{
-			uDAct.m_status = jSONNode["Status"].AsInt;
+			uDAct.m_status = node["Status"].AsInt;
 		}
-		uDAct.m_beginTime = (string)jSONNode["StartTime"];
-		uDAct.m_endTime = (string)jSONNode["Deadline"];
+		uDAct.m_beginTime = (string)node["StartTime"];
+		uDAct.m_endTime = (string)node["Deadline"];
 		DateTime t = Convert.ToDateTime(uDAct.m_beginTime);
 		DateTime t2 = Convert.ToDateTime(uDAct.m_endTime);
 		if (uDAct.m_status == 1 && DateTime.Compare(t, netTime) <= 0 && DateTime.Compare(netTime, t2) <= 0)
 		{
 			BuyManager.GetInstance().HStoreInit();
-			for (int i = 0; i < jSONNode["data"].Count; i++)
+			for (int i = 0; i < node["data"].Count; i++)
 			{
 				HStoreData hStoreData = new HStoreData();
-				hStoreData.KindID = (BuyManager.EN_KindType)jSONNode["data"][i]["goods_ID"].AsInt;
-				hStoreData.GoodTag = jSONNode["data"][i]["shop_type"].AsInt;
-				hStoreData.Price = jSONNode["data"][i]["price"].AsFloat;
-				hStoreData.SalePrice = jSONNode["data"][i]["sale_price"].AsFloat;
-				hStoreData.SalePercent = jSONNode["data"][i]["sale_percent"].AsFloat;
-				hStoreData.KindName = (string)jSONNode["data"][i]["describe"];
+				hStoreData.KindID = (BuyManager.EN_KindType)node["data"][i]["goods_ID"].AsInt;
+				hStoreData.GoodTag = node["data"][i]["shop_type"].AsInt;
+				hStoreData.Price = node["data"][i]["price"].AsFloat;
+				hStoreData.SalePrice = node["data"][i]["sale_price"].AsFloat;
+				hStoreData.SalePercent = node["data"][i]["sale_percent"].AsFloat;
+				hStoreData.KindName = (string)node["data"][i]["describe"];
 				BuyManager.GetInstance().AddHStoreData(hStoreData);
 			}
 		}

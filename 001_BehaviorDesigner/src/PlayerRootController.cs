@@ -273,13 +273,13 @@ public class PlayerRootController : MonoBehaviour
         }
         while (nowVal > 0)
         {
-            float num3 = Time.deltaTime;
-            nowVal -= num3;
+            float step = Time.deltaTime;
+            nowVal -= step;
             // Each frame rotates by the fraction deltaTime/duration of the offset, so over the 2
             // seconds the full offset is applied. For example, at 60 fps each frame applies 1/120
             // of it.
-            base.transform.Rotate(Vector3.right, (num3 / duration) * disX);
-            base.transform.Rotate(Vector3.up, (num3 / duration) * disY);
+            base.transform.Rotate(Vector3.right, (step / duration) * disX);
+            base.transform.Rotate(Vector3.up, (step / duration) * disY);
             yield return null;
         }
         // Offsets are relative to the current rotation, so successive cycles accumulate and do not
