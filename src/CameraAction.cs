@@ -336,15 +336,15 @@ public class CameraAction : MonoBehaviour {
 
 	IEnumerator FadeCamera(float _target)
 	{
-		// Each frame alpha moves 0.1 toward the target, and the loop stops once it reaches the
-		// target.
+		// Each frame alpha moves 0.1 in m_FadeDir, kept within 0..1, and the loop stops once it
+		// reaches the target (1 or 0).
 		while ( m_curFadeAlpha != _target )
 		{
 			// The colour is taken from GUI.color on every frame, so only its alpha comes from the
 			// fade.
 			m_color = GUI.color;
 
-			m_curFadeAlpha = Mathf.MoveTowards(m_curFadeAlpha, _target, 0.1f);
+			m_curFadeAlpha = Mathf.Clamp01(m_curFadeAlpha + m_FadeDir * 0.1f);
 			m_color.a = m_curFadeAlpha;
 			m_backImage.color = m_color;
 			yield return null;
