@@ -38,14 +38,14 @@ public class CameraManager {
 		if (_camera == null)
 		{
 			// The ConfigCamera prefab is instantiated only once and reused, so later calls only
-			// re-read its CameraAction and load a new id.
+			// re-read its camera and CameraAction and load a new id.
 			if (m_cameraObj == null)
 				{		
 		GameObject _object = Resources.Load("actor/common/ConfigCamera") as GameObject;
 				m_cameraObj = Object.Instantiate(_object) as GameObject;
-			    m_curCamera = m_cameraObj.GetComponentInChildren<Camera>();
 				}
 			
+			m_curCamera = m_cameraObj.GetComponentInChildren<Camera>();
 		    m_cameraAction = m_cameraObj.GetComponentInChildren<CameraAction>();
 		}
 		else
