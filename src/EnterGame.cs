@@ -2,15 +2,13 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// Title-screen start. It starts the game once on load and again on any click.
+/// Title-screen start. A click on the title starts the game.
 /// </summary>
 public class EnterGame : MonoBehaviour,IPointerClickHandler {
 
     public string haha;
 	// Use this for initialization
 	void Start () {
-        // Runs as soon as the object starts, so no click is needed.
-        TitleMain.Instance.StartGame();
 
 
     }

@@ -30,6 +30,7 @@ public class BattleFlowTests
             }
         };
         Play.Load("TitleScene");
+        Program.Click("TitleScene");
         return dir;
     }
 

@@ -44,6 +44,7 @@ public class BattleTests
             }
         };
         Play.Load("TitleScene");
+        Program.Click("TitleScene");
         Assert.True(Play.Until(() => Application.loadedLevelName == "MenuScene", 30f));
         _save?.Invoke();
         GlobalLevelData.Instance.levelNum = _level;

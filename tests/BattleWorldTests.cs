@@ -85,6 +85,7 @@ public class BattleWorldTests
             }
         };
         Play.Load("TitleScene");
+        Program.Click("TitleScene");
         Assert.True(Play.Until(() => Application.loadedLevelName == "MenuScene", 30f));
         GlobalLevelData.Instance.levelNum = level;
         GlobalLevelData.Instance.SetModeType(mode);

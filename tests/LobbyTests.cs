@@ -12,6 +12,7 @@ public class LobbyTests
     {
         Play.Fresh();
         Play.Load("TitleScene");
+        Program.Click("TitleScene");
         Assert.True(Play.Until(() => Application.loadedLevelName == "MenuScene", 30f));
         Engine.Run(0.2f);
         GameObject canvas = GameObject.Find("MainCanvas");

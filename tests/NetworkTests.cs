@@ -20,6 +20,7 @@ public class NetworkTests
     private static UIShop OpenShop()
     {
         Play.Load("TitleScene");
+        Program.Click("TitleScene");
         Engine.Run(3f);
         Assert.Equal("MenuScene", Application.loadedLevelName);
         SaveManager.Instance.ModeGroup[(int)ModeType.e_Normal].PassLevel(25, 3);

@@ -22,6 +22,7 @@ public class ShopTests
             Play.Restart(restartOn);
         }
         Play.Load("TitleScene");
+        Program.Click("TitleScene");
         Assert.True(Play.Until(() => Application.loadedLevelName == "MenuScene", 30f));
         Engine.Run(0.5f);
         GameObject canvas = GameObject.Find("MainCanvas");

@@ -57,6 +57,11 @@ public class StartTests
     {
         Play.Fresh();
         Play.Load("TitleScene");
+        // The title waits for the click.
+        Engine.Run(1f);
+        Assert.Equal("TitleScene", Application.loadedLevelName);
+        Assert.Equal(0, SaveManager.Instance.loadDailyDataByType(DailyDataType.e_login));
+        Program.Click("TitleScene");
         Engine.Run(0.05f);
         Assert.Equal("loading", Application.loadedLevelName);
         Assert.Equal("MenuScene", GlobalLevelData.Instance.m_nextScene);
@@ -116,12 +121,12 @@ public class StartTests
     {
         string dir = Play.Fresh();
         string output;
-        Assert.Equal(0, RunProgram("show\nwait 1\nshow\nquit\nshow\n", out output));
+        Assert.Equal(0, RunProgram("show\nclick TitleScene\nshow\nwait 2\nshow\nquit\nshow\n", out output));
         Assert.True(Engine.QuitRequested);
         Assert.Contains("loading/Panel/TextTip  \"Welcome, soldier.\"", output);
         // The show after quit is not read.
         Assert.Single(Array.FindAll(output.Split('\n'), l => l.TrimEnd() == "MenuScene"));
-        Assert.InRange(Time.time, 1.9f, 2.1f);
+        Assert.InRange(Time.time, 3f, 3.2f);
 
         // Without quit, the end of the input ends it; the title's setup was saved at quit. A line
         // it does not know and a click on nothing are answered, and make nothing up.
