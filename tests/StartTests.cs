@@ -77,6 +77,7 @@ public class StartTests
         Play.Fresh();
         Play.Load("TitleScene");
         TitleMain.m_isInit = true;
+        Program.Click("TitleScene");
         Engine.Run(0.1f);
         Assert.Equal("TitleScene", Application.loadedLevelName);
 
